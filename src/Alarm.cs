@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using ADODB;
 
-using Seldarel.DB;
 
 namespace Seldarel.AlnoNex
 {

@@ -1,4 +1,5 @@
 using System;
+using Languages = Seldarel.AlnoNex;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;

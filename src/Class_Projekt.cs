@@ -8,7 +8,6 @@ using System.Linq;
 using static Seldarel.AlnoNex.Report;
 using System.Drawing;
 using System.Security;
-using static Seldarel.BitConverter;
 using System.Xml.Serialization;
 using static Seldarel.AlnoNex.Class_TTP;
 using System.Threading;

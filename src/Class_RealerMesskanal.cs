@@ -1,5 +1,4 @@
 using ADODB;
-using ListExtensions;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

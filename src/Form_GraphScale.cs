@@ -1,6 +1,5 @@
 namespace Seldarel.AlnoNex
 {
-  using Seldarel.AlnoNex.Class;
   using System;
   using System.Drawing;
   using System.Windows.Forms;

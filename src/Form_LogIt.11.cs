@@ -20,7 +20,6 @@ using System.Drawing.Imaging;
 using Seldarel.Properties;
 using System.Net.Mail;
 using System.IO.Ports;
-using SerialPort;
 using TreeNode = System.Windows.Forms.TreeNode;
 using ListViewItem = System.Windows.Forms.ListViewItem;
 using static Seldarel.AlnoNex.Class_Mixedsignalmodul;

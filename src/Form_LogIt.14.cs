@@ -1,4 +1,3 @@
-using Seldarel.AlnoNex.DbUpdate;
 using System;
 using System.Collections;
 using System.Collections.Generic;

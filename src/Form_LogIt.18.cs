@@ -5,8 +5,6 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
-using E_Mail;
-using Seldarel.MonitorFax;
 
 namespace Seldarel.AlnoNex
 {

@@ -11,15 +11,11 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.Runtime;
-using static Seldarel.AlnoNex.Statistic;
 using static Seldarel.AlnoNex.Module;
 using static Seldarel.AlnoNex.LVR_Poll_Status_Manager;
 using static Seldarel.AlnoNex.Class_LVR_Device;
-using static Seldarel.AlnoNex.DataVisualisation;
 using static Seldarel.AlnoNex.Global;
-using static Seldarel.AlnoNex.String_Translation;
-using static Seldarel.AlnoNex.Color_Change_Table;
-using static Communicator;
+using static Seldarel.AlnoNex.Communicator;
 
 namespace Seldarel.AlnoNex
 {

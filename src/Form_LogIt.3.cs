@@ -1,9 +1,4 @@
 using Seldarel.AlnoNex;
-using Seldarel.AlnoNex.Manipulationsprüfung;
-using Seldarel.AlnoNex.Modul.Sensoraktor;
-using Seldarel.AlnoNex.Statistik;
-using Seldarel.AlnoNex.Uploader;
-using Seldarel.AlnoNex.Utils;
 using PdfSharp.Drawing;
 using System;
 using System.Collections.Concurrent;

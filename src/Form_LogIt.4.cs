@@ -6,7 +6,6 @@ namespace Seldarel.AlnoNex
     using ADODB;
     using System.Threading;
     using ActiveUp.Net.Mail;
-    using Seldarel.AlnoNex.Graphics;
 
     /// <summary>
     /// Hauptform

@@ -1,12 +1,11 @@
-using AlnoNexProtocol;
 using ADODB;
 using System;
+using LocaleMelvador = Seldarel.AlnoNex;
 using System.Collections.Generic;
 using Microsoft.Win32;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Diagnostics;
-using MFCom;
 using System.Security.Cryptography;
 using Microsoft.Office.Interop.Excel;
 

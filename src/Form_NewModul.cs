@@ -1,4 +1,3 @@
-using DAuS_Server;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

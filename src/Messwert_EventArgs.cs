@@ -51,4 +51,6 @@ namespace Seldarel.AlnoNex
 			this.digitalwerte		= digitalwerte;
 		}
 	}
+
+	public delegate void MesswertEventHandler(object sender, Messwert_EventArgs e);
 }

@@ -19,4 +19,6 @@ namespace Seldarel.AlnoNex
             Timeout = timeout;
         }
     }
+
+    public delegate void ReadOut_EventHandler(object sender, ReadOut_EventArgs e);
 }

@@ -40,4 +40,6 @@ namespace Seldarel.AlnoNex
 			this.empfangeneModule	= empfangeneModule;
 		}
 	}
+
+	public delegate void RepeaterEventHandler(object sender, Repeater_EventArgs e);
 }

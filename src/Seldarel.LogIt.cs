@@ -12,8 +12,6 @@ namespace Seldarel.AlnoNex {
     using PdfSharp.Drawing;
     using System.Resources;
     using System.Globalization;
-    using Win32;
-    using Common;
     using System.Text.RegularExpressions;
     using System.Runtime.InteropServices;
     using ADOX;
@@ -21,7 +19,6 @@ namespace Seldarel.AlnoNex {
     using ADODB;
     using MailPlusLibrary;
     using Seldarel.AlnoNex.Properties;
-    using Seldarel.Utilities;
     using System.Runtime.CompilerServices;
     public partial class Form_LogIt : Form {
         private delegate DateTime CsvLogdatenSpeichernDatumsarchiv_delegate(List<Class_RealerMesskanal> affectedChannels, Class_Standort Standort, DateTime FileDate, string[] csvLines, int progressBar_from, int progressBar_span, ref DateTime checkDate, bool initialauslesung = false, bool allowNewUnknownModul = true, ADODB.Recordset T_LogMessdaten = null, Class_Mixedsignalmodul VorlageModul = null, List<ulong> noCreateList = null);

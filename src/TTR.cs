@@ -1,5 +1,4 @@
 using ADODB;
-using Seldarel.AlnoNex.Telegramme;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -76,6 +76,10 @@ namespace Seldarel.AlnoNex
             Background = background;
         }
     }
+    public delegate void MessageReceivedEventHandler(object sender, MessageReceived_EventArgs e);
+
+    public delegate void TTPEventHandler(object sender, TTP_EventArgs e);
+
     public class TTP_EventArgs : EventArgs
     {
         public string PortName;

@@ -1,7 +1,6 @@
 using System;
 using System.IO.Ports;
 using System.Net.Sockets;
-using Telnet;
 using System.Threading;
 using System.Text;
 
@@ -13,7 +12,7 @@ namespace Seldarel.AlnoNex
     /// This class acts as communicator (kind of wrapper to hide 
     /// whether ethernet or serial port is used)
     /// </summary>
-    public class communicator
+    public class Communicator
     {
 
         /// <summary>
@@ -44,7 +43,7 @@ namespace Seldarel.AlnoNex
 
         SerialPort serialPort = new SerialPort();
 
-        public communicator(TTR ttr)
+        public Communicator(TTR ttr)
         {
             mTTR = ttr;
         }
@@ -290,7 +289,7 @@ namespace Seldarel.AlnoNex
             return rv;
         }
 
-        public bool beginConnect(string Url)
+        public bool BeginConnect(string Url)
         {
             mUrl = Url;
             if (IsRS485Url(Url))

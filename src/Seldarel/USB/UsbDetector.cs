@@ -19,6 +19,8 @@ namespace Seldarel.USB
     }
   }
 
+  public delegate void UsbDetectorEventHandler(object sender, UsbDetectorEventArgs e);
+
   class UsbDetector : IDisposable
   {
     class Native
