@@ -1,6 +1,4 @@
 using System;
-using IMailPlusLibrary;
-using Microsoft.Office.Interop.Excel;
 using System.Windows.Forms;
 
 namespace Seldarel.AlnoNex

@@ -5,7 +5,6 @@ using System.Text;
 
 using ADODB;
 using System.Windows.Forms;
-using IMailPlusLibrary; // Email abholen
 using System.Net;
 
 namespace Seldarel.AlnoNex

@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 
@@ -18,7 +19,7 @@ namespace Seldarel.AlnoNex
 
             // Läuft das Programm schon, wird nur der Hinweis mit den laufenden Kopien gezeigt.
             Process current = Process.GetCurrentProcess();
-            Process[] andere = Process.GetProcessesByName(current.ProcessName).Where(p => p.Id != current.Id).ToArray();
+            Process[] andere = Process.GetProcesses().Where(p => p.Id != current.Id && GleichesProgramm(p, current)).ToArray();
             if (andere.Length > 0)
             {
                 Application.Run(new Form_OneInstanceOnly(andere));
@@ -31,6 +32,14 @@ namespace Seldarel.AlnoNex
                 Global.Restart = Global.RestartForm.None;
                 Application.Run(new Form_LogIt());
             } while (Global.Restart != Global.RestartForm.None);
+        }
+
+        static bool GleichesProgramm(Process p, Process current)
+        {
+            if (p.ProcessName == current.ProcessName) return true;
+            // Unter Mono heißen alle Mono-Prozesse "mono-sgen": dort entscheidet die Kommandozeile.
+            string cmdline = "/proc/" + p.Id + "/cmdline";
+            return File.Exists(cmdline) && File.ReadAllText(cmdline).Contains(Path.GetFileName(Application.ExecutablePath));
         }
     }
 }

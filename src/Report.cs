@@ -447,6 +447,7 @@ namespace Seldarel.AlnoNex
 			{
 				Global.actionList.Add(language.Jahresbericht + " " + node.FullPath);
 				Class_Projekt proj = Class_Projekt.Get(node);
+				PdfSharp.Fonts.GlobalFontSettings.FontResolver ??= new FontResolver();
 				PdfDocument pdfBericht = new PdfDocument(filePath);
 				pdfBericht.SecuritySettings.OwnerPassword = "owner";
 				pdfBericht.Info.Author = "AlnoNex LogIt " + proj.Bezeichnung;
@@ -574,8 +575,8 @@ namespace Seldarel.AlnoNex
 			}
 
 			XPdfFontOptions pdfOptions = new XPdfFontOptions(PdfFontEncoding.WinAnsi, PdfFontEmbedding.Always);
-			XFont Schriftart1 = new XFont("Times New Roman", FontSize, XFontStyle.Regular, pdfOptions);
-			XFont Schriftart1Graph = new XFont("Times New Roman", FontSizeGraph, XFontStyle.Regular, pdfOptions);
+			XFont Schriftart1 = new XFont("Times New Roman", FontSize, XFontStyleEx.Regular, pdfOptions);
+			XFont Schriftart1Graph = new XFont("Times New Roman", FontSizeGraph, XFontStyleEx.Regular, pdfOptions);
 			XGraphics pdfGrafik = NewPdfPage(pdfBericht, PageWidth);
 			pdfGrafik.DrawRectangle(XPens.Black, XBrushes.Transparent, MarginLeft, MarginUp, GraphWidth, Yoffset * yLines);
 			for (int j = 1; j < yLines; j++)
@@ -674,7 +675,7 @@ namespace Seldarel.AlnoNex
 										GraphRight, ValueBase, ValueSpan);
 				// Draws a line from the previous point to this one; the first segment starts at
 				// the first value, so it has zero length.
-				pdfGrafik.DrawLine(XPens.Black, e, a);
+				pdfGrafik.DrawLine(XPens.Black, e.X, e.Y, a.X, a.Y);
 				e = a;
 				MesswerteRs.MoveNext();
 			}
@@ -733,7 +734,7 @@ namespace Seldarel.AlnoNex
 			int GraphLeft = MarginLeft;
 
 			XPdfFontOptions pdfOptions = new XPdfFontOptions(PdfFontEncoding.WinAnsi, PdfFontEmbedding.Always);
-			XFont Schriftart1 = new XFont("Times New Roman", FontSize, XFontStyle.Regular, pdfOptions);
+			XFont Schriftart1 = new XFont("Times New Roman", FontSize, XFontStyleEx.Regular, pdfOptions);
 			List<long> mkList = Avg.ChIdList;
 			int mkIndex = 0;
 
