@@ -8,6 +8,152 @@ using System.Windows.Forms;
 namespace Seldarel.AlnoNex {
 	public partial class Form_LvrKonfigurieren : Form
 	{
+		private Class_Standort mStandort;
+		// Site chosen in comboBox_Assigned, whose receiver this site shares; null when not assigned.
+		private Class_Standort mFather;
+		// The Modbus address starts at the control's minimum, so a restore before loading stays valid.
+		private int backupModbusAddress = 1, backupModbusBaudrate, backupModbusParity;
+		private bool SMTP_PasswordCleared, FtpUploadPasswordCleared;
+		private string SMS_Gateway_IP = "";
+		private string label__SMS_Email_Text;
+		// Domain of the mail-to-SMS gateway: each number is sent to <number>@SMS_Mail_Gateway.
+		private const string SMS_Mail_Gateway = "localhost";
+
+		private uint TTRSeriennummer
+		{
+			get { return Class_Modul.StringToSeriennummer(Form_NewModul.FormatSeriennummer(maskedTextBox_TTRSeriennummer.Text)); }
+		}
+
+		public Form_LvrKonfigurieren(Class_Standort standort)
+		{
+			mStandort = standort;
+			InitializeComponent();
+			label__SMS_Email_Text = label__SMS_Email.Text;
+			foreach (Class_LVR.MaschinenTypen typ in (Class_LVR.MaschinenTypen[])Enum.GetValues(typeof(Class_LVR.MaschinenTypen)))
+			{
+				comboBox_Typ.Items.Add(typ);
+			}
+			// Offered as parent are the other DELTA sites of the project that have a receiver address of their own.
+			foreach (Class_Standort Standort in standort.Projekt.Nodes)
+			{
+				if (Standort != standort && Standort.ReceiverTyp == Class_Standort.ReceiverType.DELTA && Standort.Receiver.DeltaUrl != "" && !Standort.Receiver.DeltaUrl.StartsWith("<assigned>"))
+					comboBox_Assigned.Items.Add(Standort.Bezeichnung);
+			}
+			SetReceiverScreen(standort);
+			// Index 0 is the designer's entry for "not assigned"; selecting it fills the screen from this site.
+			comboBox_Assigned.SelectedIndex = 0;
+			if (standort.Receiver.DeltaUrl.StartsWith("<assigned>"))
+			{
+				Class_Standort father = standort.Projekt.GetStandort(standort.Receiver.DeltaUrl);
+				if (father != null && comboBox_Assigned.Items.Contains(father.Bezeichnung)) comboBox_Assigned.SelectedItem = father.Bezeichnung;
+			}
+		}
+
+		// Transfer keeping the data on the receiver (DialogResult.Yes).
+		private void Button_Übernehmen_Click(object sender, EventArgs e)
+		{
+			SaveScreen();
+		}
+
+		// Transfer deleting the data on the receiver (DialogResult.OK).
+		private void Button_Uebertrage_löschend_Click(object sender, EventArgs e)
+		{
+			SaveScreen();
+		}
+
+		// Save only, no transfer (DialogResult.No).
+		private void Button_speichern_Click(object sender, EventArgs e)
+		{
+			SaveScreen();
+		}
+
+		// The button's DialogResult (Cancel) closes the dialog; nothing is stored.
+		private void Button_abbrechen_Click(object sender, EventArgs e)
+		{
+		}
+
+		/// <summary>
+		/// Writes the screen back to the site, the inverse of SetScreen and SetReceiverScreen; the
+		/// caller (Class_Standort.DoLvrConfiguration) saves the site unless the result is Cancel. An
+		/// assigned site keeps only the link to its parent and its own receiver settings.
+		/// </summary>
+		private void SaveScreen()
+		{
+			Class_Standort standort = mStandort;
+			Class_Receiver Receiver = standort.Receiver;
+			if (comboBox_Assigned.SelectedIndex != 0)
+			{
+				Receiver.DeltaUrl = standort.Projekt.AssignedTo(comboBox_Assigned.SelectedItem.ToString());
+			}
+			else
+			{
+				standort.LVRMaschinenTyp = (Class_LVR.MaschinenTypen)comboBox_Typ.SelectedItem;
+				Receiver.DeltaUrl = textBox_IP.Text;
+				standort.FtpPort = ushort.Parse(textBox_ftp_port.Text);
+				standort.FtpUser = textBox_user.Text;
+				standort.FtpPassword = textBox_password.Text;
+				standort.LVRsqlConfigPort = ushort.Parse(textBox_Port.Text);
+				standort.TTRLogzyklus = (ushort)numericUpDown_Logzyklus.Value;
+
+				EmailAccounts smtpAccount = standort.EmailAccount;
+				smtpAccount.SMTP_Server = textBox_SMTP_Server.Text;
+				smtpAccount.SMTP_User = textBox_SMTP_Benutzername.Text;
+				smtpAccount.SMTP_Password = textBox_SMTP_Password.Text;
+				smtpAccount.SMTP_SSL = checkBox_SendMailSSL.Checked;
+				// Each checked local hour (the box's Tag) is stored as a UTC time of day.
+				smtpAccount.SendTime = string.Join(";", groupBox_Sendezeiten.Controls.OfType<CheckBox>().Where(c => c.Checked)
+					.Select(c => Global.UtcDateInDaylightSavingTime.ToLocalTime().Date.AddHours(int.Parse((string)c.Tag)).ToUniversalTime().TimeOfDay.ToString()));
+
+				Receiver.EmailUpload.Aktiv = checkBox_EmailUpload.Checked;
+				Receiver.FtpUpload.Aktiv = checkBox_FtpUpload.Checked;
+				Receiver.FtpUpload.Adresse = textBox_FtpUploadUrl.Text;
+				Receiver.FtpUpload.User = textBox_FtpUploadUser.Text;
+				Receiver.FtpUpload.Passwort = textBox_FtpUploadPassword.Text;
+
+				Receiver.LogItWarnmeldungen = checkBox_LogIt_Warning.Checked;
+				Receiver.LogItAlarmmeldungen = checkBox_LogIt_Alarm.Checked;
+				Receiver.LogItEmailAdresse = textBox_LogIt_Email.Text;
+				Receiver.ExternWarnmeldungen = checkBox_Extern_Warning.Checked;
+				Receiver.ExternAlarmmeldungen = checkBox_Extern_Alarm.Checked;
+				Receiver.ExternEmailAdresseWarnung = textBox_Extern_Warning_Email.Text;
+				Receiver.ExternEmailAdresseAlarm = textBox_Extern_Alarm_Email.Text;
+				Receiver.SmsWarnmeldungen = checkBox_SMS_Warning.Checked;
+				Receiver.SmsAlarmmeldungen = checkBox_SMS_Alarm.Checked;
+				Receiver.SmsTelefonnummerWarnung = textBox_SMS_Numer_Warning.Text;
+				Receiver.SmsTelefonnummerAlarm = textBox_SMS_Numer_Alarm.Text;
+				Receiver.AbsenderWarnung = textBox_AbsenderWarnung.Text;
+				Receiver.AbsenderAlarm = textBox_AbsenderAlarm.Text;
+
+				Receiver.GlobalWarnings.Active = checkBox_SysWarn.Checked;
+				Receiver.GlobalWarnings.Repeater.Grenzwert.Signalstaerke = numericUpDown_RepSignal.Value;
+				Receiver.GlobalWarnings.Repeater.Grenzwert.Fehlerstatus = numericUpDown_RepFehler.Value;
+				Receiver.GlobalWarnings.Repeater.Grenzwert.DirektEmpfangeneModule = numericUpDown_RepModule.Value;
+				Receiver.GlobalWarnings.Repeater.Verzoegerung.Signalstaerke = numericUpDown_RepVerzSignal.Value;
+				Receiver.GlobalWarnings.Repeater.Verzoegerung.Fehlerstatus = numericUpDown_RepVerzFehler.Value;
+				Receiver.GlobalWarnings.Repeater.Verzoegerung.DirektEmpfangeneModule = numericUpDown_RepVerzModule.Value;
+				Receiver.GlobalWarnings.Module.Grenzwert.Signalstaerke = numericUpDown_ModulGrenzSignalstaerke.Value;
+				Receiver.GlobalWarnings.Module.Grenzwert.Uebertragungsqualitaet = numericUpDown_ModulGrenzUebertragungsqualitaet.Value;
+				Receiver.GlobalWarnings.Module.Grenzwert.Batteriezustand = numericUpDown_ModulGrenzBatteriezustand.Value;
+				Receiver.GlobalWarnings.Module.Verzoegerung.Signalstaerke = numericUpDown_ModulVerzSignalstaerke.Value;
+				Receiver.GlobalWarnings.Module.Verzoegerung.Uebertragungsqualitaet = numericUpDown_ModulVerzUebertragungsqualitaet.Value;
+				Receiver.GlobalWarnings.Module.Verzoegerung.Batteriezustand = numericUpDown_ModulVerzBatteriezustand.Value;
+			}
+
+			// Receiver part (inverse of SetReceiverScreen).
+			Receiver.Seriennummer = TTRSeriennummer;
+			Receiver.DeltaTTR_Type = (Class_Receiver.TTR_Types)comboBox_TTR_Typ.SelectedIndex;
+			standort.LVR_TTRComPort = comboBox_comPort.SelectedIndex == 2 ? BitConverter.ToUInt32(System.Net.IPAddress.Parse(textBox_EmpfaengerIP.Text).GetAddressBytes(), 0) : (uint)(2 - comboBox_comPort.SelectedIndex);
+			standort.ModbusBaudrate = int.Parse(comboBox_ModbusBadrate.SelectedItem.ToString());
+			standort.ModbusParity = (System.IO.Ports.Parity)comboBox_ModbusParity.SelectedIndex;
+			standort.ModbusAdresse = (byte)numericUpDown_ModbusAddress.Value;
+			// Mode (Tag of the checked radio button) in the low four bits, time of day in minutes above.
+			ushort Abfragetyp = 0;
+			foreach (RadioButton r in groupBox_TTRLogdatenAuslesen.Controls.OfType<RadioButton>()) if (r.Checked) ushort.TryParse((string)r.Tag, out Abfragetyp);
+			standort.TTRLogdatenabfrage = (ushort)(((ushort)dateTimePicker_Logdatenabfrage.Value.TimeOfDay.TotalMinutes << 4) + Abfragetyp);
+			standort.TTRWiederbeschaffungsintervall = (ushort)numericUpDown_Wiederbeschaffungsintervall.Value;
+			Receiver.SmsAdresse = radioButton_LteGateway.Checked ? "LTE:\\\\" + textBox_SMS_Adresse.Text : SMS_Mail_Gateway;
+		}
+
 		private void SetReceiverScreen(Class_Standort standort)
 		{
 			if (Class_Modul.SeriennummerToPointedString(standort.TTRSeriennummer).StartsWith("8.")) { maskedTextBox_TTRSeriennummer.Text = Class_Modul.SeriennummerToString(standort.TTRSeriennummer, false); } else { maskedTextBox_TTRSeriennummer.Text = ""; }
