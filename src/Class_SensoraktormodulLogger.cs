@@ -308,7 +308,7 @@ namespace Seldarel.AlnoNex
             Global.SetProgressBar(0);
             if (logData.Modul == Main.treeView_Main.SelectedNode)
             {
-                Main.RenewVisibleScreen();
+                Main.RenewVisibleScreen(1000, false);
             }
 
             if (signalstärke != 0 && logData.Modul != null)

@@ -8,7 +8,6 @@ using System.IO.Ports;
 using System.Net.Sockets;
 using System.Threading;
 using System.Windows.Forms;
-using ActiveUp.Net.Mail;
 using ADODB;
 using Microsoft.CSharp;
 using PointD = System.Drawing.PointF;
@@ -417,7 +416,7 @@ namespace Seldarel.AlnoNex {
                                 if (componentModul.Standort.Projekt.Bezeichnung == modul.Standort.Projekt.Bezeichnung &&
                                     componentModul.Standort.Bezeichnung == modul.Standort.Bezeichnung) continue;
                                 if (componentModul.Standort.Projekt.Bezeichnung == language.UNKNOWN_PROJECT)
-                                    componentModul.SetPlatziert(false);
+                                    componentModul.SetPlatziert(false, false);
                                 else {
                                     MessageBox.Show(language.Form_LogIt_Module_doppelt_platziert.Replace("<projektBezeichnung>", projektname), language.Form_LogIt_Konflikt_Module_doppelt_platziert, MessageBoxButtons.OK,
                                         MessageBoxIcon.Warning);
@@ -580,7 +579,7 @@ namespace Seldarel.AlnoNex {
                             if (componentModul.Standort.Projekt.Bezeichnung == modul.Standort.Projekt.Bezeichnung &&
                                 componentModul.Standort.Bezeichnung == modul.Standort.Bezeichnung) continue;
                             if (componentModul.Standort.Projekt.Bezeichnung == language.UNKNOWN_PROJECT)
-                                componentModul.SetPlatziert(false);
+                                componentModul.SetPlatziert(false, false);
                             else {
                                 MessageBox.Show(language.Form_LogIt_Module_doppelt_platziert.Replace("<projektBezeichnung>", projektname), language.Form_LogIt_Konflikt_Module_doppelt_platziert, MessageBoxButtons.OK,
                                     MessageBoxIcon.Warning);

@@ -6,7 +6,6 @@ using System.IO;
 using JRO;
 using System.Diagnostics;
 using System.Globalization;
-using ActiveUp.Net.Mail;
 using System.Security.Cryptography.X509Certificates;
 using System.Net.Security;
 using System.Net.Sockets;
@@ -17,7 +16,6 @@ using PdfSharp.Pdf.IO;
 using System.Linq;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.Drawing.Imaging;
-using Seldarel.Properties;
 using System.Net.Mail;
 using System.IO.Ports;
 using TreeNode = System.Windows.Forms.TreeNode;
@@ -184,9 +182,9 @@ namespace Seldarel.AlnoNex
                                 Seriennummer = Class_Modul.ModulTypInitialSerial(Class_Modul.MODULTYP.MIXEDSIGNALMODUL) + cscFilenameSeriennummer;
 
                             Modul = Class_Modul.NewModul(Seriennummer, Standort, Class_Modul.SeriennummerToString(Seriennummer), true,
-                                konfigurationskennung: Class_Modul.Konfigurationskennung(Class_Modul.GetModulTyp(Seriennummer)),
-                                anwendungskonfiguration: (ushort)(VorlageModul.Anwendungskonfiguration | 0x8000),
-                                logkonfiguration: VorlageModul.Logkonfiguration);
+                                Hardwarekonfiguration: Class_Modul.Konfigurationskennung(Class_Modul.GetModulTyp(Seriennummer)),
+                                Anwendungskonfiguration: (ushort)(VorlageModul.Anwendungskonfiguration | 0x8000),
+                                Logkonfiguration: VorlageModul.Logkonfiguration);
                             // If creation fails, the serial stays on noCreateList, so later files
                             // for it are skipped without another attempt.
                             if (Modul == null)
@@ -738,7 +736,7 @@ namespace Seldarel.AlnoNex
                             if (wishCreate == DialogResult.Yes)
                                 // mit Projektbezug -> string anwenden
                                 Class_Modul.CreatePath(this, SerialLogger, Modulzusatz[1], Modulzusatz[0],
-                                    Modulzusatz[2], optional: true);
+                                    Modulzusatz[2], true);
                         }
                         else if (tempModul.Standort.Projekt.Bezeichnung != Modulzusatz[0]
                             || tempModul.Standort.Bezeichnung != Modulzusatz[1]
@@ -895,7 +893,7 @@ namespace Seldarel.AlnoNex
 
         private void Exportieren_Click(object sender, EventArgs e)
         {
-            DoExportieren(treeView_Main.SelectedNode);
+            DoExportieren(treeView_Main.SelectedNode, null);
         }
         #endregion
     }

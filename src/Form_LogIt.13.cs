@@ -3,14 +3,12 @@ using Microsoft.Office.Interop.Excel;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Deployment.Application;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
-using static Seldarel.AlnoNex.Class_Constants;
 using office = Microsoft.Office.Core;
 using Workbook = Microsoft.Office.Interop.Excel.Workbook;
 using Worksheet = Microsoft.Office.Interop.Excel.Worksheet;
@@ -19,12 +17,6 @@ namespace Seldarel.AlnoNex
 {
   public partial class Form_LogIt : Form
   {
-    public static Feiertage feiertage;
-    public System.Windows.Forms.TreeView treeView_Main;
-
-    [DllImport("user32.dll", EntryPoint = "SendMessage")]
-    private static extern int SendMessage(IntPtr hWnd, int wMsg, int wParam, int lParam);
-
     private void PasswortÄndernToolStripMenuItem_Click(object sender, EventArgs e)
     {
       Form_ChangePassword form_ChangePassword = new Form_ChangePassword();
@@ -113,7 +105,7 @@ namespace Seldarel.AlnoNex
         {
           MessageBox.Show(language.Form_LogIt_kein_Logspeicher_vorhanden, language.Form_LogIt_Kein_Loggermodul_selektiert, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
-        else if (InputBox.ShowPassword(language.Form_LogIt_Logdatenspeicher_löschen, language.Form_LogIt_Logdatenspeicher_löschen_Modul.Replace("<modul>", Class_Modul.SeriennummerToString(selectedNode.Seriennummer, false)), ref password, 50, (string[]) null) != DialogResult.OK)
+        else if (InputBox.ShowPassword(language.Form_LogIt_Logdatenspeicher_löschen, language.Form_LogIt_Logdatenspeicher_löschen_Modul.Replace("<modul>", Class_Modul.SeriennummerToString(selectedNode.Seriennummer, false)), ref password, 50, null) != DialogResult.OK)
         {
         }
         else if (password != Global.RegistryGetOption("Password"))
@@ -653,8 +645,6 @@ namespace Seldarel.AlnoNex
       }
     }
 
-    private DataGridViewTextBoxColumn Seriennummer;
-
     private void FirmwareReceiverUndRepeaterToolStripMenuItem_Click(object sender, EventArgs e)
     {
         Form_FirmwaredownloadTTx form_FirmwaredownloadTTx = new Form_FirmwaredownloadTTx(Form_FirmwaredownloadTTx.TTTyp.TTRE, "");
@@ -678,8 +668,6 @@ namespace Seldarel.AlnoNex
       }
       Global.TTP.PortOpen(Global.TTP.PortName);
     }
-
-    private OpenFileDialog openFileDialog_TCBFirmware;
 
     private void FirmwareTCheckerToolStripMenuItem_Click(object sender, EventArgs e)
     {

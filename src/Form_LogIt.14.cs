@@ -90,7 +90,7 @@ public partial class Form_LogIt : Form
 			{
 				GraphScale graphScale = class_Messkanal.graphScale;
 				DB.Update(class_Messkanal, "T_Messkanal where ID = " + class_Messkanal.ID, new string[6] { "GraphTextOff", "GraphTextOn", "GraphMin", "GraphMax", "GraphBaseline", "GraphInterval" }, new object[6] { graphScale.TextOff, graphScale.TextOn, graphScale.MinYValue, graphScale.MaxYValue, graphScale.BaseYLineActive ? graphScale.BaseYLine : double.NaN, graphScale.Interval });
-				ShowGraphTable(ShowTab.Graph, Refresh: true);
+				ShowGraphTable(ShowTab.Graph, force: true);
 				chart_main.ChartAreas[0].AxisY.ScaleView.SizeType = DateTimeIntervalType.Auto;
 				chart_main.ChartAreas[0].AxisY.ScaleView.Size = double.NaN;
 				if (form_GraphScale.checkBox_doAllChannelInSite.Checked)
@@ -238,7 +238,7 @@ public partial class Form_LogIt : Form
 		if (treeView_Main.SelectedNode is Class_Modul)
 		{
 			Class_Modul obj = (Class_Modul)treeView_Main.SelectedNode;
-			if ((obj.Funkverbindung || Form_Press_GO.GetGo("")) && (obj.Funkverbindung || ConfiguratorIsPlacedOnSelectedNode(ShowMessage: true)))
+			if ((obj.Funkverbindung || Form_Press_GO.GetGo("")) && (obj.Funkverbindung || ConfiguratorIsPlacedOnSelectedNode(showMessage: true)))
 			{
 				Thread.Sleep(200);
 				if (obj.SetRTC())
@@ -256,7 +256,7 @@ public partial class Form_LogIt : Form
 
 	private void PlatziertToolStripMenuItem_Click(object sender, EventArgs e)
 	{
-		if (treeView_Main.SelectedNode is Class_Modul && ((Class_Modul)treeView_Main.SelectedNode).SetPlatziert(!platziertToolStripMenuItem.Checked))
+		if (treeView_Main.SelectedNode is Class_Modul && ((Class_Modul)treeView_Main.SelectedNode).SetPlatziert(!platziertToolStripMenuItem.Checked, false))
 		{
 			platziertToolStripMenuItem.Checked = !platziertToolStripMenuItem.Checked;
 		}
@@ -269,7 +269,7 @@ public partial class Form_LogIt : Form
 			return;
 		}
 		Class_Modul class_Modul = (Class_Modul)treeView_Main.SelectedNode;
-		if (Form_Press_GO.GetGo("") && ConfiguratorIsPlacedOnSelectedNode(ShowMessage: true))
+		if (Form_Press_GO.GetGo("") && ConfiguratorIsPlacedOnSelectedNode(showMessage: true))
 		{
 			string val = class_Modul.FullSlashName;
 			Global.actionList.Add(language.Form_LogIt_schreibe_Zusatzinformationen + class_Modul.FullSlashName);
@@ -289,7 +289,7 @@ public partial class Form_LogIt : Form
 		}
 		Class_Modul class_Modul = (Class_Modul)treeView_Main.SelectedNode;
 		string strUserInfo = class_Modul.ModulUserInfo;
-		if (InputBox.Show(language.Form_LogIt_Freie_Benutzerinformationen, language.Form_LogIt_Benutzerinformation_eingeben, ref strUserInfo, 64, Global.NameExclusionList) != DialogResult.Cancel && Form_Press_GO.GetGo("") && ConfiguratorIsPlacedOnSelectedNode(ShowMessage: true))
+		if (InputBox.Show(language.Form_LogIt_Freie_Benutzerinformationen, language.Form_LogIt_Benutzerinformation_eingeben, ref strUserInfo, 64, Global.NameExclusionList) != DialogResult.Cancel && Form_Press_GO.GetGo("") && ConfiguratorIsPlacedOnSelectedNode(showMessage: true))
 		{
 			Global.actionList.Add(language.Form_LogIt_schreibe_Benutzerinformationen + class_Modul.FullSlashName);
 			if (!class_Modul.SendUserText(strUserInfo))
@@ -419,7 +419,7 @@ public partial class Form_LogIt : Form
 				text = text + "     " + language.Form_LogIt_Modulbenutzerinformationen + ": " + class_Messkanal.Modul.ModulUserInfo;
 			}
 			text = text + "     " + language.Form_LogIt_Intervall + ": " + (class_Messkanal.ReduktionsIntervall / 4).ToString() + ":" + string.Format("{0:00}", class_Messkanal.ReduktionsIntervall % 4 * 15);
-			chart_main.Titles["Title_modulinfo"].Text = language.Form_LogIt_Seriennummer + ": " + Class_Modul.SeriennummerToString(class_Messkanal.Modul.Seriennummer, insertDash: false) + "   " + language.Form_LogIt_Modulpfad + ": " + class_Messkanal.FullPath + "\n\r" + text;
+			chart_main.Titles["Title_modulinfo"].Text = language.Form_LogIt_Seriennummer + ": " + Class_Modul.SeriennummerToString(class_Messkanal.Modul.Seriennummer, leadZero: false) + "   " + language.Form_LogIt_Modulpfad + ": " + class_Messkanal.FullPath + "\n\r" + text;
 			chart_main.Titles["Title_modulinfo"].Visible = true;
 			chart_main.Series["Messwert"].BorderWidth = 3;
 			chart_main.Series["Messwert"].Color = Color.Black;
@@ -433,7 +433,7 @@ public partial class Form_LogIt : Form
 			};
 			foreach (DataPoint point in chart_main.Series["Messwert"].Points)
 			{
-				if (!point.IsEmpty && class_Messkanal.Grenzwertverletzung(point.YValues[0], CheckEqual: false))
+				if (!point.IsEmpty && class_Messkanal.Grenzwertverletzung(point.YValues[0]))
 				{
 					series.Points.Add(point);
 				}
@@ -501,13 +501,13 @@ public partial class Form_LogIt : Form
 
 	private void ÜbersichtDruckenToolStripMenuItem_Click(object sender, EventArgs e)
 	{
-		printPages = ÜbersichtsFormularDaten(erweitert: false);
+		printPages = ÜbersichtsFormularDaten(extended: false);
 		DoÜbersichtDrucken();
 	}
 
 	private void ErweiterteÜbersichtDruckenToolStripMenuItem_Click(object sender, EventArgs e)
 	{
-		printPages = ÜbersichtsFormularDaten(erweitert: true);
+		printPages = ÜbersichtsFormularDaten(extended: true);
 		DoÜbersichtDrucken();
 	}
 

@@ -742,7 +742,7 @@ namespace Seldarel.AlnoNex
             // The default start is local midnight one month ago, converted to UTC for the dialog.
             DateTime von = DateTime.Now.Date.AddMonths(-1).ToUniversalTime();
             DateTime bis = DateTime.MaxValue;
-            if (Form_Zeitraum.ShowDialog(this, language.Langzeitarchivierugszeitraum, ref von, ref bis, forArchiving: true) == DialogResult.Cancel)
+            if (Form_Zeitraum.ShowDialog(this, language.Langzeitarchivierugszeitraum, ref von, ref bis, ActiveTo: false) == DialogResult.Cancel)
             {
                 return;
             }

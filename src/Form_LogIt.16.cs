@@ -1,14 +1,7 @@
 using ADODB;
-using ActiveUp.Net.Mail;
-using AForge;
-using AForge.Imaging;
-using AForge.Imaging.Filters;
 using System.Data.SqlTypes;
-using ActiveUp.Net.Security;
 using System.Collections.Concurrent;
-using ExcelDataReader;
 using Drawing = System.Drawing;
-using Interop_JRO;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Excel;
 using Microsoft.Win32;
@@ -44,8 +37,6 @@ using Application = System.Windows.Forms.Application;
 using Cell = PdfSharp.Drawing.Layout.XTextFormatter;
 using Excel = Microsoft.Office.Interop.Excel;
 using m2 = Seldarel.AlnoNex.language;
-using MimeType = ActiveUp.Net.Mail.MimeType;
-using Org.BouncyCastle.Asn1.Ocsp;
 
 namespace Seldarel.AlnoNex
 {
@@ -533,7 +524,7 @@ namespace Seldarel.AlnoNex
             var connection = new ADODB.Connection();
             object RecordsAffected = 0;
             string passResult = "";
-            if (InputBox.ShowPassword(m2.Form_LogIt_Meldungen_löschen, m2.Form_LogIt_Passwort_Meldungen_löschen, ref passResult) != DialogResult.OK) return;
+            if (InputBox.ShowPassword(m2.Form_LogIt_Meldungen_löschen, m2.Form_LogIt_Passwort_Meldungen_löschen, ref passResult, 50) != DialogResult.OK) return;
             
             if(passResult != Global.RegistryGetOption("Password"))
             {

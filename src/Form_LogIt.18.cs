@@ -13,16 +13,6 @@ namespace Seldarel.AlnoNex
     /// </summary>
     public partial class Form_LogIt : Form
     {
-        #region Dll import for Series
-        [DllImport("user32.dll")]
-        static extern int SendMessage(
-            IntPtr hWnd,
-            Int32 wMsg,
-            Int32 wParam,
-            Int32 lParam
-        );
-        #endregion Dll import
-
         string[] TTLBlockingReadZusatzText(Class_Standort standort, UInt32 serialnumber, Class_TTP.KANAL kanal)
         {
             string[] zusatzText = { "", "" };

@@ -11,9 +11,6 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.Runtime;
-using static Seldarel.AlnoNex.Module;
-using static Seldarel.AlnoNex.LVR_Poll_Status_Manager;
-using static Seldarel.AlnoNex.Class_LVR_Device;
 using static Seldarel.AlnoNex.Global;
 using static Seldarel.AlnoNex.Communicator;
 
@@ -21,80 +18,6 @@ namespace Seldarel.AlnoNex
 {
     public partial class Form_LogIt : Form
     {
-        private TTR ttr;
-        public static Feiertage feiertage;
-        public static Class_Carpet carpet;
-        public SeriesReports seriesReport;
-        readonly DateTimePicker dateTimePicker_modulKalibDate;
-        Thread renewStatistikThread;
-
-        private bool prevent_TextBox_Analysestandort_TextChanged = false;
-        private ToolStripMenuItem onlineToolStripMenuItem;
-        private System.Windows.Forms.Timer timer_Grenzwertcheck;
-        private System.Windows.Forms.Timer timer_signalqualität;
-        private ToolStripMenuItem AnzeigeÜbersichtPlatziertToolStripMenuItem;
-        private ToolStripMenuItem unbekanntToolStripMenuItem;
-        public ToolStripMenuItem alarmToolStripMenuItem;
-        private ToolStripMenuItem LVRkonfigurierenToolStripMenuItem;
-        private System.Windows.Forms.Timer timer_StartApplication;
-        private SplitContainer splitContainer_Main;
-        public TreeView treeView_Main;
-        private TabPage tabPage_Graph;
-        private DataGridView dataGridView_Übersicht;
-        private DateTimePicker dateTimePicker_Statistik_bis;
-        private DateTimePicker dateTimePicker_Statistik_von;
-        public DataGridView dataGridView_TTRE;
-        private ComboBox comboBox_Befehl;
-        private ToolStripMenuItem manupulationsprüfungToolStripMenuItem;
-        private TabPage tabPage_Debug;
-        private TextBox textBox_debug;
-        private ToolStripMenuItem alarmweiterleitungToolStripMenuItem;
-        public ContextMenuStrip contextMenuStrip_Modul;
-        internal ContextMenuStrip contextMenuStrip_treeViewMain_Projekt;
-        internal ContextMenuStrip contextMenuStrip_treeViewMain_Standort;
-        private ToolStripMenuItem receiverToolStripMenuItem;
-        private ToolStripComboBox spontanmeldungToolStripMenuItem;
-        private TabControl tabControl_Main;
-        private DataGridView dataGridView_Tabellenansicht;
-        private readonly BindingList<Class_Tabelle_Row> Tabellenansicht;
-        private TextBox textBox_Konfigurationsdebug;
-        private ToolStripStatusLabel toolStripStatusLabel_TTPstatus;
-        private Chart chart_main;
-        private ToolStripMenuItem inbetriebnahmeToolStripMenuItem;
-        private ToolStripMenuItem resetanalyseToolStripMenuItem;
-        private ToolStripMenuItem gradFahrenheitToolStripMenuItem;
-        private ToolStripMenuItem nuraufgeklapptToolStripMenuItem;
-        private ToolStripMenuItem receiverüberwachungToolStripMenuItem;
-        private ToolStripMenuItem ZeigeStammdatenToolStripMenuItem;
-        private ToolStripComboBox toolStripComboBox_Sprache;
-        private ToolStripComboBox toolStripComboBox_Inbetriebnahmeintervall;
-        private ToolStripMenuItem anzeigenskalaToolStripMenuItem;
-        private ToolStripMenuItem grenzwertskalaToolStripMenuItem;
-        private ToolStripComboBox toolStripComboBox_CarpetSharpen;
-        internal ToolStripMenuItem carpetPlotToolStripMenuItem;
-        private ToolStripMenuItem kalibriedatumToolStripMenuItem;
-        private ToolStripComboBox toolStripComboBox_automatischeTTRAuslesungModbusadresse;
-        private ToolStripComboBox toolStripComboBox_automatischeTTRAuslesungCOMPort;
-        private ToolStripMenuItem datenbankToolStripMenuItem;
-        internal ComboBox comboBox_Ports;
-        private ToolStripSplitButton toolStripSplitButton_Aktualisieren;
-        private ToolStripMenuItem installationToolToolStripMenuItem;
-        private ToolStripMenuItem toolStripMenuItem_SiteInstalllTool;
-        private ToolStripMenuItem etikettenDirektruckToolStripMenuItem;
-        private ToolStripMenuItem etikettDruckenToolStripMenuItem;
-        private ToolStripComboBox toolStripComboBox_Funkkanal;
-        private ToolStripMenuItem createStartDatesFileToolStripMenuItem;
-        private ToolStripStatusLabel toolStripStatusLabel_Timeplan;
-        private ToolStripComboBox toolStripComboBox_Boost;
-        private ComboBox comboBox_TTR_Baud;
-        private TextBox textBox_TTR_URL;
-        private TextBox textBox_Analysestandort;
-        private ToolStripMenuItem nullwerteLöschenToolStripMenuItem;
-        internal System.Timers.Timer timer_readout_timeout;
-
-        [DllImport("kernel32.dll")]
-        public static extern uint SetThreadExecutionState(uint esFlags);
-
         private void Timer_StartApplication_Tick(object sender, EventArgs e)
         {
             // Stopped first so this start-up routine runs only once, even though it is driven by a
@@ -220,12 +143,12 @@ namespace Seldarel.AlnoNex
 
             Class_LVR.PollCountChanged += LVR_PollCountChanged;
 
-            ttr = new TTR(this);
+            ttr = new TTR(this, null);
 
             LVRkonfigurierenToolStripMenuItem.Enabled = lvr.InitOK;
 
             dataGridView_Tabellenansicht.DataSource = new BindingSource(Tabellenansicht, null);
-            Class_Tabelle_Row.SetColumns(dataGridView_Tabellenansicht);
+            Class_Tabelle_Row.SetColumns(dataGridView_Tabellenansicht, null, manupulationsprüfungToolStripMenuItem.Checked);
 
             foreach (DataGridViewColumn Col in dataGridView_TTRE.Columns)
                 Col.ToolTipText = language.RuR_TooltipText;
@@ -249,7 +172,7 @@ namespace Seldarel.AlnoNex
             }
 
 
-            global::Seldarel.AlnoNex.Module.RestoreColumnDividerWidth(this);
+            RestoreColumnDividerWidth(this);
 
             // The calibration date picker is shown inside the module context menu, so it is kept
             // compact in short up-down form.

@@ -794,7 +794,7 @@ namespace Seldarel.AlnoNex
             {
                 // Rows run newest first, so the first row at or before SelectDate is the nearest
                 // one not after it.
-                if( SelectDate >= (DateTime)row.Cells["Column_Messzeitpunkt"].Value )
+                if( SelectDate >= (DateTime)row.Cells[Class_Tabelle_Row.TabCol_Timestamp].Value )
                 {
                     this.dataGridView_Tabellenansicht.ClearSelection();
 

@@ -5,62 +5,12 @@ namespace Seldarel.AlnoNex
     using System.Windows.Forms;
     using ADODB;
     using System.Threading;
-    using ActiveUp.Net.Mail;
 
     /// <summary>
     /// Hauptform
     /// </summary>
     public partial class Form_LogIt : System.Windows.Forms.Form
     {
-        private int notReceiptedAlarms;
-        private ToolStripMenuItem übersichtToolStripMenuItem;
-        private ToolStripMenuItem AnzeigeÜbersichtPlatziertToolStripMenuItem;
-        private ToolStripMenuItem unbekanntToolStripMenuItem;
-        /// <summary>
-        /// Projekttreeview von CSensor-Projektliste Form_Projekt
-        /// </summary>
-        public TreeView treeView_Main;
-        private DataGridView dataGridView_Übersicht;
-        private DateTimePicker dateTimePicker_Statistik_bis;
-        private DateTimePicker dateTimePicker_Statistik_von;
-        private ToolStripMenuItem alarmweiterleitungToolStripMenuItem;
-        private DataGridView dataGridView_Statistic;
-        internal DataGridView dataGridView_meldungen;
-        /// <summary>
-        /// meldungen von Modulen, welche von Thread angelegt werden
-        /// </summary>
-        public StatusStrip statusStrip_main;
-        private ToolStripMenuItem nuraufgeklapptToolStripMenuItem;
-        private DataGridViewTextBoxColumn Projekt;
-        private DataGridViewTextBoxColumn Standort;
-        private DataGridViewTextBoxColumn Seriennummer;
-        private DataGridViewTextBoxColumn Zeitstempel;
-        private DataGridViewTextBoxColumn Feldstärke;
-        private DataGridViewTextBoxColumn Column_ModulID;
-        private DataGridViewTextBoxColumn Column_Meldung_Projekt;
-        private DataGridViewTextBoxColumn Column_Meldung_Standort;
-        private DataGridViewTextBoxColumn Column_Meldung_Modulbezeichnung;
-        private DataGridViewTextBoxColumn Column_Meldung_Seriennummer;
-        private DataGridViewTextBoxColumn Column_Meldung_Meldung;
-        private DataGridViewTextBoxColumn Column_Meldung_Wert;
-        private DataGridViewTextBoxColumn Column_Einheit;
-        private DataGridViewTextBoxColumn Column_Meldung_GwMin;
-        private DataGridViewTextBoxColumn Column_Meldung_GwMax;
-        private DataGridViewTextBoxColumn Column_Meldung_Quittiert;
-        private DataGridViewButtonColumn Column_Meldung_Quittieren;
-        private DataGridViewTextBoxColumn Column_ID;
-        private DataGridViewCheckBoxColumn Column_Alarm;
-        private System.Windows.Forms.Timer timer_Sort_Uebersicht;
-
-        private readonly AutoResetEvent statisticWait = new AutoResetEvent(false);
-        private bool TabPage_Statistik_Selected
-        {
-            get
-            {
-                return tabControl_Windows.SelectedIndex == tabControl_Windows.TabPages.IndexOf(tabPage_Statistic);
-            }
-        }
-
         #region Auswertung + Statistik
 
         /// <summary>
@@ -305,12 +255,6 @@ namespace Seldarel.AlnoNex
         }
         
         /// <summary>
-        /// Delegate used to marshal UpdateÜbersicht onto the UI thread.
-        /// </summary>
-        private delegate void updateÜbersicht_delgate(Class_Modul Modul, bool sort);
-
-        
-        /// <summary>
         /// Übersicht nur eines Moduls aktualisieren
         /// </summary>
         public void UpdateÜbersicht(Class_Modul Modul, bool sort = true)
@@ -510,10 +454,6 @@ namespace Seldarel.AlnoNex
         #endregion
 
 
-        /// <summary>
-        /// quittiert alle Meldungen in der Meldungsliste gegen start-Zeit
-        /// </summary>
-        private delegate void quittiereMeldungen_delgate();
         /// <summary>
         /// Acknowledges every message whose acknowledge cell does not start with a digit, meaning
         /// it still shows the not-acknowledged text instead of a date. The database is stamped with
@@ -796,15 +736,6 @@ namespace Seldarel.AlnoNex
                 AddAlarmMeldung(alarm.alarmList.Messkanal, alarm, alarm.Grenzwertüberschreitungszeitpunkt, alarm.WertAtGrenzwertüberschreitungszeitpunkt, language.Form_LogIt_Grenzwertüberschreitung, alarm.Grenzwertüberschreitung);
             }
         }
-        /// <summary>
-        /// fügt alarm in den Meldungs-Tab bei neuen Werten zu
-        /// </summary>
-        /// <param name="Messkanal">Messkanal welcher den Alarm ausgelöst hat</param>
-        /// <param name="zeitstempel">Messwerteingangszeitpunkt in UTC</param>
-        /// <param name="wert">wert welcher den Alarm ausgelöst hat</param>
-        /// <param name="meldung">die alarmmeldung</param>
-        /// <param name="kommend">alarm kommen/ gehen</param>
-        private delegate void addAlarmMeldung_delgate1(Class_Messkanal Messkanal, Alarm alarm, DateTime zeitstempel, double wert, string meldung, bool kommend);
         /// <summary>
         /// Inactive alarms and channels in a suppressed time-table window produce neither a
         /// message, a database record, device signalling nor mail.

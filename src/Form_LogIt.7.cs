@@ -14,53 +14,6 @@ namespace Seldarel.AlnoNex
 {
 	public partial class Form_LogIt : Form
 	{
-		private bool prevent_SetTTRLogdatenEchtzeitabfrageToolStripMenuItemChecked = false;
-		private ToolStripMenuItem standortLöschenToolStripMenuItem;
-		private ToolStripMenuItem messdatenExportierenToolStripMenuItem1;
-		private ToolStripMenuItem datenReduzierenToolStripMenuItem2;
-		public ToolStripMenuItem alarmToolStripMenuItem;
-		private ToolStripMenuItem lVRToolStripMenuItem;
-		private ToolStripMenuItem automatischeAuslesungToolStripMenuItem;
-		private ToolStripMenuItem konfigurationAuslesenToolStripMenuItem;
-		private ToolStripMenuItem werteAuslesenToolStripMenuItem;
-		private ToolStripMenuItem initialauslesungToolStripMenuItem;
-		public TreeView treeView_Main;
-		private TabPage tabPage_Tabelle;
-		private DataGridView dataGridView_Übersicht;
-		private ToolStripMenuItem empfangsstationToolStripMenuItem;
-		internal ContextMenuStrip contextMenuStrip_treeViewMain_Standort;
-		private ToolStripMenuItem StandortAlleAufklappenToolStripMenuItem;
-		private ToolStripMenuItem StandortAlleZuklappenToolStripMenuItem;
-		private ToolStripMenuItem automatischeAuslesungTTRToolStripMenuItem1;
-		private ToolStripMenuItem speicherkarteEinlesenToolStripMenuItem;
-		private ToolStripMenuItem initialeinlesungToolStripMenuItem;
-		private ToolStripMenuItem logdatenabfrageanalyseToolStripMenuItem;
-		private TabControl tabControl_Main;
-		private DataGridView dataGridView_Tabellenansicht;
-		private Chart chart_main;
-		private ToolStripMenuItem modbusregisterToolStripMenuItem;
-		private DataGridViewTextBoxColumn Projekt;
-		private DataGridViewTextBoxColumn Standort;
-		private DataGridViewTextBoxColumn Seriennummer;
-		private DataGridViewTextBoxColumn Modulbezeichnung;
-		private DataGridViewTextBoxColumn Zeitstempel;
-		private readonly BindingList<Class_Tabelle_Row> Tabellenansicht;
-		private ToolStripTextBox toolStripTextBox_automatischeLVRAuslesungIpAdresse;
-		private ToolStripMenuItem logdatenLöschenToolStripMenuItem;
-		private ToolStripMenuItem erzeugeTestMailsToolStripMenuItem;
-		private ToolStripMenuItem mailboxabfrageToolStripMenuItem;
-		internal ToolStripMenuItem LVRLogdatenEchtzeitabfrageToolStripMenuItem;
-		internal ToolStripMenuItem TTRLogdatenEchtzeitabfrageToolStripMenuItem;
-		private ToolStripComboBox toolStripComboBox_automatischeTTRAuslesungModbusadresse;
-		private ToolStripComboBox toolStripComboBox_automatischeTTRAuslesungBaudrate;
-		private ToolStripComboBox toolStripComboBox_automatischeTTRAuslesungCOMPort;
-		private ToolStripTextBox toolStripTextBox_automatischeTTRAuslesungIpAdresse;
-		private ToolStripMenuItem StandortZeitplanZuordnenToolStripMenuItem;
-		internal ComboBox comboBox_Ports;
-
-		public Timer timer_scrollToEnd;
-		private TextBox textBox_TTR_URL;
-
 		private void ZoomAlles_Click(object sender, EventArgs e)
 		{
 			// The cursor interval type is read before the view changes. If it then differs, the

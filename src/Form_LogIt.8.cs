@@ -5,8 +5,6 @@ using System.Diagnostics;
 using System.Deployment;
 
 using ADODB;
-using IMailPlusLibrary;
-using ActiveUp.Net.Mail;
 
 using ExcelApp = Microsoft.Office.Interop.Excel.Application;
 
@@ -20,13 +18,6 @@ namespace Seldarel.AlnoNex
 {
     public partial class Form_LogIt : Form
     {
-        private System.Windows.Forms.ToolStripComboBox sendeintervallToolStripMenuItem;
-        public System.Windows.Forms.TreeView treeView_Main;
-        public System.Windows.Forms.ContextMenuStrip contextMenuStrip_Modul;
-        private System.Windows.Forms.DataGridViewTextBoxColumn Standort;
-        private System.Windows.Forms.DataGridViewTextBoxColumn Seriennummer;
-        private System.Windows.Forms.DataGridViewTextBoxColumn Zeitstempel;
-
         private void StatusanzeigeToolStripMenuItem_Click(object sender, EventArgs e)
         {
             // zeigt eine Information über den Modulstatus
@@ -474,7 +465,7 @@ namespace Seldarel.AlnoNex
 
             Class_TTP.KANAL kanal = Class_TTP.KANAL.INDUKTIVSCHNITTSTELLE;
 
-            if (ConfiguratorIsPlacedOnSelectedNode() == true)
+            if (ConfiguratorIsPlacedOnSelectedNode(true) == true)
             {
                 // The first argument is the commissioning time in minutes. For example, 2 hours
                 // gives 120.
@@ -506,7 +497,7 @@ namespace Seldarel.AlnoNex
             if (!Form_Press_GO.GetGo(""))
                 return;
 
-            if (ConfiguratorIsPlacedOnSelectedNode() == true)
+            if (ConfiguratorIsPlacedOnSelectedNode(true) == true)
             {
                 if (!SetOPRMode(modul, 0, 0, ref seriennummer, kanal))
                 {
@@ -557,7 +548,7 @@ namespace Seldarel.AlnoNex
             if (!modul.Funkverbindung && !Form_Press_GO.GetGo(""))
                 return;
 
-            if (modul.Funkverbindung == true || ConfiguratorIsPlacedOnSelectedNode() == true)
+            if (modul.Funkverbindung == true || ConfiguratorIsPlacedOnSelectedNode(true) == true)
             {
                 // The mode code 0x82 switches logging on. LogOff uses 0x80 for the same call.
                 if (!SetOPRMode(modul, 0, 0x82, ref seriennummer, kanal))
@@ -589,7 +580,7 @@ namespace Seldarel.AlnoNex
             if (!modul.Funkverbindung && !Form_Press_GO.GetGo(""))
                 return;
 
-            if (modul.Funkverbindung == true || ConfiguratorIsPlacedOnSelectedNode() == true)
+            if (modul.Funkverbindung == true || ConfiguratorIsPlacedOnSelectedNode(true) == true)
             {
                 if (!SetOPRMode(modul, 0, 0x80, ref seriennummer, kanal))
                 {

@@ -62,7 +62,7 @@ namespace Seldarel.AlnoNex
 			fileNamebase += e.Standort.Projekt.Bezeichnung + "_" + e.Standort.Text +
 				"_" + CsvDataExportDoneDateTime.ToString("yyyy_MM_dd_HH_mm");
 
-			DoExportieren(e.Standort, fileNamebase);
+			DoExportieren(e.Standort, fileNamebase + ".csv");
 			// DoExportieren may change CsvDataExportDoneDateTime as a side effect of saving. The
 			// value read before the export is written back so the next export timestamp is not
 			// shifted by this call.

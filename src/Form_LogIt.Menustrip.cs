@@ -72,7 +72,7 @@ namespace Seldarel.AlnoNex
 			projekt.Active = ProjektAktivToolStripMenuItem.Checked;
 			foreach (Class_Modul module in Class_Modul.GetModules(node))
 			{
-				UpdateÜbersicht(module, resort: true);
+				UpdateÜbersicht(module, sort: true);
 			}
 			if (dataGridView_Übersicht.SortOrder == SortOrder.Ascending)
 			{
@@ -225,7 +225,7 @@ namespace Seldarel.AlnoNex
 			{
 				var mixedsignalmodul = (Class_Mixedsignalmodul)(object)modul;
 				ushort Hardwarrekonfiguration;
-				if (!Class_Mixedsignalmodul.GetMixedSignalModulKonfiguration(ref neueSeriennummer, modul.Binary_Mode, out Hardwarrekonfiguration, out anwendungskonfiguration, out logkonfiguration, out archivsendezeit0, out archivsendezeit1, deviceinconfigmode: false, Class_TTP.KANAL.INDUKTIVSCHNITTSTELLE))
+				if (!Class_Mixedsignalmodul.GetMixedSignalModulKonfiguration(ref neueSeriennummer, modul.Binary_Mode, out Hardwarrekonfiguration, out anwendungskonfiguration, out logkonfiguration, out archivsendezeit0, out archivsendezeit1, false, Class_TTP.KANAL.INDUKTIVSCHNITTSTELLE))
 				{
 					Global.MessageBoxKommunikationsfehler(language.Form_LogIt_Modulinduktivverbindung, alleinentferntInfo: true);
 					return;
@@ -364,11 +364,11 @@ namespace Seldarel.AlnoNex
 			modul.Seriennummer = neueSeriennummer;
 			modul.SaveAll(null, null);
 			modul.SetToolTipText();
-			UpdateÜbersicht(modul, resort: true);
+			UpdateÜbersicht(modul, sort: true);
 			modul.Expand();
 			if (flag)
 			{
-				SetModulRun(inverse: false);
+				SetModulRun(GoButton: false);
 			}
 		}
 
@@ -439,7 +439,7 @@ namespace Seldarel.AlnoNex
 				// which is also the default button, skips the deletion.
 				messkanal.Modul.Standort.Projekt.Datenbank.Execute("DELETE FROM T_LogMessdaten where KanalID =" + messkanal.ID + " and Wert = 0", out _, 0);
 				Global.WaitCursor = false;
-				RenewVisibleScreen(1500, resort: true);
+				RenewVisibleScreen(1500, forceGraphRedraw: true);
 			}
 		}
 
@@ -569,7 +569,7 @@ namespace Seldarel.AlnoNex
 			var projekt = (Class_Projekt)(object)treeView_Main.SelectedNode;
 			// Nothing is deleted unless the password check passes and a full backup succeeds
 			// first.
-			if (!Global.CheckPassword(language.Form_LogIt_Projektmesswerte_löschen, language.Form_LogIt_Projektmesswerte_löschen_password.Replace("<projekt>", projekt.Bezeichnung), language.Form_LogIt_Logdatenspeicher_löschen_abgelehnt) || !DbBackup(projekt, fullBackupRequested: true))
+			if (!Global.CheckPassword(language.Form_LogIt_Projektmesswerte_löschen, language.Form_LogIt_Projektmesswerte_löschen_password.Replace("<projekt>", projekt.Bezeichnung), language.Form_LogIt_Logdatenspeicher_löschen_abgelehnt) || !DbBackup(projekt, addTimeStamp: true))
 			{
 				return;
 			}
@@ -649,7 +649,7 @@ namespace Seldarel.AlnoNex
 				return;
 			}
 			var standort = (Class_Standort)(object)treeView_Main.SelectedNode;
-			if (InputBox.ShowPassword(language.Form_LogIt_Archiv_löschen, language.Form_LogIt_Archiv_löschen_warnung.Replace("<modul>", standort.FullSlashName), ref passwort, 50, null) != DialogResult.OK)
+			if (InputBox.ShowPassword(language.Form_LogIt_Archiv_löschen, language.Form_LogIt_Archiv_löschen_warnung.Replace("<fullpath>", standort.FullSlashName), ref passwort, 50, null) != DialogResult.OK)
 			{
 				return;
 			}
@@ -683,9 +683,9 @@ namespace Seldarel.AlnoNex
 				return;
 			}
 			modul.DeleteArchiv();
-			RenewVisibleScreen(500, resort: false);
+			RenewVisibleScreen(500, forceGraphRedraw: false);
 			Global.WaitCursor = false;
-			UpdateÜbersicht(modul, resort: true);
+			UpdateÜbersicht(modul, sort: true);
 		}
 	}
 }

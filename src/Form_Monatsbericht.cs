@@ -1466,11 +1466,11 @@ namespace Seldarel.AlnoNex
 			float CarpetPlot_yPos = 40;
 			Seldarel.AlnoNex.Class_Carpet carpet = new Class_Carpet(panel_Carpet);
 			int defaultSharpen = 0;
-			if (!Global.registryGetOptionValue<int>(out defaultSharpen, Form_LogIt.RegKey.LAST_SELECTED_CARPET_SHARPEN))
+			if (!Global.registryGetOptionValue<int>(out defaultSharpen, Global.RegKey.LAST_SELECTED_CARPET_SHARPEN))
 				defaultSharpen = 0;
 
 			Class_Carpet.ScaleType st = Class_Carpet.ScaleType.LimitScale;
-			if (Global.registryGetOption(Form_LogIt.RegKey.LAST_SELECTED_CARPET_PLOT_TYPE) == "Anzeigenskala")
+			if (Global.registryGetOption(Global.RegKey.LAST_SELECTED_CARPET_PLOT_TYPE) == "Anzeigenskala")
 				st = Class_Carpet.ScaleType.DisplayScale;
 
 			foreach (Class_Messkanal k in mkl)

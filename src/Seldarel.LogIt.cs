@@ -17,7 +17,6 @@ namespace Seldarel.AlnoNex {
     using ADOX;
     using System.Security.Permissions;
     using ADODB;
-    using MailPlusLibrary;
     using Seldarel.AlnoNex.Properties;
     using System.Runtime.CompilerServices;
     public partial class Form_LogIt : Form {
