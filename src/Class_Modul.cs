@@ -713,7 +713,7 @@ namespace Seldarel.AlnoNex
 					break;
 				case MODULTYP.SENSORAKTORMODUL:
 					Class_Sensoraktormodul SAM = (Class_Sensoraktormodul)modul;
-					SAM.SetParameter(Class_Sensoraktormodul.Parameter.All);
+					SAM.SetParameter(Class_Sensoraktormodul.Parameter.All, true);
 					SAM.SetParameter(Class_Sensoraktormodul.Parameter.CoolingOff, SAM.CoolingOff != 0);
 					SAM.SetParameter(Class_Sensoraktormodul.Parameter.CoolingOffMax, true);
 					SAM.SetParameter(Class_Sensoraktormodul.Parameter.CoolingOn, SAM.CoolingOn != 0);

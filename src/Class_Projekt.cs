@@ -224,7 +224,7 @@ namespace Seldarel.AlnoNex
                     Global.Debug("Berechne virtuelle Kanäle für Upperhouse", Global.DebugRegion.None);
                     foreach (var mk in mks)
                     {
-                        mk.Modul.CalculateVirtuals(mk);
+                        mk.Modul.CalculateVirtuals(mk, true);
                         Thread.Sleep(50);
                     }
                     Global.Debug("Berechnung der virtuellen Kanäle für Upperhouse abgeschlossen", Global.DebugRegion.None);

@@ -139,7 +139,7 @@ namespace Seldarel.AlnoNex
             Skalierung = frm.Faktor;
             Einheit = frm.Einheit;
             UpdateDB(new string[] { "Skalierung", "Einheit" }, new object[] { Skalierung, Einheit });
-            if (frm.checkBox_doSendWert.Checked && InputBox.ShowPassword(language.Form_LogIt_Zählerwert_Setzen, language.Form_LogIt_Funktion_passwortgeschützt, ref password) != DialogResult.OK)
+            if (frm.checkBox_doSendWert.Checked && InputBox.ShowPassword(language.Form_LogIt_Zählerwert_Setzen, language.Form_LogIt_Funktion_passwortgeschützt, ref password, 50) != DialogResult.OK)
                 return;
             if (frm.checkBox_doSendWert.Checked && password != Global.RegistryGetOption("Password"))
             {

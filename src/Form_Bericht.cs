@@ -90,7 +90,7 @@ namespace Seldarel.AlnoNex
             this.serienBerichte = serienBerichte;
             foreach (Class_Messkanal.KANALTYP typ in Enum.GetValues(typeof(Class_Messkanal.KANALTYP)))
             {
-                if (typ == Class_Messkanal.KANALTYP.KANALTYP_UNDEFINIERT)
+                if (typ == Class_Messkanal.KANALTYP.UNKNOWN)
                     continue;
                 var chkbx = new CheckBox()
                 {
@@ -204,14 +204,14 @@ namespace Seldarel.AlnoNex
             {
                 List<Class_Messkanal.KANALTYP> chs = new List<Class_Messkanal.KANALTYP>();
                 foreach (Class_Messkanal.KANALTYP typ in Enum.GetValues(typeof(Class_Messkanal.KANALTYP)))
-                    if ((typ != Class_Messkanal.KANALTYP.KANALTYP_UNDEFINIERT) && ((CheckBox)groupBox_Messkanäle.Controls["CheckBox_Messkanaltyp" + typ.ToString()]).Checked)
+                    if ((typ != Class_Messkanal.KANALTYP.UNKNOWN) && ((CheckBox)groupBox_Messkanäle.Controls["CheckBox_Messkanaltyp" + typ.ToString()]).Checked)
                         chs.Add(typ);
                 return chs;
             }
             set
             {
                 foreach (Class_Messkanal.KANALTYP typ in Enum.GetValues(typeof(Class_Messkanal.KANALTYP)))
-                    if (typ != Class_Messkanal.KANALTYP.KANALTYP_UNDEFINIERT)
+                    if (typ != Class_Messkanal.KANALTYP.UNKNOWN)
                         ((CheckBox)groupBox_Messkanäle.Controls["CheckBox_Messkanaltyp" + typ.ToString()]).Checked = value.Contains(typ);
             }
         }
@@ -406,11 +406,11 @@ namespace Seldarel.AlnoNex
             // comboBox_time indices must match the numeric values of Report.TimeSelect, because
             // the index is compared with them here and cast to them for the report. Index 0
             // selects the user time slots.
-            label_Zeitraster.Enabled = comboBox_Zeitraster.Enabled = (comboBox_time.SelectedIndex == (int)Report.TimeSelect.Stunde) || (comboBox_time.SelectedIndex == (int)Report.TimeSelect.Minute);
+            label_Zeitraster.Enabled = comboBox_Zeitraster.Enabled = (comboBox_time.SelectedIndex == (int)Report.TimeSelect.Stündlich) || (comboBox_time.SelectedIndex == (int)Report.TimeSelect.Alle_30_Minuten);
             if (comboBox_Zeitraster.Enabled)
                 if (comboBox_Zeitraster.SelectedIndex < 0)
                     comboBox_Zeitraster.SelectedIndex = 0;
-            checkBox_CarpetPlot.Enabled = (comboBox_time.SelectedIndex == (int)Report.TimeSelect.Stunde);
+            checkBox_CarpetPlot.Enabled = (comboBox_time.SelectedIndex == (int)Report.TimeSelect.Stündlich);
             if (!checkBox_CarpetPlot.Enabled)
                 checkBox_CarpetPlot.Checked = false;
             // The Excel channel list is only offered together with the time grid and is unticked
@@ -777,7 +777,7 @@ namespace Seldarel.AlnoNex
         {
             foreach (Class_Messkanal.KANALTYP channelTyp in Enum.GetValues(typeof(Class_Messkanal.KANALTYP)))
             {
-                if (Class_Messkanal.KANALTYP.KANALTYP_UNDEFINIERT != channelTyp)
+                if (Class_Messkanal.KANALTYP.UNKNOWN != channelTyp)
                     ((CheckBox)groupBox_Messkanäle.Controls["CheckBox_Messkanaltyp" + channelTyp.ToString()]).Visible = !checkBox_ExcelChannelDef.Checked;
             }
             toolStripStatusLabel_Kanaldef.Visible = checkBox_ExcelChannelDef.Checked;

@@ -321,7 +321,7 @@ namespace Seldarel.AlnoNex
             InitializeComponent();
             m_Node = Node;
             foreach (Class_Messkanal.KANALTYP kt in Enum.GetValues(typeof(Class_Messkanal.KANALTYP)))
-                if (kt != Class_Messkanal.KANALTYP.UNDEFINIERT)
+                if (kt != Class_Messkanal.KANALTYP.UNKNOWN)
                 {
                     // One checkbox per channel type, except UNDEFINIERT. The enum value sets the
                     // row, so the values must be small and consecutive.
@@ -408,7 +408,7 @@ namespace Seldarel.AlnoNex
             {
                 List<Class_Messkanal.KANALTYP> kal = new List<Class_Messkanal.KANALTYP>();
                 foreach (Class_Messkanal.KANALTYP kt in Enum.GetValues(typeof(Class_Messkanal.KANALTYP)))
-                    if (kt != Class_Messkanal.KANALTYP.UNDEFINIERT)
+                    if (kt != Class_Messkanal.KANALTYP.UNKNOWN)
                         if (((CheckBox)groupBox_Messkanäle.Controls["CheckBox_Messkanaltyp" + kt]).Checked)
                             kal.Add(kt);
                 return kal;
@@ -2617,7 +2617,7 @@ namespace Seldarel.AlnoNex
 		private void checkBox_ExcelChannelDef_CheckedChanged(object sender, EventArgs e)
 		{
 			foreach (Class_Messkanal.KANALTYP kt in Enum.GetValues(typeof(Class_Messkanal.KANALTYP)))
-				if (kt != Class_Messkanal.KANALTYP.UNDEFINIERT)
+				if (kt != Class_Messkanal.KANALTYP.UNKNOWN)
 					((CheckBox)groupBox_Messkanäle.Controls["CheckBox_Messkanaltyp" + kt]).Visible = !checkBox_ExcelChannelDef.Checked;
 			toolStripStatusLabel_Kanaldef.Visible = checkBox_ExcelChannelDef.Checked;
 			if(!preventSave) DB.dbSetOption(m_Project.Bezeichnung, "LastMonthReport_checkBox_ExcelChannelDef", checkBox_ExcelChannelDef.Checked.ToString());

@@ -39,7 +39,7 @@ namespace Seldarel.AlnoNex
             if (p.ProcessName == current.ProcessName) return true;
             // Unter Mono heißen alle Mono-Prozesse "mono-sgen": dort entscheidet die Kommandozeile.
             string cmdline = "/proc/" + p.Id + "/cmdline";
-            return File.Exists(cmdline) && File.ReadAllText(cmdline).Contains(Path.GetFileName(Application.ExecutablePath));
+            return p.ProcessName.StartsWith("mono") && File.Exists(cmdline) && File.ReadAllText(cmdline).Contains(Path.GetFileName(Application.ExecutablePath));
         }
     }
 }

@@ -67,7 +67,7 @@ namespace Seldarel.AlnoNex
             {
                 this.reportNode = Form_Report.ReportNode;
                 this.reportType = Form_Report.radioButton_Zeitfenster.Checked ?
-                   Report.ReportType.ZeitfensterBericht : Report.ReportType.JahresBericht;
+                   Report.ReportType.TimeFrame : Report.ReportType.Annual;
 
                 this.intervall = Form_Report.radioButton_RepeatWeekly.Checked ? Intervall.Weekly :
                     (Form_Report.radioButton_RepeatMonthly.Checked ? Intervall.Monthly : Intervall.Yearly);
@@ -256,7 +256,7 @@ namespace Seldarel.AlnoNex
             private Form_Bericht NewReportForm()
             {
                 Form_Bericht Form_Report = new Form_Bericht(reportNode, null);
-                if (this.reportType == Report.ReportType.ZeitfensterBericht)
+                if (this.reportType == Report.ReportType.TimeFrame)
                     Form_Report.radioButton_Zeitfenster.Checked = true;
                 else
                     Form_Report.radioButton_Jahresbericht.Checked = true;
