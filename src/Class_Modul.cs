@@ -1998,9 +1998,9 @@ namespace Seldarel.AlnoNex
 			{
 				foreach (DataGridViewRow row in Main.dataGridView_meldungen.Rows)
 				{
-					// Column 10 holds the acknowledgement state and column 4 the formatted serial
+					// Column 11 holds the acknowledgement state and column 4 the formatted serial
 					// of the message row.
-					if ((row.Cells[10].Value.ToString() == language.Form_LogIt_Meldungen_nicht_quittiert)
+					if ((row.Cells[11].Value.ToString() == language.Form_LogIt_Meldungen_nicht_quittiert)
 						&& (row.Cells[4].Value.ToString() == SeriennummerToString()))
 					{
 						if (!duplicatedMessagesAccepted)

@@ -44,7 +44,7 @@ namespace Seldarel.AlnoNex
                 "[Kanaltyp] LONG DEFAULT 0", "[Einheit] LONG DEFAULT 0", "[Wertebildung] LONG DEFAULT 0", "[Bezeichnung] TEXT(255)", "[Wert] DOUBLE",
                 "[Zeitstempel] DATETIME", "[ReduktionsIntervall] LONG DEFAULT 0", "[DateDatenreduziert] DATETIME", "[Aktiv] YESNO DEFAULT 0",
                 "[Skalierung] DOUBLE", "[Offset] DOUBLE", "[GraphBaseline] DOUBLE", "[GraphInterval] DOUBLE", "[GraphMin] DOUBLE", "[GraphMax] DOUBLE",
-                "[GraphTextOff] TEXT(255)", "[GraphTextOn] TEXT(255)", "[BezugskanalID] LONG DEFAULT 0", "[Parameter] MEMO", "[AssignedWeekTimePlan] MEMO" },
+                "[GraphTextOff] TEXT(255)", "[GraphTextOn] TEXT(255)", "[BezugskanalID] LONG DEFAULT -1", "[Parameter] MEMO", "[AssignedWeekTimePlan] MEMO" },
             new[] { "T_LogMessdaten", "[ID] COUNTER PRIMARY KEY", "[KanalID] LONG", "[Zeitstempel] DATETIME", "[Wert] DOUBLE", "[HashString] TEXT(255)",
                 "[Bemerkung] MEMO", "[Paketfolgenummer] LONG", "[Signalstärke] LONG", "[Quittiert] TEXT(255)" },
             new[] { "T_Meldungen", "[ID] COUNTER PRIMARY KEY", "[Seriennummer] LONG", "[Bezeichnung] TEXT(255)", "[Standort] TEXT(255)",

@@ -713,8 +713,9 @@ namespace Seldarel.AlnoNex
 
             mp.CopyTo(m);
 
-            // Modules that still have the initial serial are saved as not placed.
-            m.Platziert = !m.IsInitialSerial;
+            // Modules that still have the initial serial are saved as not placed; one that DoModulNeu
+            // left unplaced (placed elsewhere) stays so.
+            m.Platziert = m.Platziert && !m.IsInitialSerial;
             m.SaveAll(null, null);
             UpdateÜbersicht(m, true);
 

@@ -574,7 +574,7 @@ namespace Seldarel.AlnoNex
                     MessageBox.Show(m2.Form_LogIt_n_Referenzen.Replace("<ref>", RecordsAffected.ToString()), m2.Form_LogIt_Inkonsistente_Daten, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
 
-                if (row.Cells[10].Value.ToString() == m2.Form_LogIt_Meldungen_nicht_quittiert)
+                if (row.Cells[11].Value.ToString() == m2.Form_LogIt_Meldungen_nicht_quittiert)
                 {
                     notReceiptedAlarms--;
                 }

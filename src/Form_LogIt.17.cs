@@ -443,13 +443,13 @@ namespace Seldarel.AlnoNex
             string actionDescribe = language.DbMoveModule.Replace("<modul>", Ursprungsmodul.FullSlashName).Replace("<standort>", ZielStandort.FullSlashName);
             actionList.Add(actionDescribe);
             bool unquitAlarme = false;
-            // Columns 10 and 4 are the acknowledgement text and the serial number as filled in
+            // Columns 11 and 4 are the acknowledgement text and the serial number as filled in
             // FillProjektmeldungen; one unacknowledged alarm of this module is enough to ask once.
             if (Ursprungsmodul.Platziert)
             {
                 foreach (DataGridViewRow meldung in dataGridView_meldungen.Rows)
                 {
-                    if (meldung.Cells[10].Value.ToString() == language.Form_LogIt_Meldungen_nicht_quittiert && meldung.Cells[4].Value.ToString() == Class_Modul.SeriennummerToString(Ursprungsmodul.Seriennummer) && !unquitAlarme)
+                    if (meldung.Cells[11].Value.ToString() == language.Form_LogIt_Meldungen_nicht_quittiert && meldung.Cells[4].Value.ToString() == Class_Modul.SeriennummerToString(Ursprungsmodul.Seriennummer) && !unquitAlarme)
                     {
 
                         // Messages are allowed while the dialog is shown, then suppressed again

@@ -149,6 +149,9 @@ namespace Seldarel.AlnoNex
 
             dataGridView_Tabellenansicht.DataSource = new BindingSource(Tabellenansicht, null);
             Class_Tabelle_Row.SetColumns(dataGridView_Tabellenansicht, null, manupulationsprüfungToolStripMenuItem.Checked);
+            // Mono binds the grid again when it is first shown and names the columns after the
+            // row's properties; the names the table code looks up are set again then.
+            dataGridView_Tabellenansicht.DataBindingComplete += (s, ev) => Class_Tabelle_Row.SetColumns(dataGridView_Tabellenansicht, showMesskanal, manupulationsprüfungToolStripMenuItem.Checked);
 
             foreach (DataGridViewColumn Col in dataGridView_TTRE.Columns)
                 Col.ToolTipText = language.RuR_TooltipText;

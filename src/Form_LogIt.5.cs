@@ -312,9 +312,9 @@ namespace Seldarel.AlnoNex
             {
                 if (this.dataGridView_meldungen.Rows[index].Cells["Column_Meldung_Projekt"].Value.ToString() == Projekt.Bezeichnung)
                 {
-                    // Acknowledgement state is read from column index 10; this must stay the
+                    // Acknowledgement state is read from column index 11 (Column_Meldung_Quittiert); this must stay the
                     // column that holds the not acknowledged text.
-                    if (this.dataGridView_meldungen.Rows[index].Cells[10].Value.ToString() == language.Form_LogIt_Meldungen_nicht_quittiert)
+                    if (this.dataGridView_meldungen.Rows[index].Cells[11].Value.ToString() == language.Form_LogIt_Meldungen_nicht_quittiert)
                     {
                         this.notReceiptedAlarms--;
                     }

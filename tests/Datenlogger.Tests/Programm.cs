@@ -1,0 +1,190 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using Seldarel.AlnoNex;
+using Xunit;
+
+// The program keeps its state in statics (Global, DB.Path): one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Datenlogger.Tests
+{
+    /// <summary>
+    /// The program started as Program.Main starts it (Form_LogIt shown, its start timer run), on one
+    /// UI thread for the whole run, with DB_PATH on a temporary folder. The registry is Mono's
+    /// file store moved to a temporary folder, so the user's settings are never touched.
+    /// </summary>
+    public class Programm : IDisposable
+    {
+        static readonly BlockingCollection<Action> auftraege = new BlockingCollection<Action>();
+
+        static Programm()
+        {
+            string registry = Path.Combine(Path.GetTempPath(), "Datenlogger.Tests.registry");
+            if (Directory.Exists(registry)) Directory.Delete(registry, true);
+            FieldInfo store = typeof(object).Assembly.GetType("Microsoft.Win32.KeyHandler")?.GetField("user_store", BindingFlags.Static | BindingFlags.NonPublic)
+                ?? throw new PlatformNotSupportedException("The tests run under Mono, whose registry store they move.");
+            store.SetValue(null, registry);
+
+            var ui = new Thread(() =>
+            {
+                Application.EnableVisualStyles();
+                Application.SetCompatibleTextRenderingDefault(false);
+                foreach (Action a in auftraege.GetConsumingEnumerable()) a();
+            }) { IsBackground = true, Name = "UI" };
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+        }
+
+        /// <summary>Runs the action on the UI thread and hands back its exception.</summary>
+        public static void Ui(Action action)
+        {
+            Exception fehler = null;
+            using (var fertig = new ManualResetEventSlim())
+            {
+                auftraege.Add(() => { try { action(); } catch (Exception ex) { fehler = ex; } finally { fertig.Set(); } });
+                fertig.Wait();
+            }
+            if (fehler != null) ExceptionDispatchInfo.Capture(fehler).Throw();
+        }
+
+        /// <summary>Pumps the UI thread's messages until the condition holds.</summary>
+        public static void Warte(Func<bool> bedingung, int sekunden = 30)
+        {
+            DateTime ende = DateTime.Now.AddSeconds(sekunden);
+            while (!bedingung())
+            {
+                if (DateTime.Now > ende) throw new TimeoutException("Bedingung nicht erfüllt");
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
+        public static T Feld<T>(object o, string name)
+            => (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+
+        public static void Klick(Form_LogIt form, string menueeintrag) => Feld<ToolStripItem>(form, menueeintrag).PerformClick();
+
+        public readonly string Ordner = Path.Combine(Path.GetTempPath(), "Datenlogger.Tests." + Guid.NewGuid().ToString("N"));
+        public Form_LogIt Fenster;
+        /// <summary>Dialogs nobody answered (or that stayed open after the answer); they were closed.</summary>
+        public readonly List<string> UnerwarteteDialoge = new List<string>();
+        readonly Queue<Action<Form>> antworten = new Queue<Action<Form>>();
+        System.Windows.Forms.Timer dialogwaechter;
+
+        public Programm()
+        {
+            Directory.CreateDirectory(Ordner);
+            Registry.CurrentUser.DeleteSubKeyTree(@"Software\AlnoNex", false);
+        }
+
+        /// <summary>The next modal dialog gets this answer.</summary>
+        public void Antworte(Action<Form> antwort) => antworten.Enqueue(antwort);
+
+        /// <summary>Fills the named controls and presses the dialog's accept button.</summary>
+        public static void Eingeben(Form dialog, params string[] nameUndText)
+        {
+            for (int i = 0; i < nameUndText.Length; i += 2)
+                dialog.Controls.Find(nameUndText[i], true).Single().Text = nameUndText[i + 1];
+            ((Button)dialog.AcceptButton).PerformClick();
+        }
+
+        public void Starten(bool master)
+        {
+            Global.RegistrySetOption("DB_PATH", Ordner);
+            Global.RegistrySetOption("Master", master.ToString());
+            Ui(() =>
+            {
+                dialogwaechter = new System.Windows.Forms.Timer { Interval = 50 };
+                var beantwortet = new Dictionary<Form, DateTime>();
+                dialogwaechter.Tick += (s, e) =>
+                {
+                    foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
+                    {
+                        if (!beantwortet.ContainsKey(dialog) && antworten.Count > 0)
+                        {
+                            beantwortet[dialog] = DateTime.Now;
+                            antworten.Dequeue()(dialog);
+                        }
+                        else if (!beantwortet.TryGetValue(dialog, out DateTime seit) || DateTime.Now > seit.AddSeconds(10))
+                        {
+                            UnerwarteteDialoge.Add(dialog.GetType().Name + ": " + dialog.Text);
+                            beantwortet[dialog] = DateTime.MaxValue.AddDays(-1);
+                            dialog.Close();
+                        }
+                    }
+                };
+                dialogwaechter.Start();
+                Fenster = new Form_LogIt();
+                Fenster.Show();
+                Warte(() => Fenster.treeView_Main.Nodes.Count > 0);
+            });
+        }
+
+        public Class_Projekt Projekt(string name)
+            => Fenster.treeView_Main.Nodes.Cast<TreeNode>().OfType<Class_Projekt>().SingleOrDefault(n => n.Text == name);
+
+        object Aufruf(string methode, params object[] argumente)
+            => typeof(Form_LogIt).GetMethod(methode, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Fenster, argumente);
+
+        /// <summary>Project, site and placed module as the menus make them (DoProjektNeu, StandortNeu, DoModulNeu).</summary>
+        public Class_Projekt NeuesProjekt(string name) { Aufruf("DoProjektNeu", name); return Projekt(name); }
+
+        public Class_Standort NeuerStandort(Class_Projekt projekt, string name = "Standort")
+        {
+            Assert.True(Class_Standort.StandortNeu(Fenster, projekt, ref name));
+            return projekt.Nodes.Cast<Class_Standort>().Single(s => s.Text == name);
+        }
+
+        public Class_Modul NeuesModul(Class_Standort standort, uint seriennummer, string name = "Modul")
+            => (Class_Modul)Aufruf("DoModulNeu", name, seriennummer, false, true, null, true, null, "", standort, (ushort)18);
+
+        /// <summary>These fields of the rows of "T_X where ..." in the project's file, read on a connection of their own.</summary>
+        public static List<Dictionary<string, object>> Zeilen(string projekt, string quelle, params string[] felder)
+        {
+            var zeilen = new List<Dictionary<string, object>>();
+            var cn = new ADODB.ConnectionClass();
+            Assert.True(DB.DbOpen(cn, projekt));
+            var rs = new ADODB.RecordsetClass();
+            Assert.True(DB.RsOpen(cn, rs, quelle));
+            for (; rs.RecordCount > 0 && !rs.EOF; rs.MoveNext())
+                zeilen.Add(felder.ToDictionary(f => f, f => rs.Fields[f].Value));
+            rs.Close();
+            cn.Close();
+            return zeilen;
+        }
+
+        /// <summary>An answer to an InputBox.</summary>
+        public static Action<Form> Texteingabe(string text)
+            => d => { d.Controls.OfType<TextBox>().Single().Text = text; ((Button)d.AcceptButton).PerformClick(); };
+
+        /// <summary>An answer to a message box: its text is kept, OK pressed.</summary>
+        public static Action<Form> Ok(List<string> texte)
+            => d => { texte.Add(Feld<string>(d, "msgbox_text")); ((Button)d.AcceptButton).PerformClick(); };
+
+        public void Beenden()
+        {
+            if (Fenster == null) return;
+            Ui(() =>
+            {
+                Fenster.Close();
+                Fenster.Dispose();
+                dialogwaechter.Dispose();
+            });
+            Fenster = null;
+        }
+
+        public void Dispose()
+        {
+            Beenden();
+            try { Directory.Delete(Ordner, true); } catch (IOException) { }
+        }
+    }
+}
