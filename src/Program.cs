@@ -26,12 +26,13 @@ namespace Seldarel.AlnoNex
                 return;
             }
 
+            Application.Run(new Form_LogIt());
+
             // Global.Restart wird vor Global.EndApplication() gesetzt, damit das Programm neu startet.
-            do
-            {
-                Global.Restart = Global.RestartForm.None;
-                Application.Run(new Form_LogIt());
-            } while (Global.Restart != Global.RestartForm.None);
+            if (Global.Restart != Global.RestartForm.None) Application.Restart();
+            // Die Hintergrund-Threads (Statistik, Berichte) warten bis zu zwei Minuten: der Prozess
+            // endet mit dem Fenster, damit ein Neustart keine laufende Kopie mehr vorfindet.
+            Environment.Exit(0);
         }
 
         static bool GleichesProgramm(Process p, Process current)
