@@ -391,11 +391,7 @@ namespace Seldarel.AlnoNex
                 return;
             }
             foreach (var log in Tageslogs(namen).Where(l => alle || l.Value < s.LVRPollDoneDate.Date))
-                try
-                {
-                    using (FtpAnfrage(basis + log.Key, WebRequestMethods.Ftp.DeleteFile, o.FtpUser, o.FtpPassword).GetResponse()) { }
-                }
-                catch (Exception ex) { Global.Debug("LVR DELE " + log.Key + ": " + ex.Message, Global.DebugRegion.None); }
+                s.TTR.FtpDelete(basis + log.Key, o.FtpUser, o.FtpPassword);
         }
 
         #endregion

@@ -63,9 +63,6 @@ namespace Seldarel.AlnoNex
         }
 
         public event MessageReceivedEventHandler MessageReceived;
-        public event EventHandler<DebugPrint_EventArgs> DebugPrint;
-        /// <summary>Der offene Port ist weggefallen (Konfigurator ausgesteckt).</summary>
-        public event TTPEventHandler TTPRemoved;
 
         private SerialPort port;
         private string portName = "";
@@ -73,10 +70,6 @@ namespace Seldarel.AlnoNex
         private readonly object sendeLock = new object();
         private readonly BlockingCollection<string> antworten = new BlockingCollection<string>();
         private readonly Dictionary<uint, KeyValuePair<ushort, bool>> tcbAnforderungen = new Dictionary<uint, KeyValuePair<ushort, bool>>();
-
-        public Class_TTP()
-        {
-        }
 
         public string PortName { get { return portName; } }
 
@@ -172,7 +165,6 @@ namespace Seldarel.AlnoNex
                 if (schliessen || port != sp) return;
                 Global.Debug(language.Class_TTP_ausgesteckt + " (" + portName + "): " + ex.Message, Global.DebugRegion.None);
                 PortClose();
-                TTPRemoved?.Invoke(this, new TTP_EventArgs(portName));
             }
         }
 
@@ -182,7 +174,6 @@ namespace Seldarel.AlnoNex
             {
                 string[] f = text.Split(',');
                 byte[] daten = Hex2Bytes(f[2]);
-                Print("TTP < TEL " + text);
                 if (daten.Length >= 7 && (daten[0] == (byte)PTYPE.ecFUBL || daten[0] == (byte)PTYPE.ecFUINI))
                     lock (tcbAnforderungen)
                     {
@@ -203,11 +194,6 @@ namespace Seldarel.AlnoNex
             return Enumerable.Range(0, hex.Length / 2).Select(i => Convert.ToByte(hex.Substring(2 * i, 2), 16)).ToArray();
         }
 
-        private void Print(string text)
-        {
-            DebugPrint?.Invoke(this, new DebugPrint_EventArgs(text));
-        }
-
         /// <summary>Sendet eine Befehlszeile und liefert den Rest der Antwortzeile nach dem Befehlswort, null bei Fehler.</summary>
         private string Anfrage(string befehl, double timeoutSekunden = 1)
         {
@@ -222,18 +208,13 @@ namespace Seldarel.AlnoNex
                     Global.Debug("TTP " + befehl + ": " + ex.Message, Global.DebugRegion.None);
                     return null;
                 }
-                Print("TTP > " + befehl);
                 string wort = befehl.Split(' ')[0];
                 DateTime ende = DateTime.Now.AddSeconds(timeoutSekunden);
                 while (true)
                 {
                     int rest = (int)(ende - DateTime.Now).TotalMilliseconds;
                     if (rest <= 0 || !antworten.TryTake(out string antwort, rest))
-                    {
-                        Print("TTP < timeout");
                         return null;
-                    }
-                    Print("TTP < " + antwort);
                     if (antwort == wort || antwort.StartsWith(wort + " "))
                     {
                         antwort = antwort.Substring(wort.Length).Trim();

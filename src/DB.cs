@@ -165,14 +165,13 @@ namespace Seldarel.AlnoNex
             }
         }
 
-        /// <summary>Opens rs on "T_X [where ...] [order by ...]" (or a full SELECT) with a static cursor.</summary>
+        /// <summary>Opens rs on "T_X [where ...] [order by ...]" with a static cursor.</summary>
         public static bool RsOpen(Connection cn, Recordset rs, string source)
         {
             try
             {
                 if (rs.State != (int)ObjectStateEnum.adStateClosed) rs.Close();
-                string sql = source.TrimStart().StartsWith("SELECT ", StringComparison.OrdinalIgnoreCase) ? source : "SELECT * FROM " + source;
-                rs.Open(sql, cn, CursorTypeEnum.adOpenStatic, LockTypeEnum.adLockPessimistic, -1);
+                rs.Open("SELECT * FROM " + source, cn, CursorTypeEnum.adOpenStatic, LockTypeEnum.adLockPessimistic, -1);
                 return true;
             }
             catch (Exception ex)

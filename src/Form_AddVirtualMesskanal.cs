@@ -103,7 +103,7 @@ namespace Seldarel.AlnoNex
                     if (felder.Length > 10) neu.alarmList.FromSSV(felder.Skip(10).ToArray());
                 }
                 if (radioButton_startdatum_jetzt.Checked) neu.CalculatedTime = DateTime.UtcNow;
-                if (tiefpass && ReferenceChannel != null) neu.GetLowPassParameter(ReferenceChannel);
+                if (tiefpass) neu.GetLowPassParameter(ReferenceChannel);
                 host.Modul.AddAndSaveNewMesskanal(neu);
                 if (!radioButton_startdatum_jetzt.Checked) neu.Calculate(checkAlarm);
             }

@@ -14,9 +14,7 @@ namespace Seldarel.AlnoNex
         {
             public uint Seriennummer;
             public int IstRepeaternummer;
-            public int SollRepeaternummer;
             public string Firmware;
-            public DateTime Zeitstempel;
         }
 
         private readonly Dictionary<uint, Repeater> repeaterListe = new Dictionary<uint, Repeater>();
@@ -36,9 +34,7 @@ namespace Seldarel.AlnoNex
                 listView_Repeater.Items.Add(new ListViewItem(new string[5]) { Tag = repeater });
             }
             repeater.IstRepeaternummer = istNummer;
-            repeater.SollRepeaternummer = sollNummer;
             repeater.Firmware = firmware;
-            repeater.Zeitstempel = DateTime.Now;
             foreach (ListViewItem item in listView_Repeater.Items)
             {
                 if (item.Tag != repeater) continue;
@@ -46,7 +42,7 @@ namespace Seldarel.AlnoNex
                 item.SubItems[1].Text = istNummer.ToString();
                 item.SubItems[2].Text = sollNummer.ToString();
                 item.SubItems[3].Text = firmware;
-                item.SubItems[4].Text = repeater.Zeitstempel.ToString("G");
+                item.SubItems[4].Text = DateTime.Now.ToString("G");
             }
         }
 

@@ -156,7 +156,7 @@ namespace Seldarel.AlnoNex
         /// <summary>Oldest time stamp (UTC) to load, DateTime.MinValue when boost mode is off.</summary>
         public static DateTime BoostModeDate => BoostModeIndex == 0 ? DateTime.MinValue : DateTime.UtcNow.AddDays(-BoostModeTage[BoostModeIndex]);
 
-        public static bool DirectLabelPrint => InstallToolMode && RegistryGetOption(RegKey.LAST_SELECTED_DIRECT_LABELPRINT) == true.ToString();
+        public static bool DirectLabelPrint => RegistryGetOption(RegKey.LAST_SELECTED_DIRECT_LABELPRINT) == true.ToString();
 
         /// <summary>Today's date in UTC: archive send times (UTC minutes) are added to it and shown in local time.</summary>
         public static DateTime UtcDateInDaylightSavingTime => DateTime.UtcNow.Date;
@@ -313,8 +313,6 @@ namespace Seldarel.AlnoNex
         #endregion
 
         #region Debug
-        static readonly Dictionary<TextBox, StringBuilder> wartendeAusgabe = new Dictionary<TextBox, StringBuilder>();
-
         public static void Debug(string msg, DebugRegion region = DebugRegion.None) => Debug(DebugMode.Debug, msg, region);
 
         public static void Debug(Exception ex, DebugRegion region = DebugRegion.None)
@@ -323,8 +321,7 @@ namespace Seldarel.AlnoNex
         /// <summary>
         /// Debug/Native: a line in the trace (file in debug mode) and the debug box. TTR modes: text
         /// in the receiver console box (telegram output only when TTRTelegramOutput), recorded with
-        /// time stamp in TTRFilePathName while TTR_Mitschnitt. With scrollToEnd false the text is
-        /// held back until the next scrolling output.
+        /// time stamp in TTRFilePathName while TTR_Mitschnitt.
         /// </summary>
         public static void Debug(DebugMode mode, string msg, DebugRegion region = DebugRegion.None, bool scrollToEnd = true)
         {
@@ -374,14 +371,10 @@ namespace Seldarel.AlnoNex
                 try { box.BeginInvoke(new Action(() => Ausgabe(box, text, scroll, clear))); } catch (InvalidOperationException) { }
                 return;
             }
-            if (!wartendeAusgabe.TryGetValue(box, out StringBuilder wartend))
-                wartendeAusgabe[box] = wartend = new StringBuilder();
-            if (clear) { box.Clear(); wartend.Clear(); }
-            wartend.Append(text);
-            if (!scroll && wartend.Length < 100000) return;
+            if (clear) box.Clear();
             if (box.TextLength > 200000) box.Text = box.Text.Substring(box.TextLength - 100000);
-            box.AppendText(wartend.ToString());
-            wartend.Clear();
+            box.AppendText(text);
+            if (!scroll) return;
             box.SelectionStart = box.TextLength;
             box.ScrollToCaret();
         }
@@ -656,15 +649,15 @@ namespace Seldarel.AlnoNex
         public static int ToBCD(int value) => (value % 100 / 10) << 4 | value % 10;
 
         /// <summary>
-        /// Module time stamp (UTC) from two words: the date word packed as in the module's log
-        /// memory (year-2000)*512 + month*32 + day, the time word hour*2048 + minute*32 + second/2.
+        /// Module time stamp (UTC) from two words packed as the module's clock (Class_Modul, RTC):
+        /// the date word (year-2000)*512 + month*32 + day, the time word minutes since midnight.
         /// </summary>
         public static bool DWort2Zeitstempel(ushort datum, ushort zeit, out DateTime zeitstempel)
         {
             zeitstempel = DateTime.MinValue;
             try
             {
-                zeitstempel = new DateTime(2000 + datum / 512, datum % 512 / 32, datum % 32, zeit >> 11, (zeit >> 5) & 63, (zeit & 31) * 2, DateTimeKind.Utc);
+                zeitstempel = new DateTime(2000 + datum / 512, datum % 512 / 32, datum % 32, zeit / 60, zeit % 60, 0, DateTimeKind.Utc);
                 return true;
             }
             catch (ArgumentOutOfRangeException) { return false; }

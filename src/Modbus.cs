@@ -42,10 +42,7 @@ namespace Seldarel.AlnoNex
     {
         public enum FUNKT_CODE
         {
-            ModbusReadHoldingRegisters = 3,
-            ModbusReadInputRegisters = 4,
-            ModbusWriteSingleRegister = 6,
-            ModbusWriteMultipleRegisters = 16
+            ModbusReadHoldingRegisters = 3
         }
     }
 
