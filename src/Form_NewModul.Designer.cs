@@ -351,6 +351,7 @@ namespace Seldarel.AlnoNex
             this.dataGridView_Template.RowHeadersDefaultCellStyle = dataGridViewCellStyle13;
             this.dataGridView_Template.RowHeadersVisible = false;
             this.dataGridView_Template.RowHeadersWidthSizeMode = System.Windows.Forms.DataGridViewRowHeadersWidthSizeMode.DisableResizing;
+            this.dataGridView_Template.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
             this.dataGridView_Template.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.CellSelect;
             this.dataGridView_Template.ColumnHeadersHeightChanged += new System.EventHandler(this.DataGridView_Template_ColumnHeadersHeightChanged);
             this.dataGridView_Template.CellClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.DataGridView_Template_CellClick);

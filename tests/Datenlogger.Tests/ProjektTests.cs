@@ -77,6 +77,32 @@ namespace Datenlogger.Tests
         }
 
         [Fact]
+        public void Modul_mit_mehreren_Kanalzeilen_ueber_den_Dialog()
+        {
+            // Class 5: a sensor/actor module, five channel rows in the dialog's grid (status and
+            // counter modules need SUPPORTDIGCNT on the command line).
+            const uint seriennummer = 0x50000000 | 23456;
+            Class_Standort standort = null;
+            Ui(() => F.treeView_Main.SelectedNode = standort = p.NeuerStandort(p.NeuesProjekt("Kanalzeilen")));
+            p.Antworte(d =>
+            {
+                d.Controls.Find("maskedtextBox_Seriennummer", true).Single().Text = Class_Modul.SeriennummerToString(seriennummer, true);
+                // The grid is drawn with its rows before the user goes on.
+                DateTime gezeigt = DateTime.Now.AddSeconds(1);
+                Warte(() => DateTime.Now > gezeigt);
+                Eingeben(d, "textBox_Bezeichnung", "Heizung");
+            });
+            p.Antworte(d => ((Button)d.CancelButton).PerformClick());   // "GO drücken": no configurator at hand
+            Ui(() => Klick(F, "modulNeuToolStripMenuItem"));
+            Assert.Empty(p.UnerwarteteDialoge);
+
+            Class_Modul modul = null;
+            Ui(() => modul = (Class_Modul)standort.Nodes.Cast<TreeNode>().Single());
+            Assert.Equal(("Heizung", Class_Modul.MODULTYP.SENSORAKTORMODUL), (modul.Text, modul.Modultyp));
+            Assert.Equal(5, Zeilen("Kanalzeilen", "T_Messkanal where ModulID = " + modul.ID, "ID").Count);
+        }
+
+        [Fact]
         public void Modul_neu_mit_Seriennummer_die_schon_platziert_ist()
         {
             const uint woanders = 45678, unbekannt = 56789;
