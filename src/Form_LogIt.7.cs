@@ -278,6 +278,8 @@ namespace Seldarel.AlnoNex
 
 			Class_Standort standort = (Class_Standort)treeView_Main.SelectedNode;
 			List<Class_Standort> sites = standort.AssignedSites(false);
+			// The click toggles what the site holds (Mono does not check an item with a drop-down on click).
+			lVRToolStripMenuItem.Checked = standort.ReceiverTyp != Class_Standort.ReceiverType.DELTA;
 
 			// now reset all others
 			empfangsstationToolStripMenuItem.Checked = false;
@@ -341,6 +343,8 @@ namespace Seldarel.AlnoNex
 			Class_Standort standort = (Class_Standort)treeView_Main.SelectedNode;
 
 			List<Class_Standort> sites = standort.AssignedSites(false);
+			// The click toggles what the site holds (Mono does not check an item with a drop-down on click).
+			empfangsstationToolStripMenuItem.Checked = standort.ReceiverTyp != Class_Standort.ReceiverType.TTR;
 
 			Dictionary<String, Class_Standort> COM = new Dictionary<String, Class_Standort>();
 
@@ -409,6 +413,16 @@ namespace Seldarel.AlnoNex
 				// Polling is switched on only when the TTR is active, even if the menu item is
 				// checked.
 				standort.TTR.Poll = TTRLogdatenEchtzeitabfrageToolStripMenuItem.Checked && standort.TTR.Active; // if the TTR is not active the method Start/StopPoll will select and scan the right channel
+			}
+		}
+
+		private void LVRLogdatenEchtzeitabfrageToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			// Mono closes the menu before it toggles the clicked item, so closing would see the old state.
+			if (treeView_Main.SelectedNode is Class_Standort standort)
+			{
+				standort.Receiver.LVRPollIpTable = LVRLogdatenEchtzeitabfrageToolStripMenuItem.Checked;
+				standort.Receiver.Save();
 			}
 		}
 

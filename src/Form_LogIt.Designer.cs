@@ -742,6 +742,7 @@ namespace Seldarel.AlnoNex
             this.logdatenLöschenToolStripMenuItem.Click += this.LvrLogdatenLöschenToolStripMenuItem_Click;
             this.erzeugeTestMailsToolStripMenuItem.CheckedChanged += this.ErzeugeTestMailsToolStripMenuItem_CheckedChanged;
             this.mailboxabfrageToolStripMenuItem.Click += this.MailboxabfrageToolStripMenuItem_Click;
+            this.LVRLogdatenEchtzeitabfrageToolStripMenuItem.Click += this.LVRLogdatenEchtzeitabfrageToolStripMenuItem_Click;
             this.empfangsstationToolStripMenuItem.CheckedChanged += this.EmpfangsstationToolStripMenuItem_CheckedChanged;
             this.empfangsstationToolStripMenuItem.Click += this.EmpfangsstationToolStripMenuItem_Click;
             this.TTRkonfigurierenToolStripMenuItem.Click += this.TTRkonfigurierenToolStripMenuItem_Click;

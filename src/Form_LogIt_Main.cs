@@ -664,6 +664,8 @@ namespace Seldarel.AlnoNex
 
         private void CarpetPlotToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            // The click toggles what the setting holds (Mono does not check an item with a drop-down on click).
+            carpetPlotToolStripMenuItem.Checked = Global.RegistryGetOption(Global.RegKey.LAST_SELECTED_CARPET_PLOT) != true.ToString();
             Global.RegistrySetOption(Global.RegKey.LAST_SELECTED_CARPET_PLOT, carpetPlotToolStripMenuItem.Checked.ToString());
             TabControl_Main_SelectedIndexChanged(sender, e);
             ShowGraphTable(ShowTab.Graph);
