@@ -252,7 +252,7 @@ namespace Seldarel.AlnoNex
                         else
                         {
                             // Button durch eine Textzelle ersetzen
-                            dataGridView_meldungen.Rows[dataGridView_meldungen.Rows.Count - 1].Cells["Column_Meldung_Quittieren"] = new DataGridViewTextBoxCell();
+                            ZelleErsetzen(dataGridView_meldungen.Rows[dataGridView_meldungen.Rows.Count - 1], "Column_Meldung_Quittieren", new DataGridViewTextBoxCell());
 
                             // Ersetzen der Wörter im TextBox
                             if (bemerkung.StartsWith("<signature = ") && bemerkung.Contains('>'))

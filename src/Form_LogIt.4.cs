@@ -551,7 +551,7 @@ namespace Seldarel.AlnoNex
                         dr.Cells["Column_Meldung_Quittiert"].Value = DateTime.Now.ToString();
                         // Replacing the button cell with a text cell removes the acknowledge
                         // button, so the row cannot be acknowledged twice.
-                        dataGridView_meldungen.Rows[i].Cells["Column_Meldung_Quittieren"] = new DataGridViewTextBoxCell();
+                        ZelleErsetzen(dataGridView_meldungen.Rows[i], "Column_Meldung_Quittieren", new DataGridViewTextBoxCell());
                     }
                 }
             }
@@ -597,7 +597,7 @@ namespace Seldarel.AlnoNex
 
             DataGridViewRow dr = dataGridView_meldungen.Rows[dataGridView_meldungen.Rows.Count - 1];
             // A text cell replaces the button so that plain messages cannot be acknowledged.
-            dr.Cells["Column_Meldung_Quittieren"] = new DataGridViewTextBoxCell();
+            ZelleErsetzen(dr, "Column_Meldung_Quittieren", new DataGridViewTextBoxCell());
             dr.Cells["Column_Alarm"].Value = false;
 
 
@@ -795,7 +795,7 @@ namespace Seldarel.AlnoNex
             // acknowledge cell stays empty.
             if (!kommend)
             {
-                dr.Cells["Column_Meldung_Quittieren"] = new DataGridViewTextBoxCell();
+                ZelleErsetzen(dr, "Column_Meldung_Quittieren", new DataGridViewTextBoxCell());
             }
             dr.Cells["Column_Alarm"].Value = kommend;
             // If this is a duplicate, it returns after the row was added, so the row stays in the

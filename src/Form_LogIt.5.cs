@@ -85,7 +85,7 @@ namespace Seldarel.AlnoNex
                 // plain text cell; CellEndEdit relies on this cell type to tell signatures apart.
                 if (!kommend)
                 {
-                    row.Cells["Column_Meldung_Quittieren"] = new DataGridViewTextBoxCell();
+                    ZelleErsetzen(row, "Column_Meldung_Quittieren", new DataGridViewTextBoxCell());
                 }
                 row.Cells["Column_Alarm"].Value = kommend;
                 // IsDoubleMessage removes the just added row when it matches an older one, so a
@@ -181,7 +181,7 @@ namespace Seldarel.AlnoNex
                 DataGridViewRow row = this.dataGridView_meldungen.Rows[this.dataGridView_meldungen.Rows.Count - 1];
                 if (!flag)
                 {
-                    row.Cells["Column_Meldung_Quittieren"] = new DataGridViewTextBoxCell();
+                    ZelleErsetzen(row, "Column_Meldung_Quittieren", new DataGridViewTextBoxCell());
                 }
                 row.Cells["Column_Alarm"].Value = flag;
                 // A duplicate returns before sorting, storing and alarming.
@@ -265,7 +265,7 @@ namespace Seldarel.AlnoNex
                 DataGridViewRow row = this.dataGridView_meldungen.Rows[this.dataGridView_meldungen.Rows.Count - 1];
                 if (!AlarmInfo)
                 {
-                    row.Cells["Column_Meldung_Quittieren"] = new DataGridViewTextBoxCell();
+                    ZelleErsetzen(row, "Column_Meldung_Quittieren", new DataGridViewTextBoxCell());
                 }
                 row.Cells["Column_Alarm"].Value = AlarmInfo;
                 if (this.IsDoubleMessage())
@@ -717,6 +717,14 @@ namespace Seldarel.AlnoNex
 		#endregion
 
 		#region ICollection_Nodes
+
+		/// <summary>Replaces a cell of a row in a grid. Mono's cell indexer inserts the new cell before
+		/// the old one, which shifts every later cell; the old cell is then taken out.</summary>
+		private static void ZelleErsetzen(DataGridViewRow row, string spalte, DataGridViewCell zelle)
+		{
+			row.Cells[spalte] = zelle;
+			if (row.Cells.Count > row.DataGridView.ColumnCount) row.Cells.RemoveAt(zelle.ColumnIndex + 1);
+		}
 
 		private void DataGridView_meldungen_CellEndEdit(object sender, DataGridViewCellEventArgs e)
         {

@@ -142,7 +142,7 @@ namespace Seldarel.AlnoNex
 
                     // The button is replaced with a plain text cell, so the row can no longer be
                     // acknowledged from the grid.
-                    dataGridViewRow.Cells["Column_Meldung_Quittieren"] = new DataGridViewTextBoxCell();
+                    ZelleErsetzen(dataGridViewRow, "Column_Meldung_Quittieren", new DataGridViewTextBoxCell());
                     dataGridViewRow.Cells["Column_Meldung_Quittiert"].Value = DateTime.Now.ToString();
 
                     // When the last open alarm has been acknowledged, the signal lights go back to
