@@ -331,7 +331,9 @@ namespace Seldarel.AlnoNex {
             Global.RegistrySetOption("DB_PATH", toolStripTextBox_Datenbankverzeichnis.Text);
             if (MessageBox.Show(language.NeustartErforderlich, language.NeustartErforderlichHeader, MessageBoxButtons.OKCancel, MessageBoxIcon.Warning) == DialogResult.Cancel) return;
 
-            Application.Restart();
+            // The window closes once the menu has (Mono is still closing it here), then Program starts the new copy.
+            Global.Restart = Global.RestartForm.LogIt;
+            BeginInvoke(new MethodInvoker(Global.EndApplication));
         }
 
         private void ToolStripTextBox_Datenbankverzeichnis_DoubleClick(object sender, EventArgs e) {

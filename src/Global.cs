@@ -28,7 +28,7 @@ namespace Seldarel.AlnoNex
         public enum DebugRegion { None, Temp }
         /// <summary>Native/Debug go to the debug log; the TTR modes go to the receiver console box.</summary>
         public enum DebugMode { Native, Debug, TTR_Info, TTR_Kommunikationsoutput, TTR_ClearScreen }
-        public enum RestartForm { None, Commissioning }
+        public enum RestartForm { None, Commissioning, LogIt }
         public delegate void parseProtokol_delegate(MessageReceived_EventArgs Message);
 
         public static class RegKey
