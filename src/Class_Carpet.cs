@@ -94,7 +94,8 @@ namespace Seldarel.AlnoNex
             {
                 bild.SetResolution(96, 96);
                 using (Graphics g = Graphics.FromImage(bild)) Zeichne(g, new Rectangle(Point.Empty, größe));
-                bild.Save(pathWithoutExtension + ".jpg", ImageFormat.Jpeg);
+                // Through a managed stream, so the path is mapped as every other file path (libgdiplus would take a backslash literally).
+                using (System.IO.FileStream datei = System.IO.File.Create(pathWithoutExtension + ".jpg")) bild.Save(datei, ImageFormat.Jpeg);
             }
         }
 

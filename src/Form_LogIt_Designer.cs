@@ -712,7 +712,7 @@ namespace Seldarel.AlnoNex
 
 		private void Button_AnalyseSpeichern_Click(object sender, EventArgs e)
 		{
-			string Filename = Global.MyDocuments + "\\" + language.Form_LogIt_TTRAnalyse + "_" + textBox_Analysestandort.Text;
+			string Filename = System.IO.Path.Combine(Global.MyDocuments, language.Form_LogIt_TTRAnalyse + "_" + textBox_Analysestandort.Text);
 			DoAnalyseSnapshot(Filename + ".csv");
 
 			// The grid is temporarily stretched to its full content height so that every row gets

@@ -194,7 +194,7 @@ namespace Seldarel.AlnoNex
 		{
 			try
 			{
-				string logoFile = Path.GetTempPath() + "\\SeldarelLogo.bmp";
+				string logoFile = Path.Combine(Path.GetTempPath(), "SeldarelLogo.bmp");
 				if (!File.Exists(logoFile))
 				{
 					Properties.Resources.Logo.Save(logoFile);
