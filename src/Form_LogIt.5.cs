@@ -300,6 +300,14 @@ namespace Seldarel.AlnoNex
             }
         }
 
+        /// <summary>Replaces a cell of a row in a grid. Mono's cell indexer inserts the new cell before
+        /// the old one, which shifts every later cell; the old cell is then taken out.</summary>
+        private static void ZelleErsetzen(DataGridViewRow row, string spalte, DataGridViewCell zelle)
+        {
+            row.Cells[spalte] = zelle;
+            if (row.Cells.Count > row.DataGridView.ColumnCount) row.Cells.RemoveAt(zelle.ColumnIndex + 1);
+        }
+
         /// <summary>
         /// Removes all rows of a project and lowers the counter for each unacknowledged one. The
         /// index only advances when nothing was removed, because removal shifts the next row into
@@ -717,14 +725,6 @@ namespace Seldarel.AlnoNex
 		#endregion
 
 		#region ICollection_Nodes
-
-		/// <summary>Replaces a cell of a row in a grid. Mono's cell indexer inserts the new cell before
-		/// the old one, which shifts every later cell; the old cell is then taken out.</summary>
-		private static void ZelleErsetzen(DataGridViewRow row, string spalte, DataGridViewCell zelle)
-		{
-			row.Cells[spalte] = zelle;
-			if (row.Cells.Count > row.DataGridView.ColumnCount) row.Cells.RemoveAt(zelle.ColumnIndex + 1);
-		}
 
 		private void DataGridView_meldungen_CellEndEdit(object sender, DataGridViewCellEventArgs e)
         {
