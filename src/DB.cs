@@ -30,7 +30,7 @@ namespace Seldarel.AlnoNex
                 "[TTRLogzyklus] LONG", "[TTRWiederbeschaffungsintervall] LONG", "[TTRComModbusAdresse] LONG", "[TTRAlarmPlan] MEMO",
                 "[ModbusAdresse] LONG", "[ModbusBaudrate] LONG", "[ModbusParity] LONG", "[TcbProfileFileName] TEXT(255)", "[EmailAccount] MEMO",
                 "[AssignedWeekTimePlan] MEMO" },
-            new[] { "T_Modul", "[ID] COUNTER PRIMARY KEY", "[Seriennummer] LONG DEFAULT 0", "[BinaryMode] SHORT DEFAULT 2", "[Bezeichnung] TEXT(255) NOT NULL",
+            new[] { "T_Modul", "[ID] COUNTER PRIMARY KEY", "[Seriennummer] LONG DEFAULT 0", "[BinaryMode] SHORT DEFAULT 2", "[Bezeichnung] TEXT(255)",
                 "[Datenpunktkennung] TEXT(255)", "[StandortID] LONG", "[Feldstärke] LONG DEFAULT 0", "[Platziert] YESNO DEFAULT 0",
                 "[Batteriekapazitaet] LONG DEFAULT 0", "[Modulzusatzinfo] MEMO", "[ModulUserinfo] MEMO", "[Startdatum] DATETIME", "[Kalibrierdatum] DATETIME",
                 "[Sendeintervall] LONG DEFAULT 0", "[StammdatenID] LONG DEFAULT 0", "[Hardwarekonfiguration] LONG DEFAULT 0",
