@@ -309,6 +309,7 @@ namespace Seldarel.AlnoNex
                 else
                     Modul.Nodes.Add(this);
 
+                if (Modul.Standort != null) avoidWeekTimeTable = new WeekTimeTableList(this, "");
                 ForeColor = Modul.ForeColor;
             }
 

@@ -384,6 +384,10 @@ namespace Seldarel.AlnoNex
                 this.MesskanalUmbenennenToolStripMenuItem, this.MesskanalLoeschenToolStripMenuItem, this.MesskanalArchivLöschenToolStripMenuItem,
                 this.nullwerteLöschenToolStripMenuItem, this.mioMessdatenErzeugenToolStripMenuItem, this.MesskanalZeitplanZuordnenToolStripMenuItem,
                 this.messdatenExportierenToolStripMenuItem3, this.MesskanalmeldungenDruckenToolStripMenuItem, this.BerichtToolStripMenuItem3 });
+            // A placeholder each, so these submenus open; their DropDownOpening handlers replace it by the project's time plans.
+            this.StandortZeitplanZuordnenToolStripMenuItem.DropDownItems.Add(new ToolStripSeparator());
+            this.ModulZeitplanZuordnenToolStripMenuItem.DropDownItems.Add(new ToolStripSeparator());
+            this.MesskanalZeitplanZuordnenToolStripMenuItem.DropDownItems.Add(new ToolStripSeparator());
             this.contextMenuStrip_Meldungen.Items.AddRange(new ToolStripItem[] { this.ToolStripMenuItem_Meldungen_Quittieren, this.toolStripMenuItem_Meldungen_Loeschen });
             this.contextMenuStrip_Tabelle.Items.AddRange(new ToolStripItem[] { this.TabelleLoeschenToolStripMenuItem });
             this.contextMenuStrip_VergleichsVorlage.Items.AddRange(new ToolStripItem[] { this.toolStripMenuItem_DeleteVorlage, this.abbrechenToolStripMenuItem });
