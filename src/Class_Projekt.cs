@@ -2065,7 +2065,7 @@ namespace Seldarel.AlnoNex
                         SMTP_Benutzer);
 
                     message.From = sender;
-                    message.To.Add(Empfängeradresse);
+                    message.To.Add(Empfängeradresse.Replace(';', ','));
                     message.Subject = language.Class_Alarm_Mail_Subject;
                     message.Body = language.Class_Alarm_Mail_Kanal + "\t" + FullBackslashName + "\r\n" +
                         language.Class_Alarm_Mail_Zeitstempel + "\t" + zeitstempel.ToLocalTime().ToString() + "\r\n" +
