@@ -186,11 +186,9 @@ namespace Seldarel.AlnoNex
             switch (Wertebildung)
             {
                 case WERTEBILDUNG.Maximalwert:
-                    return 0;
                 case WERTEBILDUNG.Minimalwert:
-                    return 0;
                 case WERTEBILDUNG.Mittelwert:
-                    return 0;
+                    return CalculateAverage(Datenbank, hostMessdaten, checkAlarm);
                 case WERTEBILDUNG.Differenzial:
                     return CalculateDifferential(Datenbank, hostMessdaten, checkAlarm);
                 case WERTEBILDUNG.Tiefpass:
@@ -515,6 +513,55 @@ namespace Seldarel.AlnoNex
             return result;
         }
 
+
+        /// <summary>
+        /// Minimum, mean or maximum of the reference channel's values per interval, skipping
+        /// manipulated values and stored at the interval's start, as the data reduction does. The
+        /// intervals start at the quarter hour of the first value; one is stored when a later value
+        /// closes it, and CalculatedTime keeps the start of the open one.
+        /// </summary>
+        private uint CalculateAverage(Connection db, Class_MesswerteRecordset hostMessdaten, bool checkAlarm)
+        {
+            Recordset rs = new RecordsetClass();
+            if (!DB.RsOpen(db, rs, "T_LogMessdaten where KanalID = " + ID.ToString() + " order by Zeitstempel"))
+                return 0;
+            if (CalculatedTime == DateTime.MinValue && rs.RecordCount > 0)
+            {
+                rs.MoveLast();
+                CalculatedTime = ((DateTime)rs.Fields["Zeitstempel"].Value).AddSeconds(Intervall);
+            }
+            uint result = 0;
+            DateTime start = CalculatedTime;
+            AverageBuilder avg = new AverageBuilder();
+            foreach (MesswerteRecord messwert in hostMessdaten)
+            {
+                if (messwert.zeitstempel < CalculatedTime || Bezugskanal.IsManipulated(messwert.zeitstempel, messwert.wert, messwert.hash))
+                    continue;
+                if (start == DateTime.MinValue)
+                    start = messwert.zeitstempel.Date.AddMinutes((messwert.zeitstempel.Hour * 60 + messwert.zeitstempel.Minute) / 15 * 15);
+                if (messwert.zeitstempel >= start.AddSeconds(Intervall))
+                {
+                    if (avg.AvgCnt(ID) > 0)
+                    {
+                        Wert = Math.Round(Wertebildung == WERTEBILDUNG.Minimalwert ? avg.MinVal(ID) : Wertebildung == WERTEBILDUNG.Maximalwert ? avg.MaxVal(ID) : avg.Avg(ID), Dezimals);
+                        Zeitstempel = start;
+                        rs.AddNew(new string[] { "KanalID", "Zeitstempel", "Wert", "HashString", "Bemerkung" },
+                            new object[] { ID, Zeitstempel, Wert, HashString(Zeitstempel, Wert), "" });
+                        result++;
+                        if (checkAlarm)
+                            CheckAlarm(Zeitstempel);
+                    }
+                    // On to the interval that holds this value; empty ones in between are skipped.
+                    start = start.AddSeconds(Math.Floor((messwert.zeitstempel - start).TotalSeconds / Intervall) * Intervall);
+                    CalculatedTime = start;
+                    avg = new AverageBuilder();
+                }
+                avg.Add(ID, Bezugskanal.SkalierterWert(messwert.wert));
+            }
+            rs.Close();
+            Global.Debug(FullSlashName + ": " + result.ToString() + " vitrual values added");
+            return result;
+        }
 
         public bool GetLowPassParameter(Class_RealerMesskanal ReferenceChannel)
         {

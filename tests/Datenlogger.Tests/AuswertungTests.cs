@@ -1,0 +1,94 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Seldarel.AlnoNex;
+using Xunit;
+using static Datenlogger.Tests.Programm;
+
+namespace Datenlogger.Tests
+{
+    /// <summary>What the program makes of stored values: virtual channels, the statistics tab.</summary>
+    public class AuswertungTests : IClassFixture<AuswertungTests.Gestartet>
+    {
+        public class Gestartet : Programm
+        {
+            public Gestartet() { Starten(master: true); }
+        }
+
+        readonly Programm p;
+        Form_LogIt F => p.Fenster;
+        // A live temperature telegram as ModulData hands it on: hundredths of a degree, UTC.
+        static void Temperatur(Class_Modul modul, int hundertstel, DateTime utc, int paketfolgenummer = -1)
+            => Assert.True(modul.AddMesswert(hundertstel, utc, Class_TTP.TTX_DATA.eDT_TMP1, false, 50, 3.0f, paketfolgenummer, ""));
+
+        public AuswertungTests(Gestartet programm)
+        {
+            p = programm;
+            p.UnerwarteteDialoge.Clear();
+        }
+
+        [Fact]
+        public void Virtuelle_Kanaele_Minimum_Mittelwert_Maximum_je_Intervall()
+        {
+            DateTime t0 = DateTime.UtcNow.Date.AddHours(DateTime.UtcNow.Hour - 3);
+            Ui(() =>
+            {
+                Class_Modul modul = p.NeuesModul(p.NeuerStandort(p.NeuesProjekt("Virtuell")), 12345);
+                Class_Messkanal kanal = modul.Messkanäle.Single();
+                foreach (var (wert, minuten) in new[] { (2000, 0), (2200, 5), (2100, 10), (2500, 15), (2300, 20), (2400, 30) })
+                    Temperatur(modul, wert, t0.AddMinutes(minuten));
+
+                F.treeView_Main.SelectedNode = kanal;
+                p.Antworte(d =>
+                {
+                    foreach (string wertebildung in new[] { "Minimalwert", "Mittelwert", "Maximalwert" }) Feld<CheckBox>(d, "checkBox_" + wertebildung).Checked = true;
+                    Feld<NumericUpDown>(d, "numericUpDown_Intervall").Value = 15;
+                    ((Button)d.AcceptButton).PerformClick();
+                });
+                Klick(F, "virtuellenKanalAnlegenToolStripMenuItem");
+                var virtuell = modul.Messkanäle.OfType<Class_VirtuellerMesskanal>().ToDictionary(k => k.Wertebildung);
+                object[] Werte(Class_VirtuellerMesskanal.WERTEBILDUNG w)
+                    => Zeilen("Virtuell", "T_LogMessdaten where KanalID = " + virtuell[w].ID + " order by Zeitstempel", "Zeitstempel", "Wert").SelectMany(z => z.Values).ToArray();
+
+                // Two closed quarter hours; the third is still open.
+                Assert.Equal(new object[] { t0, 20.0, t0.AddMinutes(15), 23.0 }, Werte(Class_VirtuellerMesskanal.WERTEBILDUNG.Minimalwert));
+                Assert.Equal(new object[] { t0, 21.0, t0.AddMinutes(15), 24.0 }, Werte(Class_VirtuellerMesskanal.WERTEBILDUNG.Mittelwert));
+                Assert.Equal(new object[] { t0, 22.0, t0.AddMinutes(15), 25.0 }, Werte(Class_VirtuellerMesskanal.WERTEBILDUNG.Maximalwert));
+
+                // A later value closes the open one: the module calculates its virtual channels with it, once.
+                Temperatur(modul, 2600, t0.AddMinutes(50));
+                foreach (Class_VirtuellerMesskanal k in virtuell.Values) Assert.Equal(0u, k.Calculate(false));
+                Assert.Equal(new object[] { t0, 21.0, t0.AddMinutes(15), 24.0, t0.AddMinutes(30), 24.0 }, Werte(Class_VirtuellerMesskanal.WERTEBILDUNG.Mittelwert));
+                Assert.Equal((24.0, t0.AddMinutes(30)), (virtuell[Class_VirtuellerMesskanal.WERTEBILDUNG.Maximalwert].Wert, virtuell[Class_VirtuellerMesskanal.WERTEBILDUNG.Maximalwert].Zeitstempel));
+            });
+            Assert.Empty(p.UnerwarteteDialoge);
+        }
+
+        [Fact]
+        public void Statistik_eines_Zeitraums_zaehlt_nur_die_Pakete_ab_seinem_Beginn()
+        {
+            DateTime von = DateTime.Now.AddMinutes(-10).Date;
+            Ui(() =>
+            {
+                Class_Projekt projekt = p.NeuesProjekt("Statistik");
+                Class_Modul modul = p.NeuesModul(p.NeuerStandort(projekt), 23456);
+                // Three packets before the range; in it packet 4, then 6 after a lost one.
+                foreach (var (nummer, zeit) in new[] { (1, von.AddHours(-3)), (2, von.AddHours(-2)), (3, von.AddHours(-1)), (4, DateTime.Now.AddMinutes(-5)), (6, DateTime.Now.AddMinutes(-4)) })
+                    Temperatur(modul, 2000 + nummer, zeit.ToUniversalTime(), nummer);
+
+                projekt.ExpandAll();
+                F.treeView_Main.SelectedNode = projekt;
+                Warte(() => Feld<DataGridView>(F, "dataGridView_Übersicht").Rows.Cast<DataGridViewRow>().Count(r => r.Visible) == 1);
+                Feld<DateTimePicker>(F, "dateTimePicker_Statistik_von").Value = von;
+                Feld<DateTimePicker>(F, "dateTimePicker_Statistik_bis").Value = DateTime.Now.Date.AddDays(1).AddSeconds(-1);
+                var statistik = Feld<DataGridView>(F, "dataGridView_Statistic");
+                Feld<TabControl>(F, "tabControl_Main").SelectedTab = Feld<TabPage>(F, "tabPage_Statistik");
+                Warte(() => statistik.Rows.Count == 1);
+                Assert.Equal(new object[] { "Statistik", "Standort", 50UL, "  50%  (1 " + language.Form_LogIt_von + " 2)" },
+                    new[] { 0, 1, 3, 4 }.Select(i => statistik.Rows[0].Cells[i].Value));
+                Feld<TabControl>(F, "tabControl_Main").SelectedIndex = 0;
+            });
+            Assert.Empty(p.UnerwarteteDialoge);
+        }
+    }
+}
