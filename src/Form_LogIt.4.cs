@@ -81,10 +81,10 @@ namespace Seldarel.AlnoNex
                                         }
                                         sql += "KanalID = " + Kanal.ID.ToString();
                                     }
-                                    // DateDiff("s", Zeitstempel, von) >= 0 selects rows whose
-                                    // timestamp is at or before the start date in UTC. The end
+                                    // DateDiff("s", Zeitstempel, von) <= 0 selects rows whose
+                                    // timestamp is at or after the start date in UTC. The end
                                     // date is checked while reading, not in the SQL.
-                                    if (DB.RsOpen(Modul.Datenbank, Rs, "T_LogMessdaten WHERE " + sql + " AND (DateDiff(\"s\",[Zeitstempel], '" + dateTimePicker_Statistik_von.Value.ToUniversalTime().ToString() + "') >= 0) order by Zeitstempel"))
+                                    if (DB.RsOpen(Modul.Datenbank, Rs, "T_LogMessdaten WHERE " + sql + " AND (DateDiff(\"s\",[Zeitstempel], '" + dateTimePicker_Statistik_von.Value.ToUniversalTime().ToString() + "') <= 0) order by Zeitstempel"))
                                     {
                                         if (refresh || statisticWait.WaitOne(0))
                                         {
