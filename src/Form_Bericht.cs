@@ -24,6 +24,7 @@ namespace Seldarel.AlnoNex
         /// edits there are never written as last settings.
         /// </summary>
         private bool preventSave = true;
+        private bool preventClamp;
         private readonly QTimeSpan[] userTime = new QTimeSpan[6];
         private DialogResults dialogResult = DialogResults.Cancel;
         public Dictionary<Class_Messkanal.KANALTYP, CheckBox> checkbox = new Dictionary<Class_Messkanal.KANALTYP, CheckBox>();
@@ -170,11 +171,12 @@ namespace Seldarel.AlnoNex
             if (!int.TryParse(box.Name.Substring(box.Name.LastIndexOf("_T") + 2), out nr)) return;
             // Keeps the six start times in non-decreasing order by clamping a changed slot between
             // its neighbours. For example, if T0 is 16 and T1 is set to 10, T1 is raised to 16; if
-            // T2 is 32 and T1 is set to 40, T1 is lowered to 32.
+            // T2 is 32 and T1 is set to 40, T1 is lowered to 32. While UserTimeList fills the slots
+            // in order, the next slot is not yet set and does not bound this one.
             if (nr > 0)
                 if (userTime[nr - 1].QTimeIntervall > userTime[nr].QTimeIntervall)
                     userTime[nr].QTimeIntervall = userTime[nr - 1].QTimeIntervall;
-            if (nr < 5)
+            if (nr < 5 && !preventClamp)
                 if (userTime[nr + 1].QTimeIntervall < userTime[nr].QTimeIntervall)
                     userTime[nr].QTimeIntervall = userTime[nr + 1].QTimeIntervall;
 
@@ -234,6 +236,7 @@ namespace Seldarel.AlnoNex
                 // The time selection is saved before the slots are set and reapplied afterwards,
                 // so it ends as it was.
                 int timeframe = comboBox_time.SelectedIndex;
+                preventClamp = true;
                 for (int i = 0; i < userTime.Length; i++)
                 {
                     // Slots beyond the list's length are unchecked; entries beyond six are
@@ -243,8 +246,14 @@ namespace Seldarel.AlnoNex
                         userTime[i].Checked = true;
                         userTime[i].TimeSpanIntervall = value[i];
                     }
-                    else userTime[i].Checked = false;
+                    else
+                    {
+                        userTime[i].Checked = false;
+                        // Unused slots stay in the order the clamp expects.
+                        userTime[i].QTimeIntervall = Math.Max(userTime[i].QTimeIntervall, i > 0 ? userTime[i - 1].QTimeIntervall : 0);
+                    }
                 }
+                preventClamp = false;
 
                 comboBox_time.SelectedIndex = timeframe;
             }
