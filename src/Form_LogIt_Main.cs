@@ -682,7 +682,7 @@ namespace Seldarel.AlnoNex
                 anzeigenskalaToolStripMenuItem.Checked = true;
                 Global.RegistrySetOption(Global.RegKey.LAST_SELECTED_CARPET_PLOT_TYPE, "Anzeigenskala");
             }
-            ShowGraphTable(ShowTab.Graph);
+            ShowGraphTable(ShowTab.Graph, true);
         }
 
         private void GrenzwertskalaToolStripMenuItem_Click(object sender, EventArgs e)
@@ -696,7 +696,7 @@ namespace Seldarel.AlnoNex
                 grenzwertskalaToolStripMenuItem.Checked = true;
                 Global.RegistrySetOption(Global.RegKey.LAST_SELECTED_CARPET_PLOT_TYPE, "Grenzwertskala");
             }
-            ShowGraphTable(ShowTab.Graph);
+            ShowGraphTable(ShowTab.Graph, true);
         }
 
         private void ToolStripComboBox_CarpetSharpen_SelectedIndexChanged(object sender, EventArgs e)
