@@ -399,7 +399,14 @@ namespace Seldarel.AlnoNex
             if (!doPoll) return 0;
             var sw = Stopwatch.StartNew();
             byte st = ModbusAddress;
-            ushort[] uhr = Lesen(6, 2, st);
+            // Each read counts for the receiver's communication watchdog, as TTR's own reads do.
+            Func<int, int, ushort[]> Abfrage = (adr, anzahl) =>
+            {
+                ushort[] r = Lesen(adr, anzahl, st);
+                ttr.SetLastModbusCommunicationTime(r != null);
+                return r;
+            };
+            ushort[] uhr = Abfrage(6, 2);
             if (uhr == null) return sw.ElapsedMilliseconds;
             DateTime jetzt = Datum(uhr[1]);
             jetzt = jetzt == DateTime.MinValue ? DateTime.UtcNow : jetzt.AddSeconds(2 * uhr[0]);
@@ -412,12 +419,12 @@ namespace Seldarel.AlnoNex
                 int anzahl = g.Anzahl;
                 if (g.AnzahlRegister >= 0)
                 {
-                    ushort[] n = Lesen(g.AnzahlRegister, 1, st);
+                    ushort[] n = Abfrage(g.AnzahlRegister, 1);
                     if (n == null) continue;
                     anzahl = Math.Min(anzahl, n[0]);
                     if (anzahl == 0) { g.Belegt = false; continue; }
                 }
-                ushort[] r = Lesen(g.Basis, anzahl * g.Breite, st);
+                ushort[] r = Abfrage(g.Basis, anzahl * g.Breite);
                 if (r == null) continue;
                 bool belegt = false;
                 for (int i = 0; i < anzahl; i++)
@@ -425,7 +432,7 @@ namespace Seldarel.AlnoNex
                 g.Belegt = belegt || g.AnzahlRegister >= 0;
             }
 
-            ushort[] rep = doPoll ? Lesen(1100, 70, st) : null;
+            ushort[] rep = doPoll ? Abfrage(1100, 70) : null;
             if (rep != null)
                 for (int o = 0; o < 70; o += 10)
                 {
