@@ -2162,7 +2162,6 @@ namespace Seldarel.AlnoNex
                         throw new WebException("Timeout in FtpWebRequest " + ftpUrl);
                     }
                     Thread.Sleep(100);
-                    Application.DoEvents();
                 } while (!result.IsCompleted && mIsFtpPolling && !Global.Break);
 
                 if (result.IsCompleted)
@@ -3274,7 +3273,6 @@ namespace Seldarel.AlnoNex
                 foreach (DateTime logFileDate in logFileList)
                 {
                     string filename = "cs" + logFileDate.ToString("yyMMdd") + ".csv";
-                    Application.DoEvents();
                     // This stage uses the 0..45 % part of the progress bar, advanced per file by
                     // n.
                     if (FtpDownload(ftpUrl + filename, out ftpContent))
@@ -3580,7 +3578,6 @@ namespace Seldarel.AlnoNex
                         continue;
                     if (FtpPollModul != null && FtpPollModul != m)
                         continue;
-                    Application.DoEvents();
                     // The file name is the serial without its top 4 bits, in decimal. Example:
                     // 0x30001234 gives 0x1234 = 4660, so "4660.csv".
                     string filename = (m.Seriennummer & 0x0FFFFFFF).ToString() + ".csv";
