@@ -1,5 +1,6 @@
 using System;
 using System.IO.Ports;
+using System.Reflection;
 using System.Net.Sockets;
 using System.Threading;
 using System.Text;
@@ -68,7 +69,29 @@ namespace Seldarel.AlnoNex
         /// <summary>
         /// for sensors: to append at event handler: comTTR.comPort.DataReceived += System.IO.Ports.SerialDataReceivedEventHandler(serialPort_DataReceived)
         /// </summary>
-        public SerialDataReceivedEventHandler DataReceived { set { serialPort.DataReceived += value; } }
+        public SerialDataReceivedEventHandler DataReceived { set { serialPort.DataReceived += value; dataReceived += value; } }
+
+        SerialDataReceivedEventHandler dataReceived;
+        Thread dataReceivedThread;
+
+        /// <summary>
+        /// Mono never raises SerialPort.DataReceived: while the port is open, this thread raises it
+        /// when bytes are waiting.
+        /// </summary>
+        void RaiseDataReceived()
+        {
+            var args = (SerialDataReceivedEventArgs)Activator.CreateInstance(typeof(SerialDataReceivedEventArgs),
+                BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { SerialData.Chars }, null);
+            while (serialPort.IsOpen && dataReceivedThread == Thread.CurrentThread)
+            {
+                try
+                {
+                    if (serialPort.BytesToRead > 0) dataReceived(serialPort, args);
+                }
+                catch (Exception ex) when (ex is InvalidOperationException || ex is System.IO.IOException) { }
+                Thread.Sleep(10);
+            }
+        }
 
         /// <summary>
         /// the comPort is open. Quivilant to !disconnected.
@@ -552,6 +575,11 @@ namespace Seldarel.AlnoNex
                     Global.debug(dataEx);
                 }
                 return false;
+            }
+            if (dataReceived != null && Type.GetType("Mono.Runtime") != null)
+            {
+                dataReceivedThread = new Thread(RaiseDataReceived) { IsBackground = true, Name = "DataReceived " + serialPort.PortName };
+                dataReceivedThread.Start();
             }
             errorText = "";
             return true;
