@@ -517,10 +517,10 @@ namespace Seldarel.AlnoNex
             this.tabPage_Statistik.Controls.AddRange(new Control[] {
                 this.dataGridView_Statistic, this.label_Betrachtungszeitraum_von, this.dateTimePicker_Statistik_von, this.label_Betrachtungszeitraum_bis, this.dateTimePicker_Statistik_bis });
             // 
-            // Receiver & Repeater: Modultabelle oben (10 Spalten), Verbindung und Befehle unten
+            // Receiver & Repeater: Modultabelle oben (10 Spalten), Verbindung, Befehle und Konsolenausgabe unten
             // 
             this.splitContainer_TTRE = new SplitContainer { Name = "splitContainer_TTRE", Dock = DockStyle.Fill, Orientation = Orientation.Horizontal, FixedPanel = FixedPanel.Panel2, Size = new Size(800, 560) };
-            this.splitContainer_TTRE.SplitterDistance = 416;
+            this.splitContainer_TTRE.SplitterDistance = 266;
             this.dataGridView_TTRE = new DataGridView { Name = "dataGridView_TTRE", Dock = DockStyle.Fill, AllowUserToAddRows = false, AllowUserToDeleteRows = false, ReadOnly = true };
             this.Column_Seriennummer = new DataGridViewTextBoxColumn { Name = "Column_Seriennummer", HeaderText = "Seriennummer" };
             this.Column_Modulbezeichnung = new DataGridViewTextBoxColumn { Name = "Column_Modulbezeichnung", HeaderText = "Modulbezeichnung" };
@@ -557,20 +557,21 @@ namespace Seldarel.AlnoNex
             this.textBox_Analysestandort = new TextBox { Name = "textBox_Analysestandort", Location = new Point(110, 105), Width = 200, TabIndex = 14 };
             this.button_AnalyseSpeichern = new Button { Name = "button_AnalyseSpeichern", Text = "Analyse speichern", Location = new Point(325, 104), Size = new Size(140, 25), TabIndex = 15, Enabled = false };
             this.button_ResetNettest = new Button { Name = "button_ResetNettest", Text = "Nettest zurücksetzen", Location = new Point(475, 104), Size = new Size(150, 25), TabIndex = 16, Enabled = false };
+            this.textBox_Konfigurationsdebug = new TextBox { Name = "textBox_Konfigurationsdebug", Multiline = true, Dock = DockStyle.Bottom, Height = 150, ScrollBars = ScrollBars.Both, WordWrap = false };
             this.splitContainer_TTRE.Panel1.Controls.Add(this.dataGridView_TTRE);
             this.splitContainer_TTRE.Panel2.Controls.AddRange(new Control[] {
                 this.label_COMport, this.comboBox_Ports, this.label_URL, this.textBox_TTR_URL, this.label_Baud, this.comboBox_TTR_Baud, this.radioButton_open,
                 this.radioButton_Close, this.label_Befehl, this.comboBox_Befehl, this.textBox_TTRCommand, this.button_SendTTRCommand,
                 this.button_Übertragung_abbrechen, this.checkBox_Telegram, this.checkBox_mitschnitt, this.checkBox_Analyse, this.checkBox_Analyse_Unbekannt,
-                this.checkBox_ModbusDebug, this.label_Analysestandort, this.textBox_Analysestandort, this.button_AnalyseSpeichern, this.button_ResetNettest });
+                this.checkBox_ModbusDebug, this.label_Analysestandort, this.textBox_Analysestandort, this.button_AnalyseSpeichern, this.button_ResetNettest,
+                this.textBox_Konfigurationsdebug });
             this.tabPage_TTRE.Controls.Add(this.splitContainer_TTRE);
             // 
             // Debug
             // 
             this.textBox_debug = new TextBox { Name = "textBox_debug", Multiline = true, Dock = DockStyle.Fill, ScrollBars = ScrollBars.Both, WordWrap = false };
-            this.textBox_Konfigurationsdebug = new TextBox { Name = "textBox_Konfigurationsdebug", Multiline = true, Dock = DockStyle.Bottom, Height = 150, ScrollBars = ScrollBars.Both, WordWrap = false };
             this.linkLabel_debugreport = new LinkLabel { Name = "linkLabel_debugreport", Dock = DockStyle.Top, Text = "Debugbericht" };
-            this.tabPage_Debug.Controls.AddRange(new Control[] { this.textBox_debug, this.textBox_Konfigurationsdebug, this.linkLabel_debugreport });
+            this.tabPage_Debug.Controls.AddRange(new Control[] { this.textBox_debug, this.linkLabel_debugreport });
             // 
             // Feste Einträge der Auswahllisten (die Code-Stellen lesen sie über den Index)
             // 
