@@ -1,0 +1,455 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Seldarel.AlnoNex;
+using Xunit;
+using static Datenlogger.Tests.Programm;
+
+namespace Datenlogger.Tests
+{
+    /// <summary>
+    /// The receiver jobs against the TTR4 stand-in (stubs/TTR) on 127.0.0.2: FTP readout, real-time
+    /// Modbus poll, configuration transfer, console over Telnet and COM7, receiver mode and monitoring.
+    /// </summary>
+    public class TtrTests : IClassFixture<TtrTests.Gestartet>
+    {
+        const string Adresse = "127.0.0.2", Benutzer = "ttr", Passwort = "geheim";
+        // One site per job, each with the modules the receiver hears (the serial's first digit is its type).
+        const uint Kuehlraum = 42, Regler = 0x50000000 + 1234, Lager = 43, Keller = 45, Tuer = 0x10000000 + 14, Hofregler = 0x50000000 + 1235, Leitung = 44;
+
+        public class Gestartet : Programm, IDisposable
+        {
+            public readonly DateTime Gestern = DateTime.UtcNow.Date.AddDays(-1);
+            public readonly string TtrOrdner, Werte, Com7 = Path.Combine(Environment.CurrentDirectory, "COM7");
+            public readonly ConcurrentQueue<string> TtrAusgabe = new ConcurrentQueue<string>();
+            Process ttr;
+
+            public Gestartet()
+            {
+                Starten(master: true);
+                TtrOrdner = Path.Combine(Ordner, "TTR");
+                Werte = Path.Combine(Ordner, "werte.txt");
+                string gestern = Gestern.ToString("yyyy-MM-dd ", CultureInfo.InvariantCulture);
+                File.WriteAllLines(Werte, new[]
+                {
+                    gestern + "08:00:05 0.00042 87 95 80 2100",
+                    gestern + "08:00:05 5.01234 85 96 78 2200 1870 0 0 1 log=0x8492 spannung=300",
+                    "0.00042 87 95 80 2150",
+                    "5.01234 85 96 78 2210 1875 0 0 5 log=0x8492 spannung=300",
+                    "0.00043 86 94 79 1980",
+                    "0.00045 84 93 77 2020",
+                    "1.00014 70 88 90 2",
+                    "5.01235 83 92 76 2230 1890 0 0 1 log=0x8492 spannung=290",
+                    "0.00044 81 91 75 1870",
+                });
+                TtrStarten();
+                Ui(() =>
+                {
+                    foreach (var (projekt, module) in new[] {
+                        ("Ftp", new[] { (Kuehlraum, "Kühlraum"), (Regler, "Regler") }),
+                        ("Echtzeit", new[] { (Lager, "Lager") }),
+                        ("Konfiguration", new[] { (Keller, "Keller") }),
+                        ("Konsole", new[] { (Tuer, "Tür") }),
+                        ("Analyse", new[] { (Hofregler, "Hof") }),
+                        ("Leitung", new[] { (Leitung, "Leitung") }),
+                        ("Ausfall", new (uint, string)[0]) })
+                    {
+                        Class_Standort standort = NeuerStandort(NeuesProjekt(projekt));
+                        foreach (var (seriennummer, name) in module) NeuesModul(standort, seriennummer, name);
+                    }
+                });
+            }
+
+            public Class_Standort Standort(string projekt) => (Class_Standort)Projekt(projekt).Nodes[0];
+
+            /// <summary>Starts the stand-in as the README does and waits for its ready line.</summary>
+            public void TtrStarten()
+            {
+                while (TtrAusgabe.TryDequeue(out _)) { }
+                string exe = Path.Combine(Path.GetDirectoryName(typeof(TtrTests).Assembly.Location), "TTR.exe");
+                ttr = Process.Start(new ProcessStartInfo("mono", $"\"{exe}\" {Adresse} \"{TtrOrdner}\" \"{Werte}\" 2 {Benutzer} {Passwort} \"{Com7}\"")
+                {
+                    UseShellExecute = false,
+                    RedirectStandardInput = true,
+                    RedirectStandardOutput = true,
+                    RedirectStandardError = true
+                });
+                ttr.OutputDataReceived += (s, e) => { if (e.Data != null) TtrAusgabe.Enqueue(e.Data); };
+                ttr.ErrorDataReceived += (s, e) => { if (e.Data != null) TtrAusgabe.Enqueue(e.Data); };
+                ttr.BeginOutputReadLine();
+                ttr.BeginErrorReadLine();
+                for (DateTime ende = DateTime.Now.AddSeconds(30); !TtrAusgabe.Any(z => z.StartsWith("TTR4 bereit"));)
+                {
+                    if (DateTime.Now > ende || ttr.HasExited) throw new Exception("TTR4-Stand-in: " + string.Join("\n", TtrAusgabe));
+                    System.Threading.Thread.Sleep(50);
+                }
+            }
+
+            /// <summary>Ends the stand-in at the end of its input, as Ctrl+D does.</summary>
+            public void TtrBeenden()
+            {
+                if (ttr == null) return;
+                ttr.StandardInput.Close();
+                if (!ttr.WaitForExit(10000)) ttr.Kill();
+                ttr = null;
+            }
+
+            public new void Dispose()
+            {
+                TtrBeenden();
+                base.Dispose();
+            }
+        }
+
+        readonly Gestartet p;
+        Form_LogIt F => p.Fenster;
+
+        public TtrTests(Gestartet programm)
+        {
+            p = programm;
+            p.UnerwarteteDialoge.Clear();
+        }
+
+        /// <summary>
+        /// The site's context menu as the user opens it, types a TTR URL into its text box (which
+        /// switches the real-time poll on) and picks an item: Opening, Closing, then the item's Click.
+        /// </summary>
+        void Standortmenue(Class_Standort standort, string eintrag = null, string url = null)
+        {
+            F.treeView_Main.SelectedNode = standort;
+            ContextMenuStrip menue = F.contextMenuStrip_treeViewMain_Standort;
+            menue.Show(F, new Point(50, 50));
+            if (url != null) Feld<ToolStripTextBox>(F, "toolStripTextBox_automatischeTTRAuslesungIpAdresse").Text = url;
+            menue.Close();
+            if (eintrag != null) Klick(F, eintrag);
+        }
+
+        /// <summary>
+        /// The receiver type as the site menu item "Empfangsstation (TTR)" sets it (Form_LogIt.7.cs,
+        /// EmpfangsstationToolStripMenuItem_Click; the item doesn't toggle under Mono yet), then the TTR URL.
+        /// </summary>
+        void Empfangsstation(Class_Standort standort, string url)
+        {
+            standort.ReceiverTyp = Class_Standort.ReceiverType.TTR;
+            Standortmenue(standort, url: url);
+        }
+
+        static List<Dictionary<string, object>> Messwerte(string projekt, Class_Messkanal kanal)
+            => Zeilen(projekt, "T_LogMessdaten where KanalID = " + kanal.ID + " order by Zeitstempel", "Zeitstempel", "Wert");
+
+        static T Formular<T>() where T : Form => Application.OpenForms.OfType<T>().Single();
+
+        [Fact]
+        public void FTP_Auslesung_zweier_Tage_nur_im_Receivermodus()
+        {
+            Class_Standort standort = p.Standort("Ftp");
+            var kuehlraum = standort.GetModule(Kuehlraum).Messkanäle.Single();
+            var regler = standort.GetModule(Regler);
+            try
+            {
+                // Receiver mode off: the readout set up now does nothing at its first tick (15 s).
+                Ui(() => Klick(F, "receiverToolStripMenuItem"));
+                Assert.False(TTR.Online);
+                p.Antworte(d =>
+                {
+                    Feld<TextBox>(d, "textBox_IP").Text = Adresse;
+                    Feld<TextBox>(d, "textBox_user").Text = Benutzer;
+                    Feld<TextBox>(d, "textBox_password").Text = Passwort;
+                    Feld<ComboBox>(d, "comboBox_Pollzyklus").SelectedIndex = 1;
+                    Feld<DateTimePicker>(d, "dateTimePicker_Auslesedatum").Value = p.Gestern.ToLocalTime();
+                    ((Button)d.AcceptButton).PerformClick();
+                });
+                Ui(() =>
+                {
+                    standort.ReceiverTyp = Class_Standort.ReceiverType.TTR;
+                    Standortmenue(standort, "automatischeAuslesungTTRToolStripMenuItem1");
+                });
+                Assert.Equal(p.Gestern, (DateTime)Zeilen("Ftp", "T_Standorte", "TTRFtpPollDoneDate").Single()["TTRFtpPollDoneDate"]);
+                DateTime ruhe = DateTime.Now.AddSeconds(17);
+                Ui(() => Warte(() => DateTime.Now > ruhe));
+                Assert.Equal(p.Gestern, (DateTime)Zeilen("Ftp", "T_Standorte", "TTRFtpPollDoneDate").Single()["TTRFtpPollDoneDate"]);
+                Assert.DoesNotContain(Messwerte("Ftp", kuehlraum), z => (DateTime)z["Zeitstempel"] < DateTime.UtcNow.Date);
+
+                // Receiver mode on restarts the readouts: both days of the log and the archive land.
+                Ui(() => Klick(F, "receiverToolStripMenuItem"));
+                Assert.True(TTR.Online);
+                // The stagger gives this site 25 s; the readout ends with the receiver's clock and leaves the status bar.
+                string auslesung = language.Class_TTR_FTPPoll + " Ftp/Standort";
+                Ui(() => Warte(() => (DateTime)Zeilen("Ftp", "T_Standorte", "TTRFtpPollDoneDate").Single()["TTRFtpPollDoneDate"] > DateTime.UtcNow.Date, 40));
+                Ui(() => Warte(() => !Global.actionList.Contains(auslesung), 20));
+                var werte = Messwerte("Ftp", kuehlraum);
+                Assert.Equal(new object[] { p.Gestern.AddHours(8).AddSeconds(5), 21.0 }, werte.First().Values);
+                Assert.All(werte.Skip(1), z => Assert.Equal(21.5, z["Wert"]));
+                var dio = Messwerte("Ftp", regler.GetRealenMesskanal(Class_TTP.TTX_DATA.eDT_DIO1));
+                Assert.Equal(new[] { p.Gestern.Date, DateTime.UtcNow.Date }, dio.Select(z => ((DateTime)z["Zeitstempel"]).Date).Distinct());
+                Assert.Equal(1.0, dio.Last()["Wert"]);
+                DateTime archiv = ((Class_Sensoraktormodul)regler).TTRFtpARCHPollDoneDate;
+                Assert.Equal(DateTime.UtcNow.Date, archiv.Date);
+                Assert.Empty(p.UnerwarteteDialoge);
+            }
+            finally
+            {
+                Ui(() =>
+                {
+                    if (!TTR.Online) Klick(F, "receiverToolStripMenuItem");
+                    standort.TTR.FtpPollStop();
+                });
+            }
+        }
+
+        [Fact]
+        public void Echtzeitabfrage_speichert_Werte_und_Modbusregister_lesen_und_schreiben()
+        {
+            Class_Standort standort = p.Standort("Echtzeit");
+            var lager = standort.GetModule(Lager).Messkanäle.Single();
+            try
+            {
+                Ui(() => Empfangsstation(standort, Adresse));
+                Assert.True(standort.TTR.Poll);
+                // The first poll loop comes 10 s after the poll was switched on.
+                Ui(() => Warte(() => Messwerte("Echtzeit", lager).Count > 0, 30));
+                Assert.Equal(19.8, Messwerte("Echtzeit", lager).Last()["Wert"]);
+                Assert.Equal(19.8, lager.Wert);
+
+                Ui(() =>
+                {
+                    Standortmenue(standort, "modbusregisterToolStripMenuItem");
+                    var register = Formular<Form_ModbusTester>();
+                    Feld<NumericUpDown>(register, "numericUpDown_Adresse").Value = 82;
+                    Feld<NumericUpDown>(register, "numericUpDown_Wert").Value = 1;
+                    Feld<Button>(register, "button_Schreiben").PerformClick();
+                    Assert.Equal("Register 82 geschrieben", Feld<Label>(register, "label_Status").Text);
+                    Feld<NumericUpDown>(register, "numericUpDown_Adresse").Value = 3;
+                    Feld<NumericUpDown>(register, "numericUpDown_Anzahl").Value = 80;
+                    Feld<Button>(register, "button_Lesen").PerformClick();
+                    var zeilen = Feld<ListView>(register, "listView_Register").Items.Cast<ListViewItem>().ToDictionary(i => i.Text, i => i.SubItems[1].Text);
+                    Assert.Equal(80, zeilen.Count);
+                    Assert.Equal("122", zeilen["3"]);
+                    Assert.Equal("256", zeilen["4"]);
+                    Assert.Equal("1", zeilen["82"]);
+                    register.Close();
+                });
+                Assert.Empty(p.UnerwarteteDialoge);
+            }
+            finally
+            {
+                Ui(() => standort.TTR.Poll = false);
+            }
+        }
+
+        [Fact]
+        public void Konfiguration_uebertragen_zuruecklesen_und_Uhr_stellen()
+        {
+            Class_Standort standort = p.Standort("Konfiguration");
+            var meldungen = new List<string>();
+            TextBox ausgabe = Feld<TextBox>(F, "textBox_Konfigurationsdebug");
+            try
+            {
+                Ui(() => Empfangsstation(standort, Adresse));
+                p.Antworte(d =>
+                {
+                    Feld<TextBox>(d, "textBox_FtpBenutzer").Text = Benutzer;
+                    Feld<TextBox>(d, "textBox_FtpPasswort").Text = Passwort;
+                    Feld<Button>(d, "button_OK").PerformClick();
+                });
+                p.Antworte(Ok(meldungen));
+                Ui(() =>
+                {
+                    Standortmenue(standort, "TTRkonfigurierenToolStripMenuItem");
+                });
+                Assert.Equal(new[] { language.Class_TTR_Übertragung_erfolgreich }, meldungen);
+                Assert.Equal("000.000.045;Keller;" + standort.GetModule(Keller).Messkanäle.Single().Bezeichnung, File.ReadAllLines(Path.Combine(p.TtrOrdner, "MetaData.csv")).Single());
+
+                // The console over Modbus/TCP (the site menu put the URL there) reads the configuration back.
+                Ui(() =>
+                {
+                    Feld<TabControl>(F, "tabControl_Main").SelectedTab = Feld<TabPage>(F, "tabPage_TTRE");
+                    Assert.Equal(0, F.comboBox_Ports.SelectedIndex);
+                    Assert.Equal(Adresse, Feld<TextBox>(F, "textBox_TTR_URL").Text);
+                    Feld<RadioButton>(F, "radioButton_open").Checked = true;
+                });
+                p.Antworte(Ok(meldungen));
+                Ui(() => Feld<ComboBox>(F, "comboBox_Befehl").SelectedIndex = 2);
+                Assert.Equal(language.Class_TTR_auslesen_erfolgreich, meldungen.Last());
+                Assert.Contains("000,000,045\t", ausgabe.Text);
+
+                // A clock a day behind is set to the PC's UTC.
+                Ui(() =>
+                {
+                    Feld<TextBox>(F, "textBox_TTRCommand").Text = "DBW 7," + (p.Gestern.Day + p.Gestern.Month * 32 + (p.Gestern.Year - 2000) * 512);
+                    Feld<Button>(F, "button_SendTTRCommand").PerformClick();
+                    Assert.True(standort.TTR.ReadData(7, out ushort datum, 1));
+                    Assert.Equal(p.Gestern.Day, datum & 31);
+                });
+                p.Antworte(Ok(meldungen));
+                Ui(() => Feld<ComboBox>(F, "comboBox_Befehl").SelectedIndex = 3);
+                Assert.Equal(language.Class_TTR_Systemzeit_erfolgreich_übertragen, meldungen.Last());
+                Ui(() =>
+                {
+                    Assert.True(standort.TTR.ReadData(7, out ushort datum, 1));
+                    DateTime heute = DateTime.UtcNow;
+                    Assert.Equal(heute.Day + heute.Month * 32 + (heute.Year - 2000) * 512, datum);
+                });
+                Assert.Empty(p.UnerwarteteDialoge);
+            }
+            finally
+            {
+                Ui(() =>
+                {
+                    F.radioButton_Close.Checked = true;
+                    standort.TTR.Poll = false;
+                });
+            }
+        }
+
+        [Fact]
+        public void Konsole_ueber_Telnet_Befehl_Antwort_und_Verbindungsanalyse()
+        {
+            TextBox ausgabe = Feld<TextBox>(F, "textBox_Konfigurationsdebug");
+            string mitschnitt = Global.TTRFilePathName;
+            bool mitschnittGab = File.Exists(mitschnitt);
+            try
+            {
+                Ui(() =>
+                {
+                    Feld<TabControl>(F, "tabControl_Main").SelectedTab = Feld<TabPage>(F, "tabPage_TTRE");
+                    F.comboBox_Ports.SelectedIndex = 1;
+                    Feld<TextBox>(F, "textBox_TTR_URL").Text = Adresse;
+                    Feld<RadioButton>(F, "radioButton_open").Checked = true;
+                    Assert.False(F.radioButton_Close.Checked);
+                    // Telegram output on (NV 0 bit 0), then a command typed into the console.
+                    F.checkBox_Telegram.Checked = true;
+                    Warte(() => ausgabe.Text.Contains("ID:1.00014 S:70 R:0 nr:"));
+                    Assert.True(ausgabe.Visible);
+                    Feld<TextBox>(F, "textBox_TTRCommand").Text = "VER";
+                    Feld<Button>(F, "button_SendTTRCommand").PerformClick();
+                    Warte(() => ausgabe.Text.Contains("VER 122"));
+
+                    // Recording and link analysis: the telegram lines fill the grid for the modules of the projects.
+                    F.checkBox_mitschnitt.Checked = true;
+                    F.checkBox_Analyse.Checked = true;
+                    Warte(() => F.dataGridView_TTRE.Rows.Cast<DataGridViewRow>().Any(r => (string)r.Cells["Column_Modulbezeichnung"].Value == "Konsole/Standort/Tür"
+                        && r.Cells["Column_Empfanfsstation"].Value is string s && s != ""));
+                });
+                Assert.Contains("Telnet: VER", p.TtrAusgabe);
+                Assert.Empty(p.UnerwarteteDialoge);
+            }
+            finally
+            {
+                Ui(() => F.radioButton_Close.Checked = true);
+                if (!mitschnittGab) File.Delete(mitschnitt);
+            }
+        }
+
+        [Fact]
+        public void Empfaenger_der_nicht_mehr_antwortet_meldet_Kommunikationsfehler()
+        {
+            Class_Standort standort = p.Standort("Ausfall");
+            try
+            {
+                Ui(() => Empfangsstation(standort, Adresse));
+                p.TtrBeenden();
+                // The real-time poll's first loop (after 10 s) finds no answer and counts it.
+                Ui(() => Warte(() => standort.TTR.FailModbusPollCounter > 0, 20));
+                Ui(() =>
+                {
+                    Standortmenue(standort, "modbusregisterToolStripMenuItem");
+                    var register = Formular<Form_ModbusTester>();
+                    for (int i = 0; i < 10; i++)
+                    {
+                        Feld<Button>(register, "button_Lesen").PerformClick();
+                        Assert.Equal("Lesen fehlgeschlagen", Feld<Label>(register, "label_Status").Text);
+                    }
+                    register.Close();
+                    Warte(() => F.dataGridView_meldungen.Rows.Cast<DataGridViewRow>().Any(r => (string)r.Cells["Column_Meldung_Projekt"].Value == "Ausfall"
+                        && ((string)r.Cells["Column_Meldung_Meldung"].Value).StartsWith(language.Class_StandortNode_Kommunikationsfehler + ": " + language.Form_LogIt_Meldungen_kommend)));
+                });
+                Assert.Empty(p.UnerwarteteDialoge);
+            }
+            finally
+            {
+                Ui(() => standort.TTR.Poll = false);
+                p.TtrStarten();
+            }
+        }
+
+        [Fact]
+        public void Logdatenabfrageanalyse_liest_die_letzte_Archivabfrage_des_Sensoraktormoduls()
+        {
+            Class_Standort standort = p.Standort("Analyse");
+            try
+            {
+                Ui(() =>
+                {
+                    Empfangsstation(standort, Adresse);
+                    Standortmenue(standort, "logdatenabfrageanalyseToolStripMenuItem");
+                    var analyse = Formular<Form_Logdatenabfrageanalyse>();
+                    DataGridViewRow zeile = Feld<DataGridView>(analyse, "dataGridView_Logdatenanalyse").Rows.Cast<DataGridViewRow>().Single();
+                    Assert.Equal(Class_Modul.SeriennummerToString(Hofregler), zeile.Cells["Column_Seriennummer"].Value);
+                    // The receiver keeps the time of the module's last archive row (5030/5031 at its station).
+                    DateTime ist = DateTime.Parse((string)zeile.Cells["Column_istAuslesedatum"].Value);
+                    Assert.InRange(ist, DateTime.Now.AddMinutes(-3), DateTime.Now.AddMinutes(1));
+                    analyse.Close();
+                });
+                Assert.Empty(p.UnerwarteteDialoge);
+            }
+            finally
+            {
+                Ui(() => standort.TTR.Poll = false);
+            }
+        }
+
+        [Fact]
+        public void Ueber_COM7_Konsole_und_Modbus_RTU()
+        {
+            Class_Standort standort = p.Standort("Leitung");
+            TextBox ausgabe = Feld<TextBox>(F, "textBox_Konfigurationsdebug");
+            try
+            {
+                Ui(() =>
+                {
+                    Feld<TabControl>(F, "tabControl_Main").SelectedTab = Feld<TabPage>(F, "tabPage_TTRE");
+                    // The console's port list comes from SerialPort.GetPortNames, which under Mono
+                    // lists /dev/tty* only; on Windows COM7 is in it.
+                    F.comboBox_Ports.Items.Add("COM7");
+                    F.comboBox_Ports.SelectedItem = "COM7";
+                    Feld<RadioButton>(F, "radioButton_open").Checked = true;
+                    Assert.False(F.radioButton_Close.Checked);
+                    F.checkBox_Telegram.Checked = true;
+                    Feld<TextBox>(F, "textBox_TTRCommand").Text = "NVR 2";
+                    Feld<Button>(F, "button_SendTTRCommand").PerformClick();
+                    Warte(() => ausgabe.Text.Contains("NVR 2,1"));
+                    F.radioButton_Close.Checked = true;
+
+                    // A site whose TTR URL is COM7: speaks Modbus RTU on the same line.
+                    Empfangsstation(standort, "COM7:");
+                    Assert.True(standort.TTR.COM.IsOpen);
+                    Standortmenue(standort, "modbusregisterToolStripMenuItem");
+                    var register = Formular<Form_ModbusTester>();
+                    Feld<NumericUpDown>(register, "numericUpDown_Adresse").Value = 3;
+                    Feld<NumericUpDown>(register, "numericUpDown_Anzahl").Value = 2;
+                    Feld<Button>(register, "button_Lesen").PerformClick();
+                    Assert.Equal(new[] { "122", "256" }, Feld<ListView>(register, "listView_Register").Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text));
+                    register.Close();
+                });
+                Assert.Contains("COM-Konsole: NVR 2", p.TtrAusgabe);
+                Assert.Empty(p.UnerwarteteDialoge);
+            }
+            finally
+            {
+                Ui(() =>
+                {
+                    F.radioButton_Close.Checked = true;
+                    F.comboBox_Ports.Items.Remove("COM7");
+                    standort.TTR.Poll = false;
+                });
+            }
+        }
+    }
+}
