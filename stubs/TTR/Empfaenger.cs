@@ -312,8 +312,19 @@ namespace Stubs.TTR
                     if (reg[g.Basis + i * g.Breite] == (ushort)m.Serial && reg[g.Basis + i * g.Breite + 1] == (ushort)(m.Serial >> 16))
                         o = g.Basis + i * g.Breite;
             if (o >= 0) Fuellen(g, o, m, t);
-            // Unknown modules: all it hears that have no slot, the newest reception each.
-            var unbekannt = letzte.Values.Where(e => !Konfiguriert(e.Item1)).Take(Unbekannt.Anzahl).ToList();
+            // Repeaters it hears, in that order (at most 7), from 1100 on.
+            int r = letzte.Values.Where(e => e.Item1.Typ == 8).Select(e => e.Item1.Serial).ToList().IndexOf(m.Serial);
+            if (m.Typ == 8 && r < 7)
+            {
+                o = 1100 + 10 * r;
+                reg[o] = (ushort)m.Serial;
+                reg[o + 1] = (ushort)(m.Serial >> 16);
+                reg[o + 2] = (ushort)(r + 1);
+                reg[o + 4] = (ushort)m.Wert(0);
+                for (int i = 0; i < 4; i++) reg[o + 5 + i] = (ushort)m.Wert(3 + i);
+            }
+            // Unknown modules: all it hears that have no slot (but repeaters), the newest reception each.
+            var unbekannt = letzte.Values.Where(e => e.Item1.Typ != 8 && !Konfiguriert(e.Item1)).Take(Unbekannt.Anzahl).ToList();
             Array.Clear(reg, Unbekannte, 1 + Unbekannt.Anzahl * Unbekannt.Breite);
             reg[Unbekannte] = (ushort)unbekannt.Count;
             for (int i = 0; i < unbekannt.Count; i++)

@@ -19,6 +19,7 @@
 //   0 temperature, 4 temperature logger: <1/100 °C>       1 status: <bits: 1 DIG1, 2 DIG2>
 //   2 counter: <count 1> [<count 2>]                       3 analog: <mV>
 //   5 sensor/actor, 6 mixed-signal: <1/100 °C> <1/100 °C> <count 1> <count 2> <bits: 1 DIG1, 2 DIG2, 4 DIO1>
+//   8 repeater: <fault status> <firmware> <hardware> <modules it hears directly>
 // and as settings: log=<hex> the log configuration of a logging module (5, 6: rows in ARCH/<n>.csv),
 // spannung=<1/100 V> its battery voltage in that log, anwendung=<hex> the application configuration of
 // a mixed-signal module. While NV 0 bit 0 is set it writes a telegram line per reception onto its
