@@ -122,6 +122,9 @@ namespace Datenlogger.Tests
                     }
                 };
                 dialogwaechter.Start();
+                // The program keeps "the window is closing" in a static, for its one window a process;
+                // a window of an earlier test has set it.
+                typeof(Form_LogIt).GetField("FormIsClosing", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
                 Fenster = new Form_LogIt();
                 Fenster.Show();
                 Warte(() => Fenster.treeView_Main.Nodes.Count > 0);
@@ -175,10 +178,23 @@ namespace Datenlogger.Tests
             Ui(() =>
             {
                 Fenster.Close();
+                // Mono's menus don't dispose the items of their drop-downs; left to the finalizer, a
+                // text box in one measures itself with GDI+ when the runner unloads the tests.
+                foreach (FieldInfo f in typeof(Form_LogIt).GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Where(f => typeof(ToolStrip).IsAssignableFrom(f.FieldType)))
+                    Entsorgen(((ToolStrip)f.GetValue(Fenster))?.Items);
                 Fenster.Dispose();
                 dialogwaechter.Dispose();
             });
             Fenster = null;
+        }
+
+        static void Entsorgen(ToolStripItemCollection eintraege)
+        {
+            foreach (ToolStripItem eintrag in eintraege?.Cast<ToolStripItem>().ToList() ?? new List<ToolStripItem>())
+            {
+                if (eintrag is ToolStripDropDownItem menue) Entsorgen(menue.DropDownItems);
+                eintrag.Dispose();
+            }
         }
 
         public void Dispose()

@@ -134,7 +134,12 @@ namespace Datenlogger.Tests
         void Empfangsstation(Class_Standort standort, string url)
         {
             F.treeView_Main.SelectedNode = standort;
-            if (standort.ReceiverTyp != Class_Standort.ReceiverType.TTR) Klick(F, "empfangsstationToolStripMenuItem");
+            if (standort.ReceiverTyp != Class_Standort.ReceiverType.TTR)
+            {
+                // The menu stays open on the item's drop-down until the user clicks elsewhere.
+                Klick(F, "empfangsstationToolStripMenuItem");
+                F.contextMenuStrip_treeViewMain_Standort.Close();
+            }
             Standortmenue(standort, url: url);
         }
 
@@ -275,7 +280,7 @@ namespace Datenlogger.Tests
                 p.Antworte(Ok(meldungen));
                 Ui(() => Feld<ComboBox>(F, "comboBox_Befehl").SelectedIndex = 2);
                 Assert.Equal(language.Class_TTR_auslesen_erfolgreich, meldungen.Last());
-                Assert.Contains("000,000,045\t", ausgabe.Text);
+                Assert.Contains(Class_Modul.SeriennummerToString(Keller, false) + "\t", ausgabe.Text);
 
                 // A clock a day behind is set to the PC's UTC.
                 Ui(() =>
