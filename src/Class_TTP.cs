@@ -63,6 +63,8 @@ namespace Seldarel.AlnoNex
         }
 
         public event MessageReceivedEventHandler MessageReceived;
+        /// <summary>Der Port ist ausgefallen (Konfigurator ausgesteckt); TTP_Listener behandelt das wie ein Entfernen.</summary>
+        public event EventHandler PortAusgefallen;
 
         private SerialPort port;
         private string portName = "";
@@ -165,6 +167,7 @@ namespace Seldarel.AlnoNex
                 if (schliessen || port != sp) return;
                 Global.Debug(language.Class_TTP_ausgesteckt + " (" + portName + "): " + ex.Message, Global.DebugRegion.None);
                 PortClose();
+                PortAusgefallen?.Invoke(this, EventArgs.Empty);
             }
         }
 

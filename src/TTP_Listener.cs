@@ -36,6 +36,7 @@ namespace Seldarel.AlnoNex
             usbDetector.DeviceRemoved += UsbDetector_DeviceRemoved;
             usbDetector.QueryRemove += UsbDetector_QueryRemove;
             usbDetector.PowerMessage += UsbDetector_PowerMessage;
+            ttp.PortAusgefallen += (sender, e) => UsbDetector_DeviceRemoved(sender, null);
             FillTTUMap();
             try
             {

@@ -32,6 +32,8 @@ namespace Datenlogger.Tests
             FieldInfo store = typeof(object).Assembly.GetType("Microsoft.Win32.KeyHandler")?.GetField("user_store", BindingFlags.Static | BindingFlags.NonPublic)
                 ?? throw new PlatformNotSupportedException("The tests run under Mono, whose registry store they move.");
             store.SetValue(null, registry);
+            // HKLM too (the configurator stand-in enters its port there, started with MONO_REGISTRY_PATH = this folder).
+            store.DeclaringType.GetField("machine_store", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, registry);
 
             var ui = new Thread(() =>
             {
