@@ -22,7 +22,7 @@
 //   telegrammtakt <seconds>                      how often modules in range send (default 5)
 //   modul <serial>                               a module; the lines below describe it:
 //     aufgelegt                                  placed on the configurator (inductive interface)
-//     funk <signal> <background>                 in radio range, its telegrams carry these levels
+//     funk <signal> <background> [aus]           in radio range (aus: not yet), its telegrams carry these levels
 //     version <major>.<minor>                    firmware (ecVER)
 //     nv <n>=<value> ...                         NV cells (Modul.cs says which the program uses)
 //     aux <n>=<value> ...                        eAUX1 parameters
@@ -34,7 +34,8 @@
 //                                                (one per channel every 15 minutes), after the last
 //     profil ja                                  a T-Checker that has its profile (else it asks for one)
 // Input lines while it runs: "auflegen <serial>" / "abnehmen" (module on the configurator),
-// "go" (GO button: eBUTTON), "quittieren <serial>" (a module's eAUX2), "ende".
+// "reichweite <serial> ja|nein" (module in or out of radio range), "go" (GO button: eBUTTON),
+// "quittieren <serial>" (a module's eAUX2), "ende".
 // Every line received and sent is echoed on standard output.
 using System;
 using System.Collections.Generic;
@@ -135,6 +136,7 @@ namespace Stubs.TTP
                     if (f[0] == "ende") { ende.Set(); return; }
                     if (f[0] == "auflegen") Aufgelegt = Finde(Modul.ParseSeriennummer(f[1]));
                     if (f[0] == "abnehmen") Aufgelegt = null;
+                    if (f[0] == "reichweite" && Finde(Modul.ParseSeriennummer(f[1])) is Modul r) r.InReichweite = f[2] == "ja";
                     if (f[0] == "go") Telegramm(0, 0, new byte[] { (byte)PTYPE.eBUTTON, 1 });
                     if (f[0] == "quittieren" && Finde(Modul.ParseSeriennummer(f[1])) is Modul m)
                         Telegramm(m.Signal, m.Hintergrund, Kopf(PTYPE.eAUX2, m, 9));

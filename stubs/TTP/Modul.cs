@@ -161,7 +161,7 @@ namespace Stubs.TTP
                         case "telegrammtakt": ttp.Takt = int.Parse(f[1]); break;
                         case "modul": module.Add(m = new Modul(ParseSeriennummer(f[1]))); break;
                         case "aufgelegt": ttp.Aufgelegt = m; break;
-                        case "funk": m.InReichweite = true; m.Signal = byte.Parse(f[1]); m.Hintergrund = byte.Parse(f[2]); break;
+                        case "funk": m.InReichweite = f.Length < 4 || f[3] != "aus"; m.Signal = byte.Parse(f[1]); m.Hintergrund = byte.Parse(f[2]); break;
                         case "version": string[] v = f[1].Split('.'); m.Haupt = int.Parse(v[0]); m.Neben = int.Parse(v[1]); break;
                         case "nv": Zellen(f, m.Nv); break;
                         case "aux": Zellen(f, m.Aux); break;
