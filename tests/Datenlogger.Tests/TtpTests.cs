@@ -24,8 +24,11 @@ namespace Datenlogger.Tests
             Process ttp;
             readonly List<string> ausgabe = new List<string>();
 
+            static readonly string Protokoll = Path.Combine(Path.GetTempPath(), "datenlogger-tests.ttp.log");
+
             public MitKonfigurator()
             {
+                File.Delete(Protokoll);
                 File.WriteAllText(Path.Combine(Ordner, "module.txt"), Moduldatei);
                 StarteKonfigurator();
                 Starten(master: true);
@@ -48,7 +51,8 @@ namespace Datenlogger.Tests
                 start.EnvironmentVariables.Remove("LD_PRELOAD");
                 int ab = Zeilen().Count;
                 ttp = Process.Start(start);
-                ttp.OutputDataReceived += (s, e) => { if (e.Data != null) lock (ausgabe) ausgabe.Add(e.Data); };
+                // Its lines are also kept in the tests' temporary folder, beside the test log.
+                ttp.OutputDataReceived += (s, e) => { if (e.Data != null) lock (ausgabe) { ausgabe.Add(e.Data); File.AppendAllText(Protokoll, e.Data + "\n"); } };
                 ttp.BeginOutputReadLine();
                 WarteAuf("bereit", ab);
             }
@@ -87,7 +91,8 @@ namespace Datenlogger.Tests
         }
 
         // The modules the stand-in plays (its file format: stubs/TTP/Konfigurator.cs).
-        const string Moduldatei = @"
+        static readonly DateTime Gestern = DateTime.UtcNow.Date.AddDays(-1);
+        static readonly string Moduldatei = @"
 konfigurator 1.12 2.03
 telegrammtakt 1
 # a temperature logger, commissioned on 5 March 2026
@@ -117,6 +122,35 @@ modul 4.4000
   version 1.6
   nv 0=0x02 5=18 7=60 8=13413 9=0
   uhr 2026-03-05 09:30:00
+# a temperature logger with values of yesterday 10:00 to 10:30 in its log memory
+modul 4.5000
+  version 1.6
+  nv 0=0x02 5=18 7=60 8=13413 9=0
+  log " + Gestern.ToString("yyyy-MM-dd") + @" 10:00 150 2150 2160 2170
+# sensor/actor modules: settings to back up, controller parameters (off 2.00, on 4.00 degrees)
+modul 5.6000
+  version 2.4
+  nv 0=0x02 3=7 5=0x1E12 8=13413 9=0 10=1 27=0 28=0xFF38 29=800
+  aux 1=200 2=400 3=10 5=20
+modul 5.7000
+  version 2.4
+  nv 0=0x02 5=18 8=13413 9=0 27=0 28=0xFF38 29=800
+  aux 1=200 2=400 3=10 5=20
+# by radio: a temperature module (-5.1 degrees) the program knows and one it does not know, a
+# repeater (brought in range by the tests that want them), a T-Checker without its profile
+modul 0.8000
+  funk 70 15 aus
+  wert -510 150 0
+modul 0.8001
+  funk 60 12 aus
+  wert 1870 140 0
+modul 8.77
+  funk 90 10 aus
+  version 2.1
+  nv 7=3
+modul 7.9000
+  funk 80 20
+  version 1.2
 ";
         static readonly uint Logger = 4u << 28 | 1234;
 
@@ -296,6 +330,254 @@ modul 4.4000
             DateTime uhr = DateTime.MinValue;
             Ui(() => Assert.True(modul.GetRTC(out uhr)));
             Assert.InRange((uhr - DateTime.UtcNow).TotalMinutes, -2, 2);
+            Assert.Empty(p.UnerwarteteDialoge);
+        }
+
+        [Fact]
+        public void Logdatenspeicher_in_die_Kanaele_einlesen_und_loeschen()
+        {
+            Class_Modul modul = null;
+            Ui(() => F.treeView_Main.SelectedNode = modul = p.NeuesModul(NeuerStandort("Logger"), 4u << 28 | 5000, "Kühlraum"));
+            Class_Messkanal kanal = modul.Messkanäle.Single();
+            p.Eingabe("auflegen 4.5000");
+            // Form_LogdatenabfrageZeitintervall: over the configurator, from a week ago.
+            p.Antworte(d => ((Button)d.AcceptButton).PerformClick());
+            Ui(() =>
+            {
+                Klick(F, "logdatenspeicherEinlsesenToolStripMenuItem");
+                Warte(() => Zeilen("Logger", "T_LogMessdaten where KanalID = " + kanal.ID, "Wert").Count == 3);
+            });
+            var werte = Zeilen("Logger", "T_LogMessdaten where KanalID = " + kanal.ID + " order by Zeitstempel", "Zeitstempel", "Wert");
+            Assert.Equal(new[] { 21.5, 21.6, 21.7 }, werte.Select(w => (double)w["Wert"]));
+            Assert.Equal(new[] { 0, 15, 30 }.Select(m => Gestern.AddHours(10).AddMinutes(m)), werte.Select(w => (DateTime)w["Zeitstempel"]));
+            Assert.Equal((21.7, Gestern.AddHours(10.5)), (kanal.Wert, kanal.Zeitstempel));
+
+            var meldungen = new List<string>();
+            p.Antworte(Texteingabe(Global.RegistryGetOption("Password")));
+            p.Antworte(Go);
+            p.Antworte(Ok(meldungen));
+            Ui(() => Klick(F, "logdatenspeicherLöschenToolStripMenuItem"));
+            Assert.Equal(new[] { language.Form_LogIt_Logspeicher_gelöscht }, meldungen);
+            uint sn = 0;
+            Assert.True(Global.TTP.ReadNV(0, 67, out ushort zeiger, ref sn, Class_TTP.KANAL.INDUKTIVSCHNITTSTELLE, true));
+            Assert.Equal(0, zeiger);
+            Assert.Empty(p.UnerwarteteDialoge);
+        }
+
+        [Fact]
+        public void Moduleinstellungen_sichern_und_zurueckschreiben()
+        {
+            Ui(() => NeuerStandort("Sicherung"));
+            p.Eingabe("auflegen 5.6000");
+            uint sn = 5u << 28 | 6000;
+            int ab = p.Zeilen().Count;
+            var texte = new List<string>();
+            p.Antworte(Go);
+            p.Antworte(Ok(texte));
+            p.Antworte(Go);
+            p.Antworte(Ok(texte));
+            p.Antworte(d => Feld<Button>((Form_Press_GO)d, "button_cancel").PerformClick());
+            Ui(() => Klick(F, "moduleinstellungenZwischenspeichernToolStripMenuItem"));
+            Assert.Empty(p.UnerwarteteDialoge);
+
+            // Read, kept in the backup file, written back, the clock set, read again.
+            string zeile = File.ReadAllLines(Path.Combine(p.Ordner, "FirmwareUpdateNVbackup.csv")).Single();
+            Assert.StartsWith(language.Form_LogIt_Seriennummer + " = " + Class_Modul.SeriennummerToString(sn, true) + ";NV0 = 2;NV3 = 7;NV5 = 7698;NV8 = 13413;NV10 = 1;NV14 = 65535;", zeile);
+            Assert.EndsWith(";NV27 = 0;NV28 = 65336;NV29 = 800;NV30 = 65535;NV31 = 65535;eAux1 BP1 = 200;eAux1 BP2 = 400;", zeile);
+            Assert.Equal("-> SEND " + sn + ",7698", Antwort("0,0,1,8,7698,5", ab));
+            Assert.Equal("-> SEND " + sn + ",400", Antwort(sn + ",0,1,4,400,2", ab));
+            Assert.StartsWith("-> RTCW " + sn, p.WarteAuf("-> RTCW", ab));
+            Assert.Equal(2, texte.Count);
+            Assert.Contains("NV29 = 800 = 0x0320", texte[1]);
+            Assert.Contains("eAux1 BP1 = 200", texte[1]);
+            Assert.StartsWith(language.Form_LogIt_Modulwerte + " " + Class_Modul.SeriennummerToString(sn, true) + ":\n\r\n\rRTC: " + DateTime.UtcNow.ToString("d"), texte[1]);
+        }
+
+        [Fact]
+        public void Reglerparameter_warten_bis_der_Konfigurator_auf_dem_Modul_sitzt()
+        {
+            Class_Sensoraktormodul sam = null;
+            Ui(() => F.treeView_Main.SelectedNode = sam = (Class_Sensoraktormodul)p.NeuesModul(NeuerStandort("Regler"), 5u << 28 | 7000, "Kühlzelle"));
+            string sn = sam.Seriennummer.ToString();
+            p.Eingabe("abnehmen");
+            p.Antworte(d =>
+            {
+                Feld<NumericUpDown>(d, "numericUpDown_SollAus").Value = 3;
+                Feld<NumericUpDown>(d, "numericUpDown_SollEin").Value = 5;
+                ((Button)d.AcceptButton).PerformClick();
+            });
+            Ui(() => Klick(F, "regelparameterToolStripMenuItem"));
+            // Not sent without the configurator on the module: pending, the retry timer runs.
+            Assert.Equal((3.0, 5.0), (sam.TemperaturAus, sam.TemperaturEin));
+            Assert.True(sam.GetParameter(Class_Sensoraktormodul.Parameter.TemperaturAus) && sam.GetParameter(Class_Sensoraktormodul.Parameter.TemperaturEin));
+            Assert.True(sam.ParameterTimer.Enabled);
+
+            p.Eingabe("auflegen 5.7000");
+            int ab = p.Zeilen().Count;
+            Ui(() => typeof(Class_Sensoraktormodul).GetMethod("ParameterTimer_Tick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(sam, new object[] { null, EventArgs.Empty }));
+            Assert.Equal("-> SEND " + sn + ",300", Antwort(sn + ",0,1,4,300,1", ab));
+            Assert.Equal("-> SEND " + sn + ",500", Antwort(sn + ",0,1,4,500,2", ab));
+            Assert.False(sam.GetParameter(Class_Sensoraktormodul.Parameter.All));
+            Assert.False(sam.ParameterTimer.Enabled);
+            Assert.Equal(0, Zeilen("Regler", "T_Modul where ID = " + sam.ID, "SAMParameterField").Single()["SAMParameterField"]);
+            Assert.Empty(p.UnerwarteteDialoge);
+        }
+
+        /// <summary>
+        /// Online mode on for the action, with these modules in radio range (they send every
+        /// second); off and out of range after it.
+        /// </summary>
+        void Online(string[] module, Action aktion)
+        {
+            ToolStripMenuItem online = Feld<ToolStripMenuItem>(F, "onlineToolStripMenuItem");
+            Ui(() => { if (!online.Checked) Klick(F, "onlineToolStripMenuItem"); });
+            foreach (string m in module) p.Eingabe("reichweite " + m + " ja");
+            try { aktion(); }
+            finally
+            {
+                foreach (string m in module) p.Eingabe("reichweite " + m + " nein");
+                Ui(() => { if (online.Checked) Klick(F, "onlineToolStripMenuItem"); });
+            }
+        }
+
+        [Fact]
+        public void Online_speichert_die_Funkwerte_ein_unbekanntes_Modul_kommt_ins_unbekannte_Projekt()
+        {
+            Class_Modul modul = null;
+            Ui(() => modul = p.NeuesModul(NeuerStandort("Online"), 8000, "Außen"));
+            Class_Messkanal kanal = modul.Messkanäle.Single();
+            Online(new[] { "0.8000", "0.8001" }, () => Ui(() =>
+            {
+                Warte(() => Zeilen("Online", "T_LogMessdaten where KanalID = " + kanal.ID, "Wert").Count > 0);
+                Warte(() => Class_Projekt.UNKNOWN_PROJECT.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).OfType<Class_Modul>().Any(m => m.Seriennummer == 8001 && m.Messkanäle.Single().Wert == 18.7));
+            }));
+            Assert.Equal(-5.1, kanal.Wert);
+            Assert.InRange((DateTime.UtcNow - kanal.Zeitstempel).TotalSeconds, 0, 30);
+            Assert.Equal(-5.1, (double)Zeilen("Online", "T_LogMessdaten where KanalID = " + kanal.ID, "Wert").First()["Wert"]);
+            Ui(() => Assert.Empty(p.Projekt("Online").Nodes.Cast<TreeNode>().Single().Nodes.Cast<Class_Modul>().Where(m => m.Seriennummer == 8001)));
+        }
+
+        [Fact]
+        public void Repeaternummer_per_Funk_setzen()
+        {
+            Class_Repeatermodul repeater = null;
+            Ui(() => F.treeView_Main.SelectedNode = repeater = (Class_Repeatermodul)p.NeuesModul(NeuerStandort("Repeater"), 8u << 28 | 77, "Flur"));
+            ListView liste = Feld<ListView>(Global.form_repeater, "listView_Repeater");
+            string Istnummer() => liste.Items.Cast<ListViewItem>().SingleOrDefault(i => ((Form_Repeater.Repeater)i.Tag).Seriennummer == repeater.Seriennummer)?.SubItems[1].Text;
+            Online(new[] { "8.77" }, () => Ui(() =>
+            {
+                Warte(() => Istnummer() == "3");
+                typeof(Form_LogIt).GetMethod("ContextMenuStrip_treeViewMain_Modul_Opening", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(F, new object[] { null, new System.ComponentModel.CancelEventArgs() });
+                ToolStripComboBox nummer = Feld<ToolStripComboBox>(F, "toolStripComboBox_Repeater");
+                nummer.SelectedItem = "Repeater 5";
+                // The repeater reports its new number in its next info telegram.
+                Warte(() => Istnummer() == "5");
+            }));
+            Assert.Equal(5, repeater.RepeaterNummer);
+            Assert.Empty(p.UnerwarteteDialoge);
+        }
+
+        [Fact]
+        public void TChecker_Profil_per_Funk_uebertragen()
+        {
+            Class_TCheckModul tchecker = null;
+            string profil = Path.Combine(p.Ordner, "profil.csv");
+            File.WriteAllLines(profil, new[] { "Slot;Name;Anzeige;Min;Max;Vergleich", "0;Kühlung;1;-20;80;InRangeMinMaxAsSuccess", "1;Tiefkühlung;2;-300;-150;InRangeMinMaxAsSuccess" });
+            Ui(() =>
+            {
+                Class_Standort standort = NeuerStandort("TChecker");
+                standort.SetTcbProfileFileName(profil);
+                F.treeView_Main.SelectedNode = tchecker = (Class_TCheckModul)p.NeuesModul(standort, 7u << 28 | 9000, "Prüfer");
+                // As the status display stores it (T-Checkers take profiles from firmware 0.18 on).
+                tchecker.Firmwareversion = "1.2";
+                Klick(F, "profiluebertragenToolStripMenuItem");
+            });
+            Assert.StartsWith("Profil empfangen: 0x70002328, " + (3200 / 128 + 1) * 128 + " Bytes", p.WarteAuf("Profil empfangen"));
+            Assert.Empty(p.UnerwarteteDialoge);
+        }
+
+        /// <summary>An Intel hex record: length, address, type, data, checksum.</summary>
+        static string HexZeile(int adresse, byte typ, params byte[] daten)
+        {
+            var b = new List<byte> { (byte)daten.Length, (byte)(adresse >> 8), (byte)adresse, typ };
+            b.AddRange(daten);
+            b.Add((byte)(-b.Sum(x => x) & 0xFF));
+            return ":" + string.Concat(b.Select(x => x.ToString("X2")));
+        }
+
+        [Fact]
+        public void Firmware_in_den_Konfigurator_laden()
+        {
+            string datei = Path.Combine(p.Ordner, "TTP_1_13.hex");
+            File.WriteAllLines(datei, new[] { "; made up", HexZeile(0, 0, Enumerable.Range(0, 16).Select(i => (byte)i).ToArray()), HexZeile(16, 0, 0xDE, 0xAD, 0xBE, 0xEF), "", HexZeile(0, 1) });
+            int ab = p.Zeilen().Count;
+            string port = null, bericht = null;
+            var meldungen = new List<string>();
+            // Posted, so that the dialog the download shows gets its answer too.
+            p.Antworte(d => d.BeginInvoke(new Action(() =>
+            {
+                port = (string)Feld<ComboBox>(d, "comboBox_COMPort").SelectedItem;
+                Feld<TextBox>(d, "textBox_Firmwaredatei").Text = datei;
+                Feld<Button>(d, "button_Download").PerformClick();
+                bericht = Feld<RichTextBox>(d, "richTextBox_Debug").Text;
+                d.Close();
+            })));
+            // "Put the configurator into download mode": OK.
+            p.Antworte(Ok(meldungen));
+            Ui(() => Klick(F, "firmwareConfiguratorToolStripMenuItem"));
+            Assert.Equal(Port, port);
+            Assert.Equal(new[] { language.TTP_Downloadmodus }, meldungen);
+            Assert.Equal("<- 0x00: Firmware-Download beendet, 3 Zeilen", p.WarteAuf("<- 0x00", ab));
+            Assert.Contains("Update completed", bericht);
+            // The program's own port is open again.
+            Assert.True(Global.TTP.IsPortOpen);
+            Assert.Empty(p.UnerwarteteDialoge);
+        }
+
+        [Fact]
+        public void Alarmweiterleitung_an_die_Module_und_Quittung_vom_Modul()
+        {
+            Class_Modul modul = null;
+            Ui(() =>
+            {
+                modul = p.NeuesModul(NeuerStandort("Alarm"), 9100, "Tiefkühlung");
+                Class_Messkanal k = modul.Messkanäle.Single();
+                k.alarmList[AlarmTyp.Alarm].MaxGrenzwert = -15;
+                k.alarmList[AlarmTyp.Alarm].Verzögerung = 0;
+                Assert.True(k.Save("", null));
+            });
+            ToolStripMenuItem alarm = Feld<ToolStripMenuItem>(F, "alarmToolStripMenuItem"), weiterleitung = Feld<ToolStripMenuItem>(F, "alarmweiterleitungToolStripMenuItem");
+            Ui(() =>
+            {
+                if (!alarm.Checked) Klick(F, "alarmToolStripMenuItem");
+                if (!weiterleitung.Checked) Klick(F, "alarmweiterleitungToolStripMenuItem");
+            });
+            try
+            {
+                int ab = p.Zeilen().Count;
+                // -10 degrees, as ModulData hands on a telegram: above the limit.
+                Ui(() =>
+                {
+                    Assert.True(modul.AddMesswert(-1000, DateTime.UtcNow, Class_TTP.TTX_DATA.eDT_TMP1, true, 50, 3.0f, -1, ""));
+                    Assert.Equal("<- BBEEP 15,1", p.WarteAuf("<- BBEEP", ab));
+                    Assert.Equal("<- BLED " + (int)Class_TTP.LEDSTATE.RED, p.WarteAuf("<- BLED", ab));
+                });
+
+                ab = p.Zeilen().Count;
+                p.Eingabe("quittieren 0.8000");
+                Ui(() => Assert.Equal("<- BBEEP 0,1", p.WarteAuf("<- BBEEP", ab)));
+                Assert.Equal("<- BLED " + (int)Class_TTP.LEDSTATE.GREEN, p.WarteAuf("<- BLED", ab));
+                Ui(() => Assert.NotEqual(language.Form_LogIt_Meldungen_nicht_quittiert, F.dataGridView_meldungen.Rows.Cast<DataGridViewRow>()
+                    .Single(r => (string)r.Cells["Column_Meldung_Modulbezeichnung"].Value == "Tiefkühlung").Cells["Column_Meldung_Quittiert"].Value));
+            }
+            finally
+            {
+                Ui(() =>
+                {
+                    if (weiterleitung.Checked) Klick(F, "alarmweiterleitungToolStripMenuItem");
+                    if (alarm.Checked) Klick(F, "alarmToolStripMenuItem");
+                });
+            }
             Assert.Empty(p.UnerwarteteDialoge);
         }
 
