@@ -27,8 +27,9 @@
 //     nv <n>=<value> ...                         NV cells (Modul.cs says which the program uses)
 //     aux <n>=<value> ...                        eAUX1 parameters
 //     uhr <yyyy-MM-dd HH:mm:ss>                  module clock (UTC) at start
-//     wert <value> <byte 7> <byte 8>             eDATA telegram: value word, supply in 20 mV (or
-//                                                type nibble), byte 8; SEND eDATA answers value, supply
+//     wert <value> <byte 7> <number>             eDATA telegram: value word, supply in 20 mV (or
+//                                                type nibble), packet number (counts on with each
+//                                                telegram); SEND eDATA answers value, supply
 //     zusatztext <text> / benutzertext <text>    NV128.. / NV224..
 //     log <yyyy-MM-dd HH:mm> <battery> <w> ...   a log memory record: header, date, the words logged
 //                                                (one per channel every 15 minutes), after the last
@@ -102,8 +103,11 @@ namespace Stubs.TTP
             using (RegistryKey e = Registry.LocalMachine.CreateSubKey(UsbSer))
             {
                 int n = e.GetValue("Count") is int c ? c : 0;
-                e.SetValue(n.ToString(), geraetepfad);
-                e.SetValue("Count", n + 1);
+                if (!Enumerable.Range(0, n).Any(i => e.GetValue(i.ToString()) as string == geraetepfad))
+                {
+                    e.SetValue(n.ToString(), geraetepfad);
+                    e.SetValue("Count", n + 1);
+                }
             }
             using (RegistryKey p = Registry.LocalMachine.CreateSubKey(@"SYSTEM\CurrentControlSet\Enum\" + geraetepfad + @"\Device Parameters"))
                 p.SetValue("PortName", port);
@@ -348,7 +352,8 @@ namespace Stubs.TTP
                         Thread.Sleep(500);
                         if (ioctl(slave, 0x541B, out wartend) == 0 && wartend > 0) tcflush(slave, 0);
                     }
-                    foreach (Modul m in module.Where(x => x.InReichweite))
+                    // In the firmware download (between its first line and the 0x00) it sends nothing else.
+                    foreach (Modul m in module.Where(x => x.InReichweite && hexZeilen == 0))
                     {
                         if (m.Typ == 8)
                         {
@@ -370,7 +375,7 @@ namespace Stubs.TTP
                             d[5] = (byte)m.Wert[0];
                             d[6] = (byte)(m.Wert[0] >> 8);
                             d[7] = (byte)m.Wert[1];
-                            d[8] = (byte)m.Wert[2];
+                            d[8] = (byte)m.Wert[2]++;
                             Telegramm(m.Signal, m.Hintergrund, d);
                         }
                     }

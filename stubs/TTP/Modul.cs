@@ -28,7 +28,7 @@ namespace Stubs.TTP
         public byte Signal, Hintergrund;
         public readonly Dictionary<int, ushort> Nv = new Dictionary<int, ushort>();
         public readonly Dictionary<int, ushort> Aux = new Dictionary<int, ushort>();
-        /// <summary>eDATA: value word, byte 7 (supply in 20 mV or type), byte 8.</summary>
+        /// <summary>eDATA: value word, byte 7 (supply in 20 mV or type), packet number.</summary>
         public int[] Wert;
         /// <summary>Module clock minus the host's UTC; null while the clock is not set.</summary>
         public TimeSpan? Uhr;
