@@ -448,12 +448,13 @@ modul 7.9000
             Class_Messkanal kanal = modul.Messkanäle.Single();
             Online(new[] { "0.8000", "0.8001" }, () => Ui(() =>
             {
-                Warte(() => Zeilen("Online", "T_LogMessdaten where KanalID = " + kanal.ID, "Wert").Count > 0);
+                // Each telegram (a new packet number each second) is a row.
+                Warte(() => Zeilen("Online", "T_LogMessdaten where KanalID = " + kanal.ID, "Wert").Count >= 3);
                 Warte(() => Class_Projekt.UNKNOWN_PROJECT.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).OfType<Class_Modul>().Any(m => m.Seriennummer == 8001 && m.Messkanäle.Single().Wert == 18.7));
             }));
             Assert.Equal(-5.1, kanal.Wert);
             Assert.InRange((DateTime.UtcNow - kanal.Zeitstempel).TotalSeconds, 0, 30);
-            Assert.Equal(-5.1, (double)Zeilen("Online", "T_LogMessdaten where KanalID = " + kanal.ID, "Wert").First()["Wert"]);
+            Assert.All(Zeilen("Online", "T_LogMessdaten where KanalID = " + kanal.ID, "Wert"), z => Assert.Equal(-5.1, (double)z["Wert"]));
             Ui(() => Assert.Empty(p.Projekt("Online").Nodes.Cast<TreeNode>().Single().Nodes.Cast<Class_Modul>().Where(m => m.Seriennummer == 8001)));
         }
 
