@@ -690,8 +690,10 @@ namespace Seldarel.AlnoNex
                     }
                     Global.Debug("doLogMessdatenEinlesen für " + Logger.Modul.FullSlashName);
                     // Parameter 67 returns the module's current memory pointer. Over radio the
-                    // serial number is passed too.
-                    if (Logger.Modul.ReadParameter(0x00, 67, ref SpeicherZeiger, kanal) == false)
+                    // serial number is passed too; on the inductive interface SerialLogger gets
+                    // the module that answers.
+                    if ((kanal == Class_TTP.KANAL.INDUKTIVSCHNITTSTELLE ? Global.TTP.ReadNV(0x00, 67, out SpeicherZeiger, ref SerialLogger, kanal, Logger.Modul.Binary_Mode)
+                        : Logger.Modul.ReadParameter(0x00, 67, ref SpeicherZeiger, kanal)) == false)
                     {
                         if (showMessageBox == true)
                         {

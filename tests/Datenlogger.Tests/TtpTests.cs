@@ -127,6 +127,10 @@ modul 4.5000
   version 1.6
   nv 0=0x02 5=18 7=60 8=13413 9=0
   log " + Gestern.ToString("yyyy-MM-dd") + @" 10:00 150 2150 2160 2170
+modul 4.5100
+  version 1.6
+  nv 0=0x02 5=18 7=60 8=13413 9=0
+  log " + Gestern.ToString("yyyy-MM-dd") + @" 11:00 150 1850 1860
 # sensor/actor modules: settings to back up, controller parameters (off 2.00, on 4.00 degrees)
 modul 5.6000
   version 2.4
@@ -361,6 +365,33 @@ modul 7.9000
             uint sn = 0;
             Assert.True(Global.TTP.ReadNV(0, 67, out ushort zeiger, ref sn, Class_TTP.KANAL.INDUKTIVSCHNITTSTELLE, true));
             Assert.Equal(0, zeiger);
+            Assert.Empty(p.UnerwarteteDialoge);
+        }
+
+        [Fact]
+        public void GO_am_Konfigurator_liest_das_gewaehlte_Modul_aus()
+        {
+            Class_Modul modul = null;
+            Ui(() => F.treeView_Main.SelectedNode = modul = p.NeuesModul(NeuerStandort("GO"), 4u << 28 | 5100, "Kühlraum"));
+            Class_Messkanal kanal = modul.Messkanäle.Single();
+            // Another module on the configurator: the question names it; no, and nothing is read.
+            string frage = null;
+            p.Antworte(d =>
+            {
+                frage = Feld<string>(d, "msgbox_text");
+                d.DialogResult = DialogResult.No;
+            });
+            p.Eingabe("auflegen 4.3000");
+            int ab = p.Zeilen().Count;
+            p.Eingabe("go");
+            Ui(() => Warte(() => frage != null));
+            Assert.Equal(language.Form_LogIt_andere_Seriennumer.Replace("<soll>", modul.SeriennummerToString(false)).Replace("<ist>", Class_Modul.SeriennummerToString(4u << 28 | 3000)), frage);
+            Assert.DoesNotContain(p.Zeilen().Skip(ab), z => z.EndsWith(",153"));
+
+            p.Eingabe("auflegen 4.5100");
+            p.Eingabe("go");
+            Ui(() => Warte(() => Zeilen("GO", "T_LogMessdaten where KanalID = " + kanal.ID, "Wert").Count == 2));
+            Assert.Equal((18.6, Gestern.AddHours(11.25)), (kanal.Wert, kanal.Zeitstempel));
             Assert.Empty(p.UnerwarteteDialoge);
         }
 
