@@ -74,7 +74,7 @@ namespace Datenlogger.Tests
 
             public List<string> Zeilen() { lock (ausgabe) return ausgabe.ToList(); }
 
-            /// <summary>Waits (pumping the UI thread's messages) for a stand-in line that starts so.</summary>
+            /// <summary>Waits for a stand-in line that starts so (on the UI thread pumping its messages meanwhile).</summary>
             public string WarteAuf(string anfang, int ab = 0)
             {
                 string gefunden = null;
@@ -99,7 +99,7 @@ telegrammtakt 1
 modul 4.1234
   version 1.5
   nv 0=0x02 5=18 7=60 8=13413 9=0
-  uhr 2026-03-05 09:30:00
+  uhr 2021-06-01 12:00:00
   zusatztext Alt/Alt/Alt
 # temperature modules: one to replace by the other
 modul 0.4711
@@ -112,7 +112,7 @@ modul 0.4712
 modul 4.2000
   version 1.6
   nv 0=0x02 5=18 7=60 8=13413 9=0
-  uhr 2026-03-05 09:30:00
+  uhr 2021-06-01 12:00:00
   zusatztext Halle/Lager/Kühlraum
   benutzertext Tür
 modul 4.3000
@@ -121,7 +121,7 @@ modul 4.3000
 modul 4.4000
   version 1.6
   nv 0=0x02 5=18 7=60 8=13413 9=0
-  uhr 2026-03-05 09:30:00
+  uhr 2021-06-01 12:00:00
 # a temperature logger with values of yesterday 10:00 to 10:30 in its log memory
 modul 4.5000
   version 1.6
