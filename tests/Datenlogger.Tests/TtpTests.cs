@@ -486,7 +486,7 @@ modul 7.9000
             Assert.Equal(-5.1, kanal.Wert);
             Assert.InRange((DateTime.UtcNow - kanal.Zeitstempel).TotalSeconds, 0, 30);
             Assert.All(Zeilen("Online", "T_LogMessdaten where KanalID = " + kanal.ID, "Wert"), z => Assert.Equal(-5.1, (double)z["Wert"]));
-            Ui(() => Assert.Empty(p.Projekt("Online").Nodes.Cast<TreeNode>().Single().Nodes.Cast<Class_Modul>().Where(m => m.Seriennummer == 8001)));
+            Ui(() => Assert.DoesNotContain(p.Projekt("Online").Nodes.Cast<TreeNode>().Single().Nodes.Cast<Class_Modul>(), m => m.Seriennummer == 8001));
         }
 
         [Fact]
