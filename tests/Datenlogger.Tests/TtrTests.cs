@@ -130,13 +130,11 @@ namespace Datenlogger.Tests
             if (eintrag != null) Klick(F, eintrag);
         }
 
-        /// <summary>
-        /// The receiver type as the site menu item "Empfangsstation (TTR)" sets it (Form_LogIt.7.cs,
-        /// EmpfangsstationToolStripMenuItem_Click; the item doesn't toggle under Mono yet), then the TTR URL.
-        /// </summary>
+        /// <summary>The site menu's "Empfangsstation (TTR)", then the TTR URL.</summary>
         void Empfangsstation(Class_Standort standort, string url)
         {
-            standort.ReceiverTyp = Class_Standort.ReceiverType.TTR;
+            F.treeView_Main.SelectedNode = standort;
+            if (standort.ReceiverTyp != Class_Standort.ReceiverType.TTR) Klick(F, "empfangsstationToolStripMenuItem");
             Standortmenue(standort, url: url);
         }
 
@@ -167,7 +165,7 @@ namespace Datenlogger.Tests
                 });
                 Ui(() =>
                 {
-                    standort.ReceiverTyp = Class_Standort.ReceiverType.TTR;
+                    Empfangsstation(standort, null);
                     Standortmenue(standort, "automatischeAuslesungTTRToolStripMenuItem1");
                 });
                 Assert.Equal(p.Gestern, (DateTime)Zeilen("Ftp", "T_Standorte", "TTRFtpPollDoneDate").Single()["TTRFtpPollDoneDate"]);
