@@ -352,7 +352,8 @@ namespace Seldarel.AlnoNex
         /// <summary>Der TTR, der diesen Standort bedient: der eigene oder der des zugeordneten Standorts.</summary>
         public TTR AssignedTTR => Receiver.TTRUrl.StartsWith("<assigned>") ? (Projekt.GetStandort(Receiver.TTRUrl)?.TTR ?? TTR) : TTR;
 
-        public bool HasTTR => mReceiverTyp == ReceiverType.TTR;
+        /// <summary>Wahr, wenn der Standort einen Empfänger hat (TTR oder Delta-Rechner), über den Modulbefehle per Funk gehen.</summary>
+        public bool HasTTR => mReceiverTyp != ReceiverType.NONE;
 
         private Class_Standort ReceiverStandort => IsReceiverAssigned ? (Projekt.GetStandort(ReceiverUrl) ?? this) : this;
 
@@ -856,7 +857,7 @@ namespace Seldarel.AlnoNex
             {
                 if (form.Abort) break;
                 DateTime ist = modul.TTRFtpARCHPollDoneDate;
-                if (HasTTR)
+                if (mReceiverTyp == ReceiverType.TTR)
                 {
                     if (modul.ReadVirtualData(ARCHIV_AUTOREAD, out ushort datum) && modul.ReadVirtualData(ARCHIV_AUTOREAD + 1, out ushort zeit)
                         && datum != 0 && datum % 32 >= 1 && (datum >> 5) % 16 >= 1 && (datum >> 5) % 16 <= 12)

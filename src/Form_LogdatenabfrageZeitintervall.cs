@@ -14,7 +14,7 @@ namespace Seldarel.AlnoNex
         {
             InitializeComponent();
             Text = "Logdatenspeicher einlesen: " + modul.FullSlashName;
-            radioButton_TTR4.Enabled = modul.Standort != null && modul.Standort.HasTTR;
+            radioButton_TTR4.Enabled = modul.Standort != null && modul.Standort.ReceiverTyp == Class_Standort.ReceiverType.TTR;
             dateTimePicker_Datum.Value = modul.logger != null && modul.logger.ReadOutDate > dateTimePicker_Datum.MinDate ? modul.logger.ReadOutDate : DateTime.Today.AddDays(-7);
             numericUpDown_BlockBegin.Maximum = numericUpDown_BlockEnd.Maximum = Class_Logger.LogdatenSpeicherBlocks - 1;
             numericUpDown_BlockEnd.Value = numericUpDown_BlockEnd.Maximum;
