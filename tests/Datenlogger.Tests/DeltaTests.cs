@@ -67,23 +67,7 @@ namespace Datenlogger.Tests
                     "0.00052 86 94 79 450",
                     "5.01240 85 96 78 2210 1875 0 0 1 ver=0x0112",
                 });
-                string exe = Path.Combine(Path.GetDirectoryName(typeof(DeltaTests).Assembly.Location), "Delta.exe");
-                delta = Process.Start(new ProcessStartInfo("mono", $"\"{exe}\" {Adresse} \"{DeltaOrdner}\" \"{konfiguration}\" \"{werte}\" 5 {Benutzer} {Passwort}")
-                {
-                    UseShellExecute = false,
-                    RedirectStandardInput = true,
-                    RedirectStandardOutput = true,
-                    RedirectStandardError = true
-                });
-                delta.OutputDataReceived += (s, e) => { if (e.Data != null) Ausgabe.Enqueue(e.Data); };
-                delta.ErrorDataReceived += (s, e) => { if (e.Data != null) Ausgabe.Enqueue(e.Data); };
-                delta.BeginOutputReadLine();
-                delta.BeginErrorReadLine();
-                for (DateTime ende = DateTime.Now.AddSeconds(30); !Ausgabe.Any(z => z.StartsWith("Delta bereit"));)
-                {
-                    if (DateTime.Now > ende || delta.HasExited) throw new Exception("Delta-Stand-in: " + string.Join("\n", Ausgabe));
-                    System.Threading.Thread.Sleep(50);
-                }
+                delta = Geraet("Delta", $"{Adresse} \"{DeltaOrdner}\" \"{konfiguration}\" \"{werte}\" 5 {Benutzer} {Passwort}", Ausgabe, "Delta bereit");
 
                 // The IP-table poll needs two of its rounds (15 s, then every minute): it is switched on
                 // here, through the site menu (URL typed in, "Logdaten-Echtzeitabfrage" checked), so its
@@ -107,8 +91,7 @@ namespace Datenlogger.Tests
 
             public new void Dispose()
             {
-                delta.StandardInput.Close();
-                if (!delta.WaitForExit(10000)) delta.Kill();
+                Beenden(delta);
                 base.Dispose();
             }
         }

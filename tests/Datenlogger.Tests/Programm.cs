@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -164,6 +165,36 @@ namespace Datenlogger.Tests
             rs.Close();
             cn.Close();
             return zeilen;
+        }
+
+        /// <summary>Starts a device stand-in built beside the tests (mono &lt;name&gt;.exe ...) and waits for its ready line.</summary>
+        public static Process Geraet(string name, string argumente, ConcurrentQueue<string> ausgabe, string bereit)
+        {
+            string exe = Path.Combine(Path.GetDirectoryName(typeof(Programm).Assembly.Location), name + ".exe");
+            var geraet = Process.Start(new ProcessStartInfo("mono", $"\"{exe}\" {argumente}")
+            {
+                UseShellExecute = false,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true
+            });
+            geraet.OutputDataReceived += (s, e) => { if (e.Data != null) ausgabe.Enqueue(e.Data); };
+            geraet.ErrorDataReceived += (s, e) => { if (e.Data != null) ausgabe.Enqueue(e.Data); };
+            geraet.BeginOutputReadLine();
+            geraet.BeginErrorReadLine();
+            for (DateTime ende = DateTime.Now.AddSeconds(30); !ausgabe.Any(z => z.StartsWith(bereit));)
+            {
+                if (DateTime.Now > ende || geraet.HasExited) throw new Exception(name + "-Stand-in: " + string.Join("\n", ausgabe));
+                Thread.Sleep(50);
+            }
+            return geraet;
+        }
+
+        /// <summary>Ends a stand-in at the end of its input, as Ctrl+D does.</summary>
+        public static void Beenden(Process geraet)
+        {
+            geraet.StandardInput.Close();
+            if (!geraet.WaitForExit(10000)) geraet.Kill();
         }
 
         /// <summary>An answer to an InputBox.</summary>

@@ -72,31 +72,14 @@ namespace Datenlogger.Tests
             public void TtrStarten()
             {
                 while (TtrAusgabe.TryDequeue(out _)) { }
-                string exe = Path.Combine(Path.GetDirectoryName(typeof(TtrTests).Assembly.Location), "TTR.exe");
-                ttr = Process.Start(new ProcessStartInfo("mono", $"\"{exe}\" {Adresse} \"{TtrOrdner}\" \"{Werte}\" 2 {Benutzer} {Passwort} \"{Com7}\"")
-                {
-                    UseShellExecute = false,
-                    RedirectStandardInput = true,
-                    RedirectStandardOutput = true,
-                    RedirectStandardError = true
-                });
-                ttr.OutputDataReceived += (s, e) => { if (e.Data != null) TtrAusgabe.Enqueue(e.Data); };
-                ttr.ErrorDataReceived += (s, e) => { if (e.Data != null) TtrAusgabe.Enqueue(e.Data); };
-                ttr.BeginOutputReadLine();
-                ttr.BeginErrorReadLine();
-                for (DateTime ende = DateTime.Now.AddSeconds(30); !TtrAusgabe.Any(z => z.StartsWith("TTR4 bereit"));)
-                {
-                    if (DateTime.Now > ende || ttr.HasExited) throw new Exception("TTR4-Stand-in: " + string.Join("\n", TtrAusgabe));
-                    System.Threading.Thread.Sleep(50);
-                }
+                ttr = Geraet("TTR", $"{Adresse} \"{TtrOrdner}\" \"{Werte}\" 2 {Benutzer} {Passwort} \"{Com7}\"", TtrAusgabe, "TTR4 bereit");
             }
 
             /// <summary>Ends the stand-in at the end of its input, as Ctrl+D does.</summary>
             public void TtrBeenden()
             {
                 if (ttr == null) return;
-                ttr.StandardInput.Close();
-                if (!ttr.WaitForExit(10000)) ttr.Kill();
+                Beenden(ttr);
                 ttr = null;
             }
 
