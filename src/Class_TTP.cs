@@ -127,10 +127,14 @@ namespace Seldarel.AlnoNex
                     sp.Open();
                     sp.DiscardInBuffer();
                     sp.Write("VER\r");
-                    string text = "";
-                    for (var ende = DateTime.Now.AddMilliseconds(1000); DateTime.Now < ende && !text.Contains("\n"); Thread.Sleep(20))
+                    // Unasked telegram lines (TEL ...) may come before the answer.
+                    string text = "", antwort = null;
+                    for (var ende = DateTime.Now.AddMilliseconds(1000); DateTime.Now < ende && antwort == null; Thread.Sleep(20))
+                    {
                         text += sp.ReadExisting();
-                    return text.StartsWith("VER") && !text.StartsWith("VER ERR");
+                        antwort = text.Split('\n').FirstOrDefault(z => z.StartsWith("VER") && z.EndsWith("\r"));
+                    }
+                    return antwort != null && !antwort.StartsWith("VER ERR");
                 }
             }
             catch (Exception ex)
