@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using Seldarel.AlnoNex;
 using Xunit;
 using static Datenlogger.Tests.Programm;
+using static Datenlogger.Tests.ProjektTests;
 
 namespace Datenlogger.Tests
 {
@@ -17,9 +18,6 @@ namespace Datenlogger.Tests
 
         readonly Programm p;
         Form_LogIt F => p.Fenster;
-        // A live temperature telegram as ModulData hands it on: hundredths of a degree, UTC.
-        static void Temperatur(Class_Modul modul, int hundertstel, DateTime utc, int paketfolgenummer = -1)
-            => Assert.True(modul.AddMesswert(hundertstel, utc, Class_TTP.TTX_DATA.eDT_TMP1, false, 50, 3.0f, paketfolgenummer, ""));
 
         public AuswertungTests(Gestartet programm)
         {
@@ -36,7 +34,7 @@ namespace Datenlogger.Tests
                 Class_Modul modul = p.NeuesModul(p.NeuerStandort(p.NeuesProjekt("Virtuell")), 12345);
                 Class_Messkanal kanal = modul.Messkanäle.Single();
                 foreach (var (wert, minuten) in new[] { (2000, 0), (2200, 5), (2100, 10), (2500, 15), (2300, 20), (2400, 30) })
-                    Temperatur(modul, wert, t0.AddMinutes(minuten));
+                    Assert.True(Temperatur(modul, wert, t0.AddMinutes(minuten)));
 
                 F.treeView_Main.SelectedNode = kanal;
                 p.Antworte(d =>
@@ -48,7 +46,7 @@ namespace Datenlogger.Tests
                 Klick(F, "virtuellenKanalAnlegenToolStripMenuItem");
                 var virtuell = modul.Messkanäle.OfType<Class_VirtuellerMesskanal>().ToDictionary(k => k.Wertebildung);
                 object[] Werte(Class_VirtuellerMesskanal.WERTEBILDUNG w)
-                    => Zeilen("Virtuell", "T_LogMessdaten where KanalID = " + virtuell[w].ID + " order by Zeitstempel", "Zeitstempel", "Wert").SelectMany(z => z.Values).ToArray();
+                    => Messwerte("Virtuell", virtuell[w]).SelectMany(z => z.Values).ToArray();
 
                 // Two closed quarter hours; the third is still open.
                 Assert.Equal(new object[] { t0, 20.0, t0.AddMinutes(15), 23.0 }, Werte(Class_VirtuellerMesskanal.WERTEBILDUNG.Minimalwert));
@@ -56,7 +54,7 @@ namespace Datenlogger.Tests
                 Assert.Equal(new object[] { t0, 22.0, t0.AddMinutes(15), 25.0 }, Werte(Class_VirtuellerMesskanal.WERTEBILDUNG.Maximalwert));
 
                 // A later value closes the open one: the module calculates its virtual channels with it, once.
-                Temperatur(modul, 2600, t0.AddMinutes(50));
+                Assert.True(Temperatur(modul, 2600, t0.AddMinutes(50)));
                 foreach (Class_VirtuellerMesskanal k in virtuell.Values) Assert.Equal(0u, k.Calculate(false));
                 Assert.Equal(new object[] { t0, 21.0, t0.AddMinutes(15), 24.0, t0.AddMinutes(30), 24.0 }, Werte(Class_VirtuellerMesskanal.WERTEBILDUNG.Mittelwert));
                 Assert.Equal((24.0, t0.AddMinutes(30)), (virtuell[Class_VirtuellerMesskanal.WERTEBILDUNG.Maximalwert].Wert, virtuell[Class_VirtuellerMesskanal.WERTEBILDUNG.Maximalwert].Zeitstempel));
@@ -74,7 +72,7 @@ namespace Datenlogger.Tests
                 Class_Modul modul = p.NeuesModul(p.NeuerStandort(projekt), 23456);
                 // Three packets before the range; in it packet 4, then 6 after a lost one.
                 foreach (var (nummer, zeit) in new[] { (1, von.AddHours(-3)), (2, von.AddHours(-2)), (3, von.AddHours(-1)), (4, DateTime.Now.AddMinutes(-5)), (6, DateTime.Now.AddMinutes(-4)) })
-                    Temperatur(modul, 2000 + nummer, zeit.ToUniversalTime(), nummer);
+                    Assert.True(Temperatur(modul, 2000 + nummer, zeit.ToUniversalTime(), paketfolgenummer: nummer));
 
                 projekt.ExpandAll();
                 F.treeView_Main.SelectedNode = projekt;

@@ -105,18 +105,6 @@ namespace Datenlogger.Tests
             p.UnerwarteteDialoge.Clear();
         }
 
-        /// <summary>The site's context menu opened and closed (its Opening and Closing handlers), then the item clicked.</summary>
-        void Standortmenue(Class_Standort standort, string eintrag)
-        {
-            F.treeView_Main.SelectedNode = standort;
-            F.contextMenuStrip_treeViewMain_Standort.Show(F, new Point(50, 50));
-            F.contextMenuStrip_treeViewMain_Standort.Close();
-            Klick(F, eintrag);
-        }
-
-        static List<Dictionary<string, object>> Messwerte(string projekt, Class_Messkanal kanal)
-            => Zeilen(projekt, "T_LogMessdaten where KanalID = " + kanal.ID + " order by Zeitstempel", "Zeitstempel", "Wert");
-
         /// <summary>
         /// Once: project menu "Erstellen durch Auslesung aus Delta-Rechner", address and login, the module
         /// table shown (kept) and confirmed. Then the site Kälte/Kühlhaus it built.
@@ -177,8 +165,8 @@ namespace Datenlogger.Tests
             });
             // Automatic readout set up without a cycle, then "Werte auslesen": both days of the log land.
             p.Antworte(d => Eingeben(d, "textBox_IP", Adresse, "textBox_Port", "21", "textBox_user", Benutzer, "textBox_password", Passwort));
-            Ui(() => Standortmenue(standort, "automatischeAuslesungToolStripMenuItem"));
-            Ui(() => Standortmenue(standort, "werteAuslesenToolStripMenuItem"));
+            Ui(() => p.Standortmenue(standort, "automatischeAuslesungToolStripMenuItem"));
+            Ui(() => p.Standortmenue(standort, "werteAuslesenToolStripMenuItem"));
             Ui(() => Warte(() => Messwerte("Auslesung", kanal).Any(z => (DateTime)z["Zeitstempel"] >= DateTime.UtcNow.Date)));
             var werte = Messwerte("Auslesung", kanal);
             Assert.Equal(new object[] { p.Gestern.AddHours(8).AddSeconds(5), 21.0 }, werte.First().Values);
@@ -187,7 +175,7 @@ namespace Datenlogger.Tests
             Assert.Equal((DateTime)werte.Last()["Zeitstempel"], gelesen);
 
             // The initial read takes all days again and leaves each value once.
-            Ui(() => Standortmenue(standort, "initialauslesungToolStripMenuItem"));
+            Ui(() => p.Standortmenue(standort, "initialauslesungToolStripMenuItem"));
             Ui(() => Warte(() => standort.LVRPollDoneDate > DateTime.MinValue && !Global.lvr.HasData));
             var nochmal = Messwerte("Auslesung", kanal);
             Assert.Equal(nochmal.Count, nochmal.Select(z => z["Zeitstempel"]).Distinct().Count());
@@ -198,7 +186,7 @@ namespace Datenlogger.Tests
             string[] heute = File.ReadAllLines(Path.Combine(log, "cs" + DateTime.UtcNow.ToString("yyMMdd") + ".csv"));
             Assert.True(File.Exists(Path.Combine(log, "cs" + p.Gestern.ToString("yyMMdd") + ".csv")));
             p.Antworte(Texteingabe("AlnoNex"));
-            Ui(() => Standortmenue(standort, "logdatenLöschenToolStripMenuItem"));
+            Ui(() => p.Standortmenue(standort, "logdatenLöschenToolStripMenuItem"));
             Assert.False(File.Exists(Path.Combine(log, "cs" + p.Gestern.ToString("yyMMdd") + ".csv")));
             Assert.DoesNotContain(Directory.GetFiles(log).SelectMany(File.ReadAllLines), heute.Contains);
             Assert.Empty(p.UnerwarteteDialoge);
@@ -232,7 +220,7 @@ namespace Datenlogger.Tests
                 Feld<CheckBox>(d, "checkBox_EmailUpload").Checked = true;
                 Feld<Button>(d, "button_Uebertrage_Erhaltend").PerformClick();
             });
-            Ui(() => Standortmenue(standort, "LVRkonfigurierenToolStripMenuItem"));
+            Ui(() => p.Standortmenue(standort, "LVRkonfigurierenToolStripMenuItem"));
             string meldeMail = File.ReadAllText(Path.Combine(p.DeltaOrdner, "meldeMail.ini"), System.Text.Encoding.Default);
             Assert.Equal("leitstand@example.com", Class_LVR.GetIniAttribut(meldeMail, "Recipients", "LogIt_Warning"));
             Assert.Equal("bereitschaft@example.com", Class_LVR.GetIniAttribut(meldeMail, "Recipients", "Extern_Alarm"));
@@ -247,14 +235,14 @@ namespace Datenlogger.Tests
                 Feld<TextBox>(d, "textBox_LogIt_Email").Text = Feld<TextBox>(d, "textBox_AbsenderWarnung").Text = Feld<TextBox>(d, "textBox_Extern_Alarm_Email").Text = "";
                 Feld<Button>(d, "button_speichern").PerformClick();
             });
-            Ui(() => Standortmenue(standort, "LVRkonfigurierenToolStripMenuItem"));
+            Ui(() => p.Standortmenue(standort, "LVRkonfigurierenToolStripMenuItem"));
             Assert.Equal("", standort.Receiver.LogItEmailAdresse);
             // Address and login as the site holds them, the module table; its modules exist already (a message each).
             p.Antworte(d => ((Button)d.AcceptButton).PerformClick());
             p.Antworte(d => ((Button)d.AcceptButton).PerformClick());
             var meldungen = new List<string>();
             for (int i = 0; i < 3; i++) p.Antworte(Ok(meldungen));
-            Ui(() => Standortmenue(standort, "konfigurationAuslesenToolStripMenuItem"));
+            Ui(() => p.Standortmenue(standort, "konfigurationAuslesenToolStripMenuItem"));
             Assert.Equal(new[] { "Kühlhaus", "Kühlhaus", "Lager" }.Select(s => language.Form_LogIt_Modul_existiert_bereits.Replace("<standort>", s)), meldungen);
             var angezeigt = new List<string>();
             p.Antworte(d =>
@@ -263,7 +251,7 @@ namespace Datenlogger.Tests
                 angezeigt.Add(Feld<CheckBox>(d, "checkBox_EmailUpload").Checked.ToString());
                 Feld<Button>(d, "button_abbrechen").PerformClick();
             });
-            Ui(() => Standortmenue(standort, "LVRkonfigurierenToolStripMenuItem"));
+            Ui(() => p.Standortmenue(standort, "LVRkonfigurierenToolStripMenuItem"));
             Assert.Equal(new[] { "leitstand@example.com", "delta@example.com", "bereitschaft@example.com", "True" }, angezeigt);
             Assert.Empty(p.UnerwarteteDialoge);
         }
@@ -276,7 +264,7 @@ namespace Datenlogger.Tests
             // A sensor/actor module counts as in radio reach while its DIG1 sent 1 lately: read what the Delta
             // heard today (after "Logdaten löschen" its next reception starts the day's log again).
             Ui(() => Warte(() => File.Exists(Path.Combine(p.DeltaOrdner, "LOG", "cs" + DateTime.UtcNow.ToString("yyMMdd") + ".csv"))));
-            Ui(() => Standortmenue(standort, "werteAuslesenToolStripMenuItem"));
+            Ui(() => p.Standortmenue(standort, "werteAuslesenToolStripMenuItem"));
             Ui(() => Warte(() => regler.GetRealenMesskanal(Class_TTP.TTX_DATA.eDT_DIG1).Wert == 1));
             Assert.True(regler.Funkverbindung);
 

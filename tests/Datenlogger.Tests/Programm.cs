@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -166,6 +167,24 @@ namespace Datenlogger.Tests
             cn.Close();
             return zeilen;
         }
+
+        /// <summary>
+        /// The site's context menu as the user opens it, types a TTR URL into its text box (which
+        /// switches the real-time poll on) and picks an item: Opening, Closing, then the item's Click.
+        /// </summary>
+        public void Standortmenue(Class_Standort standort, string eintrag = null, string url = null)
+        {
+            Fenster.treeView_Main.SelectedNode = standort;
+            ContextMenuStrip menue = Fenster.contextMenuStrip_treeViewMain_Standort;
+            menue.Show(Fenster, new Point(50, 50));
+            if (url != null) Feld<ToolStripTextBox>(Fenster, "toolStripTextBox_automatischeTTRAuslesungIpAdresse").Text = url;
+            menue.Close();
+            if (eintrag != null) Klick(Fenster, eintrag);
+        }
+
+        /// <summary>A channel's values in T_LogMessdaten, oldest first.</summary>
+        public static List<Dictionary<string, object>> Messwerte(string projekt, Class_Messkanal kanal)
+            => Zeilen(projekt, "T_LogMessdaten where KanalID = " + kanal.ID + " order by Zeitstempel", "Zeitstempel", "Wert");
 
         /// <summary>Starts a device stand-in built beside the tests (mono &lt;name&gt;.exe ...) and waits for its ready line.</summary>
         public static Process Geraet(string name, string argumente, ConcurrentQueue<string> ausgabe, string bereit)

@@ -20,7 +20,7 @@ namespace Datenlogger.Tests
         readonly Programm p;
         Form_LogIt F => p.Fenster;
         // A live temperature telegram as ModulData hands it on: hundredths of a degree, UTC.
-        static bool Temperatur(Class_Modul modul, int hundertstel, DateTime utc, bool alarmpruefung = false, int paketfolgenummer = -1)
+        internal static bool Temperatur(Class_Modul modul, int hundertstel, DateTime utc, bool alarmpruefung = false, int paketfolgenummer = -1)
             => modul.AddMesswert(hundertstel, utc, Class_TTP.TTX_DATA.eDT_TMP1, alarmpruefung, 50, 3.0f, paketfolgenummer, "");
 
         public ProjektTests(Gestartet programm)

@@ -351,7 +351,7 @@ modul 7.9000
                 Klick(F, "logdatenspeicherEinlsesenToolStripMenuItem");
                 Warte(() => Zeilen("Logger", "T_LogMessdaten where KanalID = " + kanal.ID, "Wert").Count == 3);
             });
-            var werte = Zeilen("Logger", "T_LogMessdaten where KanalID = " + kanal.ID + " order by Zeitstempel", "Zeitstempel", "Wert");
+            var werte = Messwerte("Logger", kanal);
             Assert.Equal(new[] { 21.5, 21.6, 21.7 }, werte.Select(w => (double)w["Wert"]));
             Assert.Equal(new[] { 0, 15, 30 }.Select(m => Gestern.AddHours(10).AddMinutes(m)), werte.Select(w => (DateTime)w["Zeitstempel"]));
             Assert.Equal((21.7, Gestern.AddHours(10.5)), (kanal.Wert, kanal.Zeitstempel));

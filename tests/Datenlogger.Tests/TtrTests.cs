@@ -2,7 +2,6 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -99,20 +98,6 @@ namespace Datenlogger.Tests
             p.UnerwarteteDialoge.Clear();
         }
 
-        /// <summary>
-        /// The site's context menu as the user opens it, types a TTR URL into its text box (which
-        /// switches the real-time poll on) and picks an item: Opening, Closing, then the item's Click.
-        /// </summary>
-        void Standortmenue(Class_Standort standort, string eintrag = null, string url = null)
-        {
-            F.treeView_Main.SelectedNode = standort;
-            ContextMenuStrip menue = F.contextMenuStrip_treeViewMain_Standort;
-            menue.Show(F, new Point(50, 50));
-            if (url != null) Feld<ToolStripTextBox>(F, "toolStripTextBox_automatischeTTRAuslesungIpAdresse").Text = url;
-            menue.Close();
-            if (eintrag != null) Klick(F, eintrag);
-        }
-
         /// <summary>The site menu's "Empfangsstation (TTR)", then the TTR URL.</summary>
         void Empfangsstation(Class_Standort standort, string url)
         {
@@ -123,11 +108,8 @@ namespace Datenlogger.Tests
                 Klick(F, "empfangsstationToolStripMenuItem");
                 F.contextMenuStrip_treeViewMain_Standort.Close();
             }
-            Standortmenue(standort, url: url);
+            p.Standortmenue(standort, url: url);
         }
-
-        static List<Dictionary<string, object>> Messwerte(string projekt, Class_Messkanal kanal)
-            => Zeilen(projekt, "T_LogMessdaten where KanalID = " + kanal.ID + " order by Zeitstempel", "Zeitstempel", "Wert");
 
         static T Formular<T>() where T : Form => Application.OpenForms.OfType<T>().Single();
 
@@ -154,7 +136,7 @@ namespace Datenlogger.Tests
                 Ui(() =>
                 {
                     Empfangsstation(standort, null);
-                    Standortmenue(standort, "automatischeAuslesungTTRToolStripMenuItem1");
+                    p.Standortmenue(standort, "automatischeAuslesungTTRToolStripMenuItem1");
                 });
                 Assert.Equal(p.Gestern, (DateTime)Zeilen("Ftp", "T_Standorte", "TTRFtpPollDoneDate").Single()["TTRFtpPollDoneDate"]);
                 DateTime ruhe = DateTime.Now.AddSeconds(17);
@@ -205,7 +187,7 @@ namespace Datenlogger.Tests
 
                 Ui(() =>
                 {
-                    Standortmenue(standort, "modbusregisterToolStripMenuItem");
+                    p.Standortmenue(standort, "modbusregisterToolStripMenuItem");
                     var register = Formular<Form_ModbusTester>();
                     Feld<NumericUpDown>(register, "numericUpDown_Adresse").Value = 82;
                     Feld<NumericUpDown>(register, "numericUpDown_Wert").Value = 1;
@@ -247,7 +229,7 @@ namespace Datenlogger.Tests
                 p.Antworte(Ok(meldungen));
                 Ui(() =>
                 {
-                    Standortmenue(standort, "TTRkonfigurierenToolStripMenuItem");
+                    p.Standortmenue(standort, "TTRkonfigurierenToolStripMenuItem");
                 });
                 Assert.Equal(new[] { language.Class_TTR_Übertragung_erfolgreich }, meldungen);
                 Assert.Equal("000.000.045;Keller;" + standort.GetModule(Keller).Messkanäle.Single().Bezeichnung, File.ReadAllLines(Path.Combine(p.TtrOrdner, "MetaData.csv")).Single());
@@ -345,7 +327,7 @@ namespace Datenlogger.Tests
                 Ui(() => Warte(() => standort.TTR.FailModbusPollCounter > 0, 20));
                 Ui(() =>
                 {
-                    Standortmenue(standort, "modbusregisterToolStripMenuItem");
+                    p.Standortmenue(standort, "modbusregisterToolStripMenuItem");
                     var register = Formular<Form_ModbusTester>();
                     for (int i = 0; i < 10; i++)
                     {
@@ -374,7 +356,7 @@ namespace Datenlogger.Tests
                 Ui(() =>
                 {
                     Empfangsstation(standort, Adresse);
-                    Standortmenue(standort, "logdatenabfrageanalyseToolStripMenuItem");
+                    p.Standortmenue(standort, "logdatenabfrageanalyseToolStripMenuItem");
                     var analyse = Formular<Form_Logdatenabfrageanalyse>();
                     DataGridViewRow zeile = Feld<DataGridView>(analyse, "dataGridView_Logdatenanalyse").Rows.Cast<DataGridViewRow>().Single();
                     Assert.Equal(Class_Modul.SeriennummerToString(Hofregler), zeile.Cells["Column_Seriennummer"].Value);
@@ -416,7 +398,7 @@ namespace Datenlogger.Tests
                     // A site whose TTR URL is COM7: speaks Modbus RTU on the same line.
                     Empfangsstation(standort, "COM7:");
                     Assert.True(standort.TTR.COM.IsOpen);
-                    Standortmenue(standort, "modbusregisterToolStripMenuItem");
+                    p.Standortmenue(standort, "modbusregisterToolStripMenuItem");
                     var register = Formular<Form_ModbusTester>();
                     Feld<NumericUpDown>(register, "numericUpDown_Adresse").Value = 3;
                     Feld<NumericUpDown>(register, "numericUpDown_Anzahl").Value = 2;
