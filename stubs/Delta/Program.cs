@@ -103,10 +103,7 @@ namespace Stubs.Delta
         {
             lock (rechner)
             {
-                string log = Path.Combine(ordner, "LOG", "cs" + t.ToString("yyMMdd", CultureInfo.InvariantCulture) + ".csv");
-                string zeile = t.ToString("HH:mm:ss", CultureInfo.InvariantCulture) + "," + m.Seriennummer + "," + string.Join(",", m.Werte) + "\r\n";
-                if (m.Zeit == null || !File.Exists(log) || !File.ReadAllText(log).Contains(zeile))
-                    File.AppendAllText(log, zeile);
+                m.Protokollieren(ordner, t);
                 if (t > rechner.Neueste) rechner.Neueste = t;
             }
         }

@@ -282,10 +282,7 @@ namespace Stubs.TTR
         {
             lock (Sperre)
             {
-                string log = Path.Combine(ordner, "LOG", "cs" + t.ToString("yyMMdd") + ".csv");
-                string zeile = t.ToString("HH:mm:ss") + "," + m.Seriennummer + "," + string.Join(",", m.Werte) + "\r\n";
-                if (m.Zeit == null || !File.Exists(log) || !File.ReadAllText(log).Contains(zeile))
-                    File.AppendAllText(log, zeile);
+                m.Protokollieren(ordner, t);
                 Archivieren(m, t);
                 if (m.Zeit != null) return;
 

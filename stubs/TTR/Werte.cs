@@ -31,6 +31,15 @@ namespace Stubs
 
         public int Wert(int i) => i < Werte.Length ? Werte[i] : 0;
 
+        /// <summary>One reception at time t (UTC) as a line of the day's log in the folder (LOG/cs&lt;yyMMdd&gt;.csv); a past reception once.</summary>
+        public void Protokollieren(string ordner, DateTime t)
+        {
+            string log = Path.Combine(ordner, "LOG", "cs" + t.ToString("yyMMdd", CultureInfo.InvariantCulture) + ".csv");
+            string zeile = t.ToString("HH:mm:ss", CultureInfo.InvariantCulture) + "," + Seriennummer + "," + string.Join(",", Werte) + "\r\n";
+            if (Zeit == null || !File.Exists(log) || !File.ReadAllText(log).Contains(zeile))
+                File.AppendAllText(log, zeile);
+        }
+
         public int Angabe(string schluessel, int sonst = 0) => Angaben.TryGetValue(schluessel, out string s) ? Zahl(s) : sonst;
 
         internal static int Zahl(string s)
