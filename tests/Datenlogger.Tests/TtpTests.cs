@@ -140,6 +140,15 @@ modul 5.7000
   version 2.4
   nv 0=0x02 5=18 8=13413 9=0 27=0 28=0xFF38 29=800
   aux 1=200 2=400 3=10 5=20
+# a temperature logger at 3.60 V for the battery change, one with a log record for the debug readout
+modul 4.6000
+  version 1.6
+  nv 0=0x02 5=18 7=60 8=13413 9=0
+  wert 2150 180 0
+modul 4.6100
+  version 1.6
+  nv 0=0x02 5=18 7=60 8=13413 9=0
+  log " + Gestern.ToString("yyyy-MM-dd") + @" 09:00 150 2150 2160
 # by radio: a temperature module (-5.1 degrees) the program knows and one it does not know, a
 # repeater (brought in range by the tests that want them), a T-Checker without its profile
 modul 0.8000
@@ -451,6 +460,50 @@ modul 7.9000
             Assert.False(sam.GetParameter(Class_Sensoraktormodul.Parameter.All));
             Assert.False(sam.ParameterTimer.Enabled);
             Assert.Equal(0, Zeilen("Regler", "T_Modul where ID = " + sam.ID, "SAMParameterField").Single()["SAMParameterField"]);
+            Assert.Empty(p.UnerwarteteDialoge);
+        }
+
+        [Fact]
+        public void Batteriewechsel_schreibt_das_Inbetriebnahmedatum_ins_Modul()
+        {
+            Class_Modul modul = null;
+            Ui(() => F.treeView_Main.SelectedNode = modul = p.NeuesModul(NeuerStandort("Batterie"), 4u << 28 | 6000, "Kühlraum"));
+            p.Eingabe("auflegen 4.6000");
+            int ab = p.Zeilen().Count;
+            string sn = modul.Seriennummer.ToString();
+            DateTime heute = DateTime.UtcNow.Date;
+            int datum = (heute.Year - 2000) << 9 | heute.Month << 5 | heute.Day;
+            Ui(() => Klick(F, "toolStripMenuItem_Modul_Batteriewechsel"));
+            Assert.Empty(p.UnerwarteteDialoge);
+            // Write protection off (NV13), the date into NV8, protection on (NV9).
+            Assert.Equal("-> SEND " + sn + ",6000", Antwort(sn + ",0,1,8,6000,13", ab));
+            Assert.Equal("-> SEND " + sn + "," + datum, Antwort(sn + ",0,1,8," + datum + ",8", ab));
+            Assert.Equal("-> SEND " + sn + ",0", Antwort(sn + ",0,1,8,0,9", ab));
+            Assert.Equal(heute, modul.Startdatum.Date);
+            Assert.Equal(heute, ((DateTime)Zeilen("Batterie", "T_Modul where ID = " + modul.ID, "Startdatum").Single()["Startdatum"]).Date);
+        }
+
+        [Fact]
+        public void Debugauslesung_schreibt_den_Speicher_des_aufgelegten_Moduls_als_CSV()
+        {
+            Class_Modul modul = null;
+            Ui(() => modul = p.NeuesModul(NeuerStandort("Debug"), 4u << 28 | 6100, "Kühlraum"));
+            p.Eingabe("auflegen 4.6100");
+            string[] dateien = null;
+            Ui(() =>
+            {
+                Klick(F, "debugauslesungToolStripMenuItem");
+                Warte(() => (dateien = Directory.GetFiles(p.Ordner, "Debugauslesung_Modul_" + modul.SeriennummerToString(false) + "_Datum_*.csv")).Length == 1);
+            });
+            Assert.Same(modul, F.treeView_Main.SelectedNode);
+            string[] zeilen = File.ReadAllLines(dateien.Single(), System.Text.Encoding.Default);
+            Assert.Equal(language.Form_LogIt_Seriennummer + ";" + modul.SeriennummerToString(false), zeilen[0]);
+            // The log record: header (battery 150, quarter hour 36), date, the two values; then erased memory.
+            string Wort(int w) => w.ToString("X4");
+            Assert.Equal("Block 0;" + string.Join(";", new[] { Wort(150 << 8 | 36 << 1 | 1), Wort(Gestern.Day + Gestern.Month * 32 + (Gestern.Year - 2000) * 512), Wort(2150), Wort(2160) }.Concat(Enumerable.Repeat("FFFF", 28))),
+                zeilen.Single(z => z.StartsWith("Block 0;")));
+            Assert.Equal(2044, zeilen.Count(z => z.StartsWith("Block ")));
+            Assert.Contains(language.Form_LogIt_Speicherzeiger + ";4", zeilen);
             Assert.Empty(p.UnerwarteteDialoge);
         }
 
