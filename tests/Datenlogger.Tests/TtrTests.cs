@@ -53,7 +53,7 @@ namespace Datenlogger.Tests
                     foreach (var (projekt, module) in new[] {
                         ("Ftp", new[] { (Kuehlraum, "Kühlraum"), (Regler, "Regler") }),
                         ("Echtzeit", new[] { (Lager, "Lager") }),
-                        ("Konfiguration", new[] { (Keller, "Keller") }),
+                        ("Konfiguration", new[] { (Keller, "Kühlkeller") }),
                         ("Konsole", new[] { (Tuer, "Tür") }),
                         ("Analyse", new[] { (Hofregler, "Hof") }),
                         ("Leitung", new[] { (Leitung, "Leitung") }),
@@ -232,7 +232,8 @@ namespace Datenlogger.Tests
                     p.Standortmenue(standort, "TTRkonfigurierenToolStripMenuItem");
                 });
                 Assert.Equal(new[] { language.Class_TTR_Übertragung_erfolgreich }, meldungen);
-                Assert.Equal("000.000.045;Keller;" + standort.GetModule(Keller).Messkanäle.Single().Bezeichnung, File.ReadAllLines(Path.Combine(p.TtrOrdner, "MetaData.csv")).Single());
+                // Written in the system's encoding (UTF-8 with the German locale generated): the umlaut arrives as typed.
+                Assert.Equal("000.000.045;Kühlkeller;" + standort.GetModule(Keller).Messkanäle.Single().Bezeichnung, File.ReadAllLines(Path.Combine(p.TtrOrdner, "MetaData.csv")).Single());
 
                 // The console over Modbus/TCP (the site menu put the URL there) reads the configuration back.
                 Ui(() =>
