@@ -320,8 +320,8 @@ namespace Seldarel.AlnoNex
 
         /// <summary>
         /// Debug/Native: a line in the trace (file in debug mode) and the debug box. TTR modes: text
-        /// in the receiver console box (telegram output only when TTRTelegramOutput), recorded with
-        /// time stamp in TTRFilePathName while TTR_Mitschnitt.
+        /// in the receiver console box (a command and its reply as they come, an info text ended as a
+        /// line), recorded with time stamp in TTRFilePathName while TTR_Mitschnitt.
         /// </summary>
         public static void Debug(DebugMode mode, string msg, DebugRegion region = DebugRegion.None, bool scrollToEnd = true)
         {
@@ -338,8 +338,7 @@ namespace Seldarel.AlnoNex
                 case DebugMode.TTR_Kommunikationsoutput:
                 case DebugMode.TTR_Info:
                     if (TTR_Mitschnitt) Mitschnitt(msg);
-                    if (mode == DebugMode.TTR_Info || TTRTelegramOutput)
-                        Ausgabe(konfigurationsdebugTextBox, msg, scrollToEnd, false);
+                    Ausgabe(konfigurationsdebugTextBox, mode == DebugMode.TTR_Kommunikationsoutput || msg == "" || msg.EndsWith("\n") ? msg : msg + "\r\n", scrollToEnd, false);
                     break;
                 case DebugMode.TTR_ClearScreen:
                     Ausgabe(konfigurationsdebugTextBox, msg == "" || msg.EndsWith("\n") ? msg : msg + "\r\n", scrollToEnd, true);

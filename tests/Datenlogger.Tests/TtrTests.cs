@@ -232,6 +232,8 @@ namespace Datenlogger.Tests
                     p.Standortmenue(standort, "TTRkonfigurierenToolStripMenuItem");
                 });
                 Assert.Equal(new[] { language.Class_TTR_Übertragung_erfolgreich }, meldungen);
+                // Each step of the transfer on a line of its own in the console box.
+                Ui(() => Assert.Contains("DBW 200, " + Keller + " @1", ausgabe.Lines));
                 // Written in the system's encoding (UTF-8 with the German locale generated): the umlaut arrives as typed.
                 Assert.Equal("000.000.045;Kühlkeller;" + standort.GetModule(Keller).Messkanäle.Single().Bezeichnung, File.ReadAllLines(Path.Combine(p.TtrOrdner, "MetaData.csv")).Single());
 
@@ -292,13 +294,16 @@ namespace Datenlogger.Tests
                     Feld<TextBox>(F, "textBox_TTR_URL").Text = Adresse;
                     Feld<RadioButton>(F, "radioButton_open").Checked = true;
                     Assert.False(F.radioButton_Close.Checked);
-                    // Telegram output on (NV 0 bit 0), then a command typed into the console.
-                    F.checkBox_Telegram.Checked = true;
-                    Warte(() => ausgabe.Text.Contains("ID:1.00014 S:70 R:0 nr:"));
-                    Assert.True(ausgabe.Visible);
+                    // A command typed into the console: its reply shows without the "Telegramme" box.
+                    Assert.False(F.checkBox_Telegram.Checked);
+                    int vorher = ausgabe.TextLength;
                     Feld<TextBox>(F, "textBox_TTRCommand").Text = "VER";
                     Feld<Button>(F, "button_SendTTRCommand").PerformClick();
-                    Warte(() => ausgabe.Text.Contains("VER 122"));
+                    Warte(() => ausgabe.Text.Substring(vorher).Contains("VER 122"), 10);
+                    Assert.True(ausgabe.Visible);
+                    // Telegram output on (NV 0 bit 0).
+                    F.checkBox_Telegram.Checked = true;
+                    Warte(() => ausgabe.Text.Contains("ID:1.00014 S:70 R:0 nr:"));
 
                     // Recording and link analysis: the telegram lines fill the grid for the modules of the projects.
                     F.checkBox_mitschnitt.Checked = true;
