@@ -641,9 +641,9 @@ namespace Seldarel.AlnoNex
         /// <returns></returns>
         public static bool IsRS485Url(string Url)
         {
-            // Only strings starting with "COM" and ending with ':' count as serial. Everything
-            // else is treated as a TCP host.
-            return Url.StartsWith("COM") && Url.EndsWith(":");
+            // Only strings starting with "COM" (under Mono the ports are "/dev/tty...") and ending
+            // with ':' count as serial. Everything else is treated as a TCP host.
+            return (Url.StartsWith("COM") || Url.StartsWith("/dev/")) && Url.EndsWith(":");
         }
 
         /// <summary>
