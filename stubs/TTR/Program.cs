@@ -3,9 +3,13 @@
 //   Modbus/TCP, port 502: functions 3, 6, 16; station 1 (NV 2) is the receiver, stations 2.. the
 //     modules of its address table 10000.. (command box 5000.., time of the last archive 5030/5031);
 //     the registers as src/Modbus.cs lays them out; other stations: exception 0x0B.
-//   Modbus RTU (CRC-16) on a pseudo-terminal linked under the given name (e.g. COM7 in the program's
-//     working folder, for a site with the TTR URL "COM7:"), and on the same line the text console
-//     (a line that starts with a letter): Mono needs stubs/Serial/libserialpty.so to open it.
+//   Modbus RTU (CRC-16) on a pseudo-terminal linked under the given name (e.g. /dev/ttyUSB1, in the
+//     program's port lists; a site with the TTR URL "COM7:" needs a link COM7 to it in the program's
+//     working folder), and on the same line the text console
+//     (a line that starts with a letter): Mono needs stubs/Serial/libserialpty.so to open it. On "res1"
+//     there it restarts into its bootloader (Form_FirmwaredownloadTTx, 38400 Bd): "Waiting for
+//     program...", then Intel-hex lines, each acknowledged with ACK (0x06) when its checksum is right
+//     (none when not), a report after the end record; another line ends the bootloader.
 //   Telnet, port 23: "Login: ", "Password: " (any user and password), "Logged in successfully", then
 //     console lines ending in CR: NVR n, NVW n,v, DBR a, DBW a,v, RES0/Res 0 (restart: drops its
 //     connections), NVP, VER, ERV; one reply line each, ending in CRLF, no echo. The same console
@@ -235,6 +239,15 @@ namespace Stubs.TTR
                         string text = Encoding.ASCII.GetString(puffer.Take(ende).ToArray()).Trim();
                         puffer.RemoveRange(0, ende + 1);
                         if (text == "") continue;
+                        if (text.Equals("res1", StringComparison.OrdinalIgnoreCase) || firmware != null && text[0] == ':')
+                        {
+                            if (konsole)
+                                lock (ttr.Sperre) ttr.Konsolen.Remove(ausgabe);
+                            konsole = false;
+                            Bootloader(text, senden);
+                            continue;
+                        }
+                        firmware = null;
                         if (!konsole)
                             lock (ttr.Sperre) ttr.Konsolen.Add(ausgabe);
                         konsole = true;
@@ -266,6 +279,45 @@ namespace Stubs.TTR
                     senden.Add(r);
                 }
             }
+        }
+
+        /// <summary>The bootloader's records and program bytes so far, and its records with a wrong checksum (null: not in it).</summary>
+        static int[] firmware;
+
+        static void Bootloader(string text, BlockingCollection<byte[]> senden)
+        {
+            Console.WriteLine("COM-Bootloader: " + text);
+            if (text[0] != ':')
+            {
+                firmware = new int[3];
+                senden.Add(Encoding.ASCII.GetBytes("\r\nTTR4 Bootloader\r\nWaiting for program...\r\n"));
+                return;
+            }
+            byte[] d = null;
+            if (text.Length % 2 == 1)
+                try { d = Enumerable.Range(0, text.Length / 2).Select(i => Convert.ToByte(text.Substring(1 + 2 * i, 2), 16)).ToArray(); }
+                catch (FormatException) { }
+            // Intel hex: count, address (2), type, data, checksum; all bytes add up to 0.
+            if (d == null || d.Length < 5 || d[0] != d.Length - 5 || d.Sum(b => b) % 256 != 0)
+            {
+                firmware[2]++;
+                Console.WriteLine("COM-Bootloader: Prüfsumme falsch");
+                return;
+            }
+            firmware[0]++;
+            if (d[3] == 0) firmware[1] += d[0];
+            senden.Add(new byte[] { 6 });
+            if (d[3] != 1) return;
+            string bericht = firmware[2] > 0 ? "Program corrupted: " + firmware[2] + " records with a wrong checksum"
+                : "Program OK: " + firmware[0] + " records, " + firmware[1] + " bytes";
+            Console.WriteLine("COM-Bootloader: " + bericht);
+            firmware = null;
+            // The report after the check of the program, apart from the last ACK.
+            Hintergrund(() =>
+            {
+                Thread.Sleep(300);
+                senden.Add(Encoding.ASCII.GetBytes(bericht + "\r\nStarting program\r\n"));
+            });
         }
 
         /// <summary>CRC-16 of Modbus RTU (polynomial 0xA001, start 0xFFFF), sent low byte first.</summary>

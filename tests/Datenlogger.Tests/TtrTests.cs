@@ -14,7 +14,8 @@ namespace Datenlogger.Tests
 {
     /// <summary>
     /// The receiver jobs against the TTR4 stand-in (stubs/TTR) on 127.0.0.2: FTP readout, real-time
-    /// Modbus poll, configuration transfer, console over Telnet and COM7, receiver mode and monitoring.
+    /// Modbus poll, configuration transfer, console over Telnet and its serial line (/dev/ttyUSB1, linked
+    /// as COM7 for a site's URL), firmware download, receiver mode and monitoring.
     /// </summary>
     public class TtrTests : IClassFixture<TtrTests.Gestartet>
     {
@@ -25,13 +26,13 @@ namespace Datenlogger.Tests
         public class Gestartet : Programm, IDisposable
         {
             public readonly DateTime Gestern = DateTime.UtcNow.Date.AddDays(-1);
+            public const string Seriell = "/dev/ttyUSB1";
             public readonly string TtrOrdner, Werte, Com7 = Path.Combine(Environment.CurrentDirectory, "COM7");
             public readonly ConcurrentQueue<string> TtrAusgabe = new ConcurrentQueue<string>();
             Process ttr;
 
             public Gestartet()
             {
-                Starten(master: true);
                 TtrOrdner = Path.Combine(Ordner, "TTR");
                 Werte = Path.Combine(Ordner, "werte.txt");
                 string gestern = Gestern.ToString("yyyy-MM-dd ", CultureInfo.InvariantCulture);
@@ -47,7 +48,10 @@ namespace Datenlogger.Tests
                     "5.01235 83 92 76 2230 1890 0 0 1 log=0x8492 spannung=290",
                     "0.00044 81 91 75 1870",
                 });
+                // Started before the program, whose port lists then offer its serial line; a site's COM7: URL needs the COM7 link.
                 TtrStarten();
+                Process.Start("ln", $"-sfn {Seriell} \"{Com7}\"").WaitForExit();
+                Starten(master: true);
                 Ui(() =>
                 {
                     foreach (var (projekt, module) in new[] {
@@ -71,7 +75,7 @@ namespace Datenlogger.Tests
             public void TtrStarten()
             {
                 while (TtrAusgabe.TryDequeue(out _)) { }
-                ttr = Geraet("TTR", $"{Adresse} \"{TtrOrdner}\" \"{Werte}\" 2 {Benutzer} {Passwort} \"{Com7}\"", TtrAusgabe, "TTR4 bereit");
+                ttr = Geraet("TTR", $"{Adresse} \"{TtrOrdner}\" \"{Werte}\" 2 {Benutzer} {Passwort} {Seriell}", TtrAusgabe, "TTR4 bereit");
             }
 
             /// <summary>Ends the stand-in at the end of its input, as Ctrl+D does.</summary>
@@ -85,6 +89,7 @@ namespace Datenlogger.Tests
             public new void Dispose()
             {
                 TtrBeenden();
+                File.Delete(Com7);
                 base.Dispose();
             }
         }
@@ -380,7 +385,58 @@ namespace Datenlogger.Tests
         }
 
         [Fact]
-        public void Ueber_COM7_Konsole_und_Modbus_RTU()
+        public void Firmware_an_den_Receiver_ganz_und_mit_falscher_Pruefsumme()
+        {
+            // An Intel-hex file as the dialog reads it (CRLF): 40 records of 16 bytes and the end record.
+            string Datensatz(int typ, int adresse, IEnumerable<byte> daten, int fehler = 0)
+            {
+                var d = new[] { (byte)daten.Count(), (byte)(adresse >> 8), (byte)adresse, (byte)typ }.Concat(daten).ToList();
+                d.Add((byte)(fehler - d.Sum(b => b)));
+                return ":" + string.Concat(d.Select(b => b.ToString("X2")));
+            }
+            string Datei(string name, int fehler)
+            {
+                string datei = Path.Combine(p.Ordner, name);
+                File.WriteAllText(datei, string.Concat(Enumerable.Range(0, 40).Select(i => Datensatz(0, 16 * i, Enumerable.Range(i, 16).Select(b => (byte)b), i == 1 ? fehler : 0) + "\r\n"))
+                    + Datensatz(1, 0, new byte[0]) + "\r\n");
+                return datei;
+            }
+            // Update > "Firmware Receiver und Repeater...": the file to the stand-in's serial line; the dialog's log.
+            string Herunterladen(string datei, Action<Form> meldung = null)
+            {
+                string protokoll = null;
+                // The download runs after the answer, so the dialog watcher answers its message box.
+                p.Antworte(d => d.BeginInvoke((Action)(() =>
+                {
+                    Feld<TextBox>(d, "textBox_Firmwaredatei").Text = datei;
+                    Feld<ComboBox>(d, "comboBox_COMPort").SelectedItem = Gestartet.Seriell;
+                    Feld<Button>(d, "button_Download").PerformClick();
+                    protokoll = Feld<RichTextBox>(d, "richTextBox_Debug").Text;
+                    d.Close();
+                })));
+                if (meldung != null) p.Antworte(meldung);
+                Ui(() => Klick(F, "firmwareReceiverUndRepeaterToolStripMenuItem"));
+                return protokoll;
+            }
+
+            string ganz = Datei("TTR_ganz.hex", 0);
+            string text = Herunterladen(ganz);
+            Assert.Contains("COM-Bootloader: Program OK: 41 records, 640 bytes", p.TtrAusgabe);
+            Assert.Contains("Waiting for program...", text);
+            // The progress at the file's end, then the receiver's report.
+            Assert.Matches(@"\(" + Math.Round(new FileInfo(ganz).Length / 1024.0) + @" kB\)\s+Program OK: 41 records, 640 bytes", text);
+
+            // The second record with a wrong checksum gets no ACK: the dialog gives up.
+            var meldungen = new List<string>();
+            text = Herunterladen(Datei("TTR_falsch.hex", 1), Ok(meldungen));
+            Assert.Contains("COM-Bootloader: Prüfsumme falsch", p.TtrAusgabe);
+            Assert.Equal(new[] { "Timeout" }, meldungen);
+            Assert.Contains("Update FAILED: Timeout", text);
+            Assert.Empty(p.UnerwarteteDialoge);
+        }
+
+        [Fact]
+        public void Konsole_ueber_die_serielle_Leitung_und_Modbus_RTU_ueber_COM7()
         {
             Class_Standort standort = p.Standort("Leitung");
             TextBox ausgabe = Feld<TextBox>(F, "textBox_Konfigurationsdebug");
@@ -389,13 +445,10 @@ namespace Datenlogger.Tests
                 Ui(() =>
                 {
                     Feld<TabControl>(F, "tabControl_Main").SelectedTab = Feld<TabPage>(F, "tabPage_TTRE");
-                    // The console's port list comes from SerialPort.GetPortNames, which under Mono
-                    // lists /dev/tty* only; on Windows COM7 is in it.
-                    F.comboBox_Ports.Items.Add("COM7");
-                    F.comboBox_Ports.SelectedItem = "COM7";
+                    // The console's port list (SerialPort.GetPortNames) offers the stand-in's line.
+                    F.comboBox_Ports.SelectedItem = Gestartet.Seriell;
                     Feld<RadioButton>(F, "radioButton_open").Checked = true;
                     Assert.False(F.radioButton_Close.Checked);
-                    F.checkBox_Telegram.Checked = true;
                     Feld<TextBox>(F, "textBox_TTRCommand").Text = "NVR 2";
                     Feld<Button>(F, "button_SendTTRCommand").PerformClick();
                     Warte(() => ausgabe.Text.Contains("NVR 2,1"));
@@ -420,7 +473,6 @@ namespace Datenlogger.Tests
                 Ui(() =>
                 {
                     F.radioButton_Close.Checked = true;
-                    F.comboBox_Ports.Items.Remove("COM7");
                     standort.TTR.Poll = false;
                 });
             }
