@@ -126,5 +126,133 @@ namespace Datenlogger.Tests
             Assert.StartsWith(language.Form_LogIt_Parametrierung_fehlgeschlagen, meldungen.Single());
             Assert.Empty(p.UnerwarteteDialoge);
         }
+
+        DataGridView Übersicht => Feld<DataGridView>(F, "dataGridView_Übersicht");
+
+        DataGridViewRow Zeile(Class_Modul m) => Übersicht.Rows.Cast<DataGridViewRow>()
+            .Single(r => r.Cells[0].Value.ToString() == m.Standort.Projekt.Bezeichnung && r.Cells[12].Value.ToString() == m.ID.ToString());
+
+        [Fact]
+        public void Uebersichtsfilter_Unbekannt_platziert_und_Modulgruppe()
+        {
+            Class_Modul platziert = null, frei = null, unbekannt = null, mitglied = null;
+            Ui(() =>
+            {
+                Class_Projekt projekt = p.NeuesProjekt("Filter");
+                Class_Standort standort = p.NeuerStandort(projekt);
+                platziert = p.NeuesModul(standort, 43001);
+                frei = p.NeuesModul(standort, 43002);
+                Assert.True(frei.SetPlatziert(false, true));
+                // A serial heard on radio that no project knows, as the telegram handler adds it.
+                unbekannt = Class_Modul.GetOrBuildModule(F, 43003, true);
+                unbekannt.Standort.Projekt.ExpandAll();
+                F.UpdateÜbersicht(unbekannt);
+                mitglied = p.NeuesModul(standort, 43004);
+                p.NeuesModul(p.NeuerStandort(projekt, language.Form_Commissioning_Stammdaten), 43005, "Kühlzelle");
+                // The overview shows the modules of expanded projects only.
+                projekt.ExpandAll();
+            });
+            Assert.Equal(language.UNKNOWN_PROJECT, unbekannt.Standort.Projekt.Bezeichnung);
+
+            bool[] Sichtbar() => new[] { platziert, frei, unbekannt }.Select(m => Zeile(m).Visible).ToArray();
+            var sichtbar = new List<bool[]>();
+            Ui(() =>
+            {
+                sichtbar.Add(Sichtbar());
+                foreach (string filter in new[] { "unbekanntToolStripMenuItem", "AnzeigeÜbersichtPlatziertToolStripMenuItem", "unbekanntToolStripMenuItem", "AnzeigeÜbersichtPlatziertToolStripMenuItem" })
+                {
+                    Klick(F, filter);
+                    sichtbar.Add(Sichtbar());
+                }
+            });
+            Assert.Equal(new[] { new[] { true, true, true }, new[] { true, true, false }, new[] { true, false, false }, new[] { true, false, true }, new[] { true, true, true } }, sichtbar);
+
+            // A module group: a module of the project's master data whose data point name holds "<n>", and a module of the group.
+            var cn = new ADODB.ConnectionClass();
+            Assert.True(DB.DbOpen(cn, "Filter"));
+            long gruppe = Convert.ToInt64(Zeilen("Filter", "T_Modul where Bezeichnung = 'Kühlzelle'", "ID").Single()["ID"]);
+            cn.Execute("UPDATE T_Modul SET Datenpunktkennung = 'KZ<n>' WHERE ID = " + gruppe, out _, 0);
+            cn.Execute("UPDATE T_Modul SET StammdatenID = " + gruppe + " WHERE ID = " + mitglied.ID, out _, 0);
+            cn.Close();
+            Ui(() =>
+            {
+                // The tree reloaded as the refresh button does on the tree tab.
+                Feld<TabControl>(F, "tabControl_Main").SelectedIndex = 0;
+                Feld<ToolStripSplitButton>(F, "toolStripSplitButton_Aktualisieren").PerformButtonClick();
+                mitglied = Class_Modul.GetModul(F.treeView_Main, "Filter", (int)mitglied.ID);
+                Assert.Equal("Kühlzelle", mitglied.Modulgruppenbezeichnung);
+                Assert.True(Zeile(mitglied).Visible);
+                ToolStripItem eintrag = Feld<ToolStripMenuItem>(F, "übersichtToolStripMenuItem").DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == language.Modulgruppe + " Kühlzelle");
+                eintrag.PerformClick();
+                Assert.False(Zeile(mitglied).Visible);
+                Assert.True(Zeile(Class_Modul.GetModul(F.treeView_Main, "Filter", (int)platziert.ID)).Visible);
+                eintrag.PerformClick();
+                Assert.True(Zeile(mitglied).Visible);
+            });
+            Assert.Empty(p.UnerwarteteDialoge);
+        }
+
+        [Fact]
+        public void Grafik_eines_Kanals_und_sein_Teppichdiagramm()
+        {
+            DateTime t0 = DateTime.UtcNow.Date.AddDays(-1).AddHours(10);
+            Ui(() =>
+            {
+                GrafikZeigen(KanalMitWerten(p.NeuerStandort(p.NeuesProjekt("Grafik")), 44001, t0, 2000, 2200, 2400, 2600, 2800));
+                Warte(() => Kurve()?.Length == 5);
+                Assert.Equal(new object[] { 20.0, 22.0, 24.0, 26.0, 28.0 }, Kurve());
+                Assert.Equal(t0.ToLocalTime().ToOADate(), Grafik.Series["Messwert"].Points[0].XValue, 6);
+
+                // The carpet plot: one column a day, one cell a quarter hour holding its mean.
+                Klick(F, "carpetPlotToolStripMenuItem");
+                var tage = Feld<SortedDictionary<DateTime, double[]>>(Form_LogIt.carpet, "tage");
+                Warte(() => Form_LogIt.carpet.Visible && tage.Count > 0 && !Grafik.Visible);
+                Assert.Equal(t0.Date, tage.Keys.Single());
+                Assert.Equal(22.0, tage[t0.Date][40]);
+                Klick(F, "carpetPlotToolStripMenuItem");
+                Warte(() => Grafik.Visible && !Form_LogIt.carpet.Visible);
+            });
+            Assert.Empty(p.UnerwarteteDialoge);
+        }
+
+        [Fact]
+        public void Vergleichsgrafik_und_Vergleichstabelle_zweier_Kanaele()
+        {
+            DateTime t0 = DateTime.UtcNow.Date.AddDays(-1).AddHours(9);
+            Class_Messkanal a = null, b = null;
+            Ui(() =>
+            {
+                Class_Standort standort = p.NeuerStandort(p.NeuesProjekt("Vergleich"));
+                a = KanalMitWerten(standort, 45001, t0, 2000, 2100);
+                b = KanalMitWerten(standort, 45002, t0, 3000, 3100);
+                // The overview shows the modules of expanded projects only.
+                standort.Parent.ExpandAll();
+                Warte(() => Zeile(a.Modul).Visible && Zeile(b.Modul).Visible);
+                Übersicht.ClearSelection();
+                Zeile(a.Modul).Selected = Zeile(b.Modul).Selected = true;
+                Klick(F, "vergleichsgrafikToolStripMenuItem");
+                Form_Vergleichsgrafik grafik = Application.OpenForms.OfType<Form_Vergleichsgrafik>().Single();
+                Assert.Equal(new[] { new[] { 20.0, 21.0 }, new[] { 30.0, 31.0 } },
+                    grafik.chart.Series.Select(s => s.Points.Where(pt => !pt.IsEmpty).OrderBy(pt => pt.XValue).Select(pt => pt.YValues[0]).ToArray()));
+                grafik.Close();
+            });
+            // The table asks for its channels and a time window (5 minutes).
+            p.Antworte(d =>
+            {
+                Feld<Panel>(d, "panel").Controls.OfType<CheckBox>().Single(c => c.Text == a.Bezeichnung).Checked = true;
+                ((Button)d.AcceptButton).PerformClick();
+            });
+            Ui(() =>
+            {
+                Klick(F, "vergleichstabelleToolStripMenuItem");
+                Form_Vergleichstabelle tabelle = Application.OpenForms.OfType<Form_Vergleichstabelle>().Single();
+                DataGridView zeilen = Feld<DataGridView>(tabelle, "dataGridView");
+                Assert.Equal(new[] { "Modul 45001 " + a.Bezeichnung, "Modul 45002 " + b.Bezeichnung }, zeilen.Columns.Cast<DataGridViewColumn>().Skip(1).Select(c => c.HeaderText));
+                Assert.Equal(new[] { new object[] { t0.ToLocalTime(), 20.0, 30.0 }, new object[] { t0.AddMinutes(5).ToLocalTime(), 21.0, 31.0 } },
+                    zeilen.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => r.Cells.Cast<DataGridViewCell>().Select(c => c.Value).ToArray()));
+                tabelle.Close();
+            });
+            Assert.Empty(p.UnerwarteteDialoge);
+        }
     }
 }
