@@ -506,7 +506,7 @@ namespace Seldarel.AlnoNex
             //Punkte eintragen
             if (messdaten.RecordCount > 0)
             {
-                Class_MesswerteRecordset records = new Class_MesswerteRecordset(messdaten, Class_MesswerteRecordset.SortDirection.Down);
+                Class_MesswerteRecordset records = new Class_MesswerteRecordset(messdaten, Class_MesswerteRecordset.SortDirection.Up);
                 if (records.Count > 0)
                 {
                     DateTime prevTime = records[0].zeitstempel;
