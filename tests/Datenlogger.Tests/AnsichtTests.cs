@@ -225,6 +225,8 @@ namespace Datenlogger.Tests
                 Class_Standort standort = p.NeuerStandort(p.NeuesProjekt("Vergleich"));
                 a = KanalMitWerten(standort, 45001, t0, 2000, 2100);
                 b = KanalMitWerten(standort, 45002, t0, 3000, 3100);
+                // An hour later, after a gap the comparison graph leaves blank.
+                Assert.True(Temperatur(a.Modul, 2200, t0.AddHours(1)));
                 // The overview shows the modules of expanded projects only.
                 standort.Parent.ExpandAll();
                 Warte(() => Zeile(a.Modul).Visible && Zeile(b.Modul).Visible);
@@ -232,8 +234,11 @@ namespace Datenlogger.Tests
                 Zeile(a.Modul).Selected = Zeile(b.Modul).Selected = true;
                 Klick(F, "vergleichsgrafikToolStripMenuItem");
                 Form_Vergleichsgrafik grafik = Application.OpenForms.OfType<Form_Vergleichsgrafik>().Single();
-                Assert.Equal(new[] { new[] { 20.0, 21.0 }, new[] { 30.0, 31.0 } },
+                Assert.Equal(new[] { new[] { 20.0, 21.0, 22.0 }, new[] { 30.0, 31.0 } },
                     grafik.chart.Series.Select(s => s.Points.Where(pt => !pt.IsEmpty).OrderBy(pt => pt.XValue).Select(pt => pt.YValues[0]).ToArray()));
+                // Two empty points a minute after the last value before the gap and a minute before the first after it.
+                Assert.Equal(new[] { t0.AddMinutes(6), t0.AddMinutes(59) }.Select(t => t.ToLocalTime().ToOADate()),
+                    grafik.chart.Series[0].Points.Where(pt => pt.IsEmpty).Select(pt => pt.XValue).OrderBy(x => x), new RundeAufSekunden());
                 grafik.Close();
             });
             // The table asks for its channels and a time window (5 minutes).
@@ -248,11 +253,18 @@ namespace Datenlogger.Tests
                 Form_Vergleichstabelle tabelle = Application.OpenForms.OfType<Form_Vergleichstabelle>().Single();
                 DataGridView zeilen = Feld<DataGridView>(tabelle, "dataGridView");
                 Assert.Equal(new[] { "Modul 45001 " + a.Bezeichnung, "Modul 45002 " + b.Bezeichnung }, zeilen.Columns.Cast<DataGridViewColumn>().Skip(1).Select(c => c.HeaderText));
-                Assert.Equal(new[] { new object[] { t0.ToLocalTime(), 20.0, 30.0 }, new object[] { t0.AddMinutes(5).ToLocalTime(), 21.0, 31.0 } },
+                Assert.Equal(new[] { new object[] { t0.ToLocalTime(), 20.0, 30.0 }, new object[] { t0.AddMinutes(5).ToLocalTime(), 21.0, 31.0 }, new object[] { t0.AddHours(1).ToLocalTime(), 22.0, null } },
                     zeilen.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => r.Cells.Cast<DataGridViewCell>().Select(c => c.Value).ToArray()));
                 tabelle.Close();
             });
             Assert.Empty(p.UnerwarteteDialoge);
+        }
+
+        /// <summary>OLE dates equal to the second.</summary>
+        class RundeAufSekunden : IEqualityComparer<double>
+        {
+            public bool Equals(double x, double y) => Math.Abs(x - y) < 1.0 / 86400;
+            public int GetHashCode(double x) => 0;
         }
     }
 }
