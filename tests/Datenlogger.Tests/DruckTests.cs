@@ -106,7 +106,8 @@ namespace Datenlogger.Tests
         public void Etiketten_eines_Standorts_eine_Seite_je_Modul_beim_Drucker()
         {
             // cups-pdf writes each job as <title>-job_<n>.pdf into ~/PDF of the user who printed (Mono gives no title).
-            var ordner = new DirectoryInfo(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF"));
+            string heim = File.ReadAllLines("/etc/passwd").Select(z => z.Split(':')).First(f => f[0] == Environment.UserName)[5];
+            var ordner = new DirectoryInfo(Path.Combine(heim, "PDF"));
             DateTime ab = DateTime.Now.AddSeconds(-1);
             Ui(() =>
             {
