@@ -170,8 +170,8 @@ namespace Seldarel.AlnoNex
                         if (SendMessage(standort, Class_TTP.PTYPE.ecNVR, wp, (byte)(128 + bp), serialnumber, kanal) ==
                             Class_LVR.Condition.failed)
                         {
-                            // A failed send gives up early; Modul stays set on this path, so a
-                            // later readout waits in the loop above.
+                            // A failed send gives up early and frees Modul as the timeout does.
+                            logData.Modul = null;
                             return zusatzText;
                         }
 

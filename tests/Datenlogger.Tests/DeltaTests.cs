@@ -7,6 +7,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Seldarel.AlnoNex;
 using Xunit;
@@ -17,7 +18,8 @@ namespace Datenlogger.Tests
     /// <summary>
     /// The Delta jobs against the Delta computer stand-in (stubs/Delta) on 127.0.0.3 (FTP 21, configuration
     /// port 5050, the sites' FTP user and password): building projects from its configuration, the readout
-    /// (read now, initial read, delete logs, IP-table poll), the configuration transfer and a module command.
+    /// (read now, initial read, delete logs, IP-table poll), the configuration transfer, a module command and
+    /// the status display of a module.
     /// </summary>
     public class DeltaTests : IClassFixture<DeltaTests.Gestartet>
     {
@@ -256,17 +258,45 @@ namespace Datenlogger.Tests
             Assert.Empty(p.UnerwarteteDialoge);
         }
 
-        [Fact]
-        public void Sendeintervall_eines_Moduls_ueber_den_Delta_Rechner()
+        /// <summary>
+        /// The sensor/actor module of Kälte/Kühlhaus, in radio reach: that is while its DIG1 sent 1 lately, so
+        /// read what the Delta heard today (after "Logdaten löschen" its next reception starts the day's log again).
+        /// </summary>
+        Class_Modul ReglerInFunkreichweite()
         {
             Class_Standort standort = Kuehlhaus();
             Class_Modul regler = standort.GetModule(Regler);
-            // A sensor/actor module counts as in radio reach while its DIG1 sent 1 lately: read what the Delta
-            // heard today (after "Logdaten löschen" its next reception starts the day's log again).
             Ui(() => Warte(() => File.Exists(Path.Combine(p.DeltaOrdner, "LOG", "cs" + DateTime.UtcNow.ToString("yyMMdd") + ".csv"))));
             Ui(() => p.Standortmenue(standort, "werteAuslesenToolStripMenuItem"));
             Ui(() => Warte(() => regler.GetRealenMesskanal(Class_TTP.TTX_DATA.eDT_DIG1).Wert == 1));
             Assert.True(regler.Funkverbindung);
+            return regler;
+        }
+
+        [Fact]
+        public void Statusanzeige_eines_Moduls_ueber_den_Delta_Rechner()
+        {
+            Class_Modul regler = ReglerInFunkreichweite();
+            var status = new List<string>();
+            p.Antworte(Ok(status));
+            // Bounded: a status display that hangs fails the test instead of the run.
+            var anzeige = Task.Run(() => Ui(() => { F.treeView_Main.SelectedNode = regler; Klick(F, "statusanzeigeToolStripMenuItem"); }));
+            if (!anzeige.Wait(TimeSpan.FromSeconds(90)))
+            {
+                // It waits for a text read that never freed the module: free it, so the run can end.
+                while (!anzeige.Wait(1000)) Form_LogIt.logData.Modul = null;
+                Assert.Fail("Statusanzeige hängt");
+            }
+            Assert.Single(status);
+            Assert.StartsWith(language.Form_LogIt_Statusinfo + " " + regler.SeriennummerToString(false), status[0]);
+            Assert.Contains(language.Form_LogIt_Firmwareversion + ": 1.18", status[0]);
+            Assert.Empty(p.UnerwarteteDialoge);
+        }
+
+        [Fact]
+        public void Sendeintervall_eines_Moduls_ueber_den_Delta_Rechner()
+        {
+            Class_Modul regler = ReglerInFunkreichweite();
 
             // Module menu, send interval "1 min": the run mode and parameter 5 go through the Delta computer.
             Ui(() =>
