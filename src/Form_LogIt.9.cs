@@ -538,24 +538,24 @@ namespace Seldarel.AlnoNex
 					}
 				}
 			}
-			String setScreenIP = "";
+			Dictionary<Class_Projekt, String> setScreenIP = new Dictionary<Class_Projekt, String>();
 			foreach (Class_Standort beAktualisierenderStandort in AktualisierungListe)
 			{
 				beAktualisierenderStandort.ReceiverTyp = Class_Standort.ReceiverType.DELTA;
 				beAktualisierenderStandort.FtpUser = uLog;
 				beAktualisierenderStandort.FtpPassword = uPw;
-				// Only the first site in the list keeps the real receiver address. Every later
-				// site gets "<assigned>" followed by the first site's ID, which marks that it
-				// shares that receiver.
-				if (setScreenIP == "")
+				// Only the first site of each project keeps the real receiver address. Every later
+				// site of that project gets "<assigned>" followed by the first site's ID, which marks
+				// that it shares that receiver (resolved inside its own project).
+				if (!setScreenIP.ContainsKey(beAktualisierenderStandort.Projekt))
 				{ beAktualisierenderStandort.Receiver.DeltaUrl = uIP;
 					beAktualisierenderStandort.ReadBackStandortAttributsFromLVR(GW_Tabelle);
-					setScreenIP = beAktualisierenderStandort.ID.ToString();
+					setScreenIP[beAktualisierenderStandort.Projekt] = beAktualisierenderStandort.ID.ToString();
 				}
 				else
 				{
 					beAktualisierenderStandort.ReadBackStandortAttributsFromLVR(GW_Tabelle);
-					beAktualisierenderStandort.Receiver.DeltaUrl = "<assigned>" + setScreenIP;
+					beAktualisierenderStandort.Receiver.DeltaUrl = "<assigned>" + setScreenIP[beAktualisierenderStandort.Projekt];
 				}
 				beAktualisierenderStandort.Save();
 			}

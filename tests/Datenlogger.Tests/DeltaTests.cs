@@ -24,7 +24,7 @@ namespace Datenlogger.Tests
     public class DeltaTests : IClassFixture<DeltaTests.Gestartet>
     {
         const string Adresse = "127.0.0.3", Benutzer = "seldarel", Passwort = "admin";
-        const uint Kuehlraum = 52, Regler = 0x50000000 + 1240, Tiefkuehler = 53, Lagerraum = 61, Halle = 62;
+        const uint Kuehlraum = 52, Regler = 0x50000000 + 1240, Tiefkuehler = 53, Gaertank = 71, Lagerraum = 61, Halle = 62;
 
         public class Gestartet : Programm, IDisposable
         {
@@ -47,11 +47,13 @@ namespace Datenlogger.Tests
                     Kuehlraum + @";Kälte\Kühlhaus\Kühlraum;0;1",
                     Regler + @";Kälte\Kühlhaus\Regler;5;1",
                     Tiefkuehler + @";Kälte\Lager\Tiefkühler;0;0",
+                    Gaertank + @";Brauerei\Keller\Gärtank;0;0",
                     "[GS_CHANNEL]",
                     "5202;52;2;Raumtemperatur",
                     "5290;52;90;Signalqualität Modul",
                     Regler + "02;" + Regler + ";2;Vorlauf",
                     "5302;53;2;Tiefkühltemperatur",
+                    "7102;71;2;Gärtemperatur",
                     "[GW]",
                     "5202;8;>;3;600",
                     "5202;2;<;2;0",
@@ -67,6 +69,7 @@ namespace Datenlogger.Tests
                     "0.00061 87 95 80 2150",
                     "0.00062 84 93 77 1960",
                     "0.00052 86 94 79 450",
+                    "0.00071 80 90 75 1230",
                     "5.01240 85 96 78 2210 1875 0 0 1 ver=0x0112",
                 });
                 delta = Geraet("Delta", $"{Adresse} \"{DeltaOrdner}\" \"{konfiguration}\" \"{werte}\" 5 {Benutzer} {Passwort}", Ausgabe, "Delta bereit");
@@ -130,7 +133,7 @@ namespace Datenlogger.Tests
         public void Projekt_Standorte_und_Module_aus_der_Konfiguration_des_Delta_Rechners()
         {
             Class_Standort kuehlhaus = Kuehlhaus(), lager = p.Standort("Kälte", "Lager");
-            Assert.Equal(3, p.Modultabelle.Count);
+            Assert.Equal(4, p.Modultabelle.Count);
             Assert.Contains(@"52; Kälte\Kühlhaus\Kühlraum; 0; 1", p.Modultabelle);
             Assert.Equal(new[] { "Kühlraum", "Regler" }, kuehlhaus.Nodes.Cast<Class_Modul>().Select(m => m.Bezeichnung).OrderBy(n => n));
             Assert.Equal(Regler, kuehlhaus.GetModule("Regler").Seriennummer);
@@ -243,9 +246,9 @@ namespace Datenlogger.Tests
             p.Antworte(d => ((Button)d.AcceptButton).PerformClick());
             p.Antworte(d => ((Button)d.AcceptButton).PerformClick());
             var meldungen = new List<string>();
-            for (int i = 0; i < 3; i++) p.Antworte(Ok(meldungen));
+            for (int i = 0; i < 4; i++) p.Antworte(Ok(meldungen));
             Ui(() => p.Standortmenue(standort, "konfigurationAuslesenToolStripMenuItem"));
-            Assert.Equal(new[] { "Kühlhaus", "Kühlhaus", "Lager" }.Select(s => language.Form_LogIt_Modul_existiert_bereits.Replace("<standort>", s)), meldungen);
+            Assert.Equal(new[] { "Kühlhaus", "Kühlhaus", "Lager", "Keller" }.Select(s => language.Form_LogIt_Modul_existiert_bereits.Replace("<standort>", s)), meldungen);
             var angezeigt = new List<string>();
             p.Antworte(d =>
             {
@@ -259,15 +262,33 @@ namespace Datenlogger.Tests
         }
 
         /// <summary>
-        /// The sensor/actor module of Kälte/Kühlhaus, in radio reach: that is while its DIG1 sent 1 lately, so
-        /// read what the Delta heard today (after "Logdaten löschen" its next reception starts the day's log again).
+        /// "Werte auslesen" at a site built from the configuration: what the Delta heard today (after "Logdaten
+        /// löschen" its next reception starts the day's log again).
         /// </summary>
+        void WerteAuslesen(Class_Standort standort)
+        {
+            Ui(() => Warte(() => File.Exists(Path.Combine(p.DeltaOrdner, "LOG", "cs" + DateTime.UtcNow.ToString("yyMMdd") + ".csv"))));
+            Ui(() => p.Standortmenue(standort, "werteAuslesenToolStripMenuItem"));
+        }
+
+        [Fact]
+        public void Werte_auslesen_am_Standort_des_zweiten_Projekts()
+        {
+            Kuehlhaus();
+            Class_Standort keller = p.Standort("Brauerei", "Keller");
+            Class_Messkanal kanal = keller.GetModule(Gaertank).GetRealenMesskanal(Class_TTP.TTX_DATA.eDT_TMP1);
+            WerteAuslesen(keller);
+            Ui(() => Warte(() => Messwerte("Brauerei", kanal).Count > 0));
+            Assert.Equal(12.3, Messwerte("Brauerei", kanal).Last()["Wert"]);
+            Assert.Empty(p.UnerwarteteDialoge);
+        }
+
+        /// <summary>The sensor/actor module of Kälte/Kühlhaus, in radio reach: that is while its DIG1 sent 1 lately.</summary>
         Class_Modul ReglerInFunkreichweite()
         {
             Class_Standort standort = Kuehlhaus();
             Class_Modul regler = standort.GetModule(Regler);
-            Ui(() => Warte(() => File.Exists(Path.Combine(p.DeltaOrdner, "LOG", "cs" + DateTime.UtcNow.ToString("yyMMdd") + ".csv"))));
-            Ui(() => p.Standortmenue(standort, "werteAuslesenToolStripMenuItem"));
+            WerteAuslesen(standort);
             Ui(() => Warte(() => regler.GetRealenMesskanal(Class_TTP.TTX_DATA.eDT_DIG1).Wert == 1));
             Assert.True(regler.Funkverbindung);
             return regler;
@@ -309,6 +330,8 @@ namespace Datenlogger.Tests
             });
             Assert.Equal(4, regler.Sendeintervall);
             Assert.Equal(4, Convert.ToInt32(Zeilen("Kälte", "T_Modul where ID = " + regler.ID, "Sendeintervall").Single()["Sendeintervall"]));
+            // The stand-in's lines reach the test a moment after its answers.
+            Ui(() => Warte(() => p.Ausgabe.Contains($"Konfigurationsport: SEND {Regler};8;4;5 -> OK;4"), 5));
             Assert.Contains($"Konfigurationsport: SEND {Regler};9;0;4 -> OK", p.Ausgabe);
             Assert.Contains($"Konfigurationsport: SEND {Regler};8;4;5 -> OK;4", p.Ausgabe);
             Assert.Empty(p.UnerwarteteDialoge);
