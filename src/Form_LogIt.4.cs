@@ -84,7 +84,7 @@ namespace Seldarel.AlnoNex
                                     // DateDiff("s", Zeitstempel, von) <= 0 selects rows whose
                                     // timestamp is at or after the start date in UTC. The end
                                     // date is checked while reading, not in the SQL.
-                                    if (DB.RsOpen(Modul.Datenbank, Rs, "T_LogMessdaten WHERE " + sql + " AND (DateDiff(\"s\",[Zeitstempel], '" + dateTimePicker_Statistik_von.Value.ToUniversalTime().ToString() + "') <= 0) order by Zeitstempel"))
+                                    if (DB.RsOpen(Modul.Datenbank, Rs, "T_LogMessdaten WHERE (" + sql + ") AND (DateDiff(\"s\",[Zeitstempel], '" + dateTimePicker_Statistik_von.Value.ToUniversalTime().ToString() + "') <= 0) order by Zeitstempel"))
                                     {
                                         if (refresh || statisticWait.WaitOne(0))
                                         {

@@ -69,7 +69,9 @@ namespace Datenlogger.Tests
             Ui(() =>
             {
                 Class_Projekt projekt = p.NeuesProjekt("Statistik");
-                Class_Modul modul = p.NeuesModul(p.NeuerStandort(projekt), 23456);
+                // A sensor/actor module: the values of its first channel among those of its others.
+                Class_Modul modul = p.NeuesModul(p.NeuerStandort(projekt), 0x50000000 + 23456);
+                Assert.Equal(5, modul.Messkanäle.Count);
                 // Three packets before the range; in it packet 4, then 6 after a lost one.
                 foreach (var (nummer, zeit) in new[] { (1, von.AddHours(-3)), (2, von.AddHours(-2)), (3, von.AddHours(-1)), (4, DateTime.Now.AddMinutes(-5)), (6, DateTime.Now.AddMinutes(-4)) })
                     Assert.True(Temperatur(modul, 2000 + nummer, zeit.ToUniversalTime(), paketfolgenummer: nummer));
