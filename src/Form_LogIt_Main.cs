@@ -668,7 +668,7 @@ namespace Seldarel.AlnoNex
             carpetPlotToolStripMenuItem.Checked = Global.RegistryGetOption(Global.RegKey.LAST_SELECTED_CARPET_PLOT) != true.ToString();
             Global.RegistrySetOption(Global.RegKey.LAST_SELECTED_CARPET_PLOT, carpetPlotToolStripMenuItem.Checked.ToString());
             TabControl_Main_SelectedIndexChanged(sender, e);
-            ShowGraphTable(ShowTab.Graph);
+            ShowGraphTable(ShowTab.Graph, true);
         }
 
         private void AnzeigenskalaToolStripMenuItem_Click(object sender, EventArgs e)
@@ -712,7 +712,7 @@ namespace Seldarel.AlnoNex
             Global.RegistrySetOption(Global.RegKey.LAST_SELECTED_CARPET_PLOT_TYPE, "Grenzwertskala");
             Global.RegistrySetOption(Global.RegKey.LAST_SELECTED_CARPET_SHARPEN, toolStripComboBox_CarpetSharpen.SelectedIndex.ToString());
             anzeigeToolStripMenuItem.HideDropDown();
-            ShowGraphTable(ShowTab.Graph);
+            ShowGraphTable(ShowTab.Graph, true);
         }
 
         private void ZeigeStammdatenToolStripMenuItem_CheckedChanged(object sender, EventArgs e)
