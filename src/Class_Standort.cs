@@ -285,8 +285,8 @@ namespace Seldarel.AlnoNex
             }
         }
 
-        public string FtpUser { get { return mFtpUser; } set { Setze(ref mFtpUser, value ?? "", "FtpUser"); } }
-        public string FtpPassword { get { return mFtpPassword; } set { Setze(ref mFtpPassword, value ?? "", "FtpPassword"); } }
+        public string FtpUser { get { return mFtpUser; } set { Setze(ref mFtpUser, value ?? "", "FtpUser"); Global.lvr?.AddOrUpdate(this); } }
+        public string FtpPassword { get { return mFtpPassword; } set { Setze(ref mFtpPassword, value ?? "", "FtpPassword"); Global.lvr?.AddOrUpdate(this); } }
         public ushort FtpPort { get { return mFtpPort; } set { Setze(ref mFtpPort, value, "FtpPort"); } }
         public uint LVRPollzyklus { get { return mLVRPollzyklus; } set { Setze(ref mLVRPollzyklus, value, "Pollzyklus"); } }
         public DateTime LVRPollDoneDate { get { return mLVRPollDoneDate; } set { Setze(ref mLVRPollDoneDate, value, "PollDoneDate"); } }
