@@ -75,8 +75,8 @@ namespace Datenlogger.Tests
                 delta = Geraet("Delta", $"{Adresse} \"{DeltaOrdner}\" \"{konfiguration}\" \"{werte}\" 5 {Benutzer} {Passwort}", Ausgabe, "Delta bereit");
 
                 // The IP-table poll needs two of its rounds (15 s, then every minute): it is switched on
-                // here, through the site menu (URL typed in, "Logdaten-Echtzeitabfrage" checked), so its
-                // test finds them done.
+                // here, through the site menu (URL typed in, "Logdaten-Echtzeitabfrage" clicked, which
+                // closes the menu), so its test finds them done.
                 Ui(() =>
                 {
                     Class_Standort standort = NeuerStandort(NeuesProjekt("Echtzeit"));
@@ -85,8 +85,7 @@ namespace Datenlogger.Tests
                     Klick(Fenster, "lVRToolStripMenuItem");
                     Fenster.contextMenuStrip_treeViewMain_Standort.Show(Fenster, new Point(50, 50));
                     Feld<ToolStripTextBox>(Fenster, "toolStripTextBox_automatischeLVRAuslesungIpAdresse").Text = Adresse;
-                    Feld<ToolStripMenuItem>(Fenster, "LVRLogdatenEchtzeitabfrageToolStripMenuItem").Checked = true;
-                    Fenster.contextMenuStrip_treeViewMain_Standort.Close();
+                    Klick(Fenster, "LVRLogdatenEchtzeitabfrageToolStripMenuItem");
                 });
                 IpAbfrageAn = DateTime.UtcNow;
             }
