@@ -712,7 +712,7 @@ namespace Seldarel.AlnoNex
             Global.RegistrySetOption(Global.RegKey.LAST_SELECTED_CARPET_PLOT_TYPE, "Grenzwertskala");
             Global.RegistrySetOption(Global.RegKey.LAST_SELECTED_CARPET_SHARPEN, toolStripComboBox_CarpetSharpen.SelectedIndex.ToString());
             anzeigeToolStripMenuItem.HideDropDown();
-            ShowGraphTable(ShowTab.Graph);
+            ShowGraphTable(ShowTab.Graph, true);
         }
 
         private void ZeigeStammdatenToolStripMenuItem_CheckedChanged(object sender, EventArgs e)

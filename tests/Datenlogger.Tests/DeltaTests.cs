@@ -7,6 +7,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Seldarel.AlnoNex;
 using Xunit;
@@ -17,12 +18,13 @@ namespace Datenlogger.Tests
     /// <summary>
     /// The Delta jobs against the Delta computer stand-in (stubs/Delta) on 127.0.0.3 (FTP 21, configuration
     /// port 5050, the sites' FTP user and password): building projects from its configuration, the readout
-    /// (read now, initial read, delete logs, IP-table poll), the configuration transfer and a module command.
+    /// (read now, initial read, delete logs, IP-table poll), the configuration transfer, a module command and
+    /// the status display of a module.
     /// </summary>
     public class DeltaTests : IClassFixture<DeltaTests.Gestartet>
     {
         const string Adresse = "127.0.0.3", Benutzer = "seldarel", Passwort = "admin";
-        const uint Kuehlraum = 52, Regler = 0x50000000 + 1240, Tiefkuehler = 53, Lagerraum = 61, Halle = 62;
+        const uint Kuehlraum = 52, Regler = 0x50000000 + 1240, Tiefkuehler = 53, Gaertank = 71, Lagerraum = 61, Halle = 62;
 
         public class Gestartet : Programm, IDisposable
         {
@@ -45,11 +47,13 @@ namespace Datenlogger.Tests
                     Kuehlraum + @";Kälte\Kühlhaus\Kühlraum;0;1",
                     Regler + @";Kälte\Kühlhaus\Regler;5;1",
                     Tiefkuehler + @";Kälte\Lager\Tiefkühler;0;0",
+                    Gaertank + @";Brauerei\Keller\Gärtank;0;0",
                     "[GS_CHANNEL]",
                     "5202;52;2;Raumtemperatur",
                     "5290;52;90;Signalqualität Modul",
                     Regler + "02;" + Regler + ";2;Vorlauf",
                     "5302;53;2;Tiefkühltemperatur",
+                    "7102;71;2;Gärtemperatur",
                     "[GW]",
                     "5202;8;>;3;600",
                     "5202;2;<;2;0",
@@ -65,13 +69,14 @@ namespace Datenlogger.Tests
                     "0.00061 87 95 80 2150",
                     "0.00062 84 93 77 1960",
                     "0.00052 86 94 79 450",
+                    "0.00071 80 90 75 1230",
                     "5.01240 85 96 78 2210 1875 0 0 1 ver=0x0112",
                 });
                 delta = Geraet("Delta", $"{Adresse} \"{DeltaOrdner}\" \"{konfiguration}\" \"{werte}\" 5 {Benutzer} {Passwort}", Ausgabe, "Delta bereit");
 
                 // The IP-table poll needs two of its rounds (15 s, then every minute): it is switched on
-                // here, through the site menu (URL typed in, "Logdaten-Echtzeitabfrage" checked), so its
-                // test finds them done.
+                // here, through the site menu (URL typed in, "Logdaten-Echtzeitabfrage" clicked, which
+                // closes the menu), so its test finds them done.
                 Ui(() =>
                 {
                     Class_Standort standort = NeuerStandort(NeuesProjekt("Echtzeit"));
@@ -80,8 +85,7 @@ namespace Datenlogger.Tests
                     Klick(Fenster, "lVRToolStripMenuItem");
                     Fenster.contextMenuStrip_treeViewMain_Standort.Show(Fenster, new Point(50, 50));
                     Feld<ToolStripTextBox>(Fenster, "toolStripTextBox_automatischeLVRAuslesungIpAdresse").Text = Adresse;
-                    Feld<ToolStripMenuItem>(Fenster, "LVRLogdatenEchtzeitabfrageToolStripMenuItem").Checked = true;
-                    Fenster.contextMenuStrip_treeViewMain_Standort.Close();
+                    Klick(Fenster, "LVRLogdatenEchtzeitabfrageToolStripMenuItem");
                 });
                 IpAbfrageAn = DateTime.UtcNow;
             }
@@ -128,7 +132,7 @@ namespace Datenlogger.Tests
         public void Projekt_Standorte_und_Module_aus_der_Konfiguration_des_Delta_Rechners()
         {
             Class_Standort kuehlhaus = Kuehlhaus(), lager = p.Standort("Kälte", "Lager");
-            Assert.Equal(3, p.Modultabelle.Count);
+            Assert.Equal(4, p.Modultabelle.Count);
             Assert.Contains(@"52; Kälte\Kühlhaus\Kühlraum; 0; 1", p.Modultabelle);
             Assert.Equal(new[] { "Kühlraum", "Regler" }, kuehlhaus.Nodes.Cast<Class_Modul>().Select(m => m.Bezeichnung).OrderBy(n => n));
             Assert.Equal(Regler, kuehlhaus.GetModule("Regler").Seriennummer);
@@ -241,9 +245,9 @@ namespace Datenlogger.Tests
             p.Antworte(d => ((Button)d.AcceptButton).PerformClick());
             p.Antworte(d => ((Button)d.AcceptButton).PerformClick());
             var meldungen = new List<string>();
-            for (int i = 0; i < 3; i++) p.Antworte(Ok(meldungen));
+            for (int i = 0; i < 4; i++) p.Antworte(Ok(meldungen));
             Ui(() => p.Standortmenue(standort, "konfigurationAuslesenToolStripMenuItem"));
-            Assert.Equal(new[] { "Kühlhaus", "Kühlhaus", "Lager" }.Select(s => language.Form_LogIt_Modul_existiert_bereits.Replace("<standort>", s)), meldungen);
+            Assert.Equal(new[] { "Kühlhaus", "Kühlhaus", "Lager", "Keller" }.Select(s => language.Form_LogIt_Modul_existiert_bereits.Replace("<standort>", s)), meldungen);
             var angezeigt = new List<string>();
             p.Antworte(d =>
             {
@@ -256,17 +260,63 @@ namespace Datenlogger.Tests
             Assert.Empty(p.UnerwarteteDialoge);
         }
 
+        /// <summary>
+        /// "Werte auslesen" at a site built from the configuration: what the Delta heard today (after "Logdaten
+        /// löschen" its next reception starts the day's log again).
+        /// </summary>
+        void WerteAuslesen(Class_Standort standort)
+        {
+            Ui(() => Warte(() => File.Exists(Path.Combine(p.DeltaOrdner, "LOG", "cs" + DateTime.UtcNow.ToString("yyMMdd") + ".csv"))));
+            Ui(() => p.Standortmenue(standort, "werteAuslesenToolStripMenuItem"));
+        }
+
         [Fact]
-        public void Sendeintervall_eines_Moduls_ueber_den_Delta_Rechner()
+        public void Werte_auslesen_am_Standort_des_zweiten_Projekts()
+        {
+            Kuehlhaus();
+            Class_Standort keller = p.Standort("Brauerei", "Keller");
+            Class_Messkanal kanal = keller.GetModule(Gaertank).GetRealenMesskanal(Class_TTP.TTX_DATA.eDT_TMP1);
+            WerteAuslesen(keller);
+            Ui(() => Warte(() => Messwerte("Brauerei", kanal).Count > 0));
+            Assert.Equal(12.3, Messwerte("Brauerei", kanal).Last()["Wert"]);
+            Assert.Empty(p.UnerwarteteDialoge);
+        }
+
+        /// <summary>The sensor/actor module of Kälte/Kühlhaus, in radio reach: that is while its DIG1 sent 1 lately.</summary>
+        Class_Modul ReglerInFunkreichweite()
         {
             Class_Standort standort = Kuehlhaus();
             Class_Modul regler = standort.GetModule(Regler);
-            // A sensor/actor module counts as in radio reach while its DIG1 sent 1 lately: read what the Delta
-            // heard today (after "Logdaten löschen" its next reception starts the day's log again).
-            Ui(() => Warte(() => File.Exists(Path.Combine(p.DeltaOrdner, "LOG", "cs" + DateTime.UtcNow.ToString("yyMMdd") + ".csv"))));
-            Ui(() => p.Standortmenue(standort, "werteAuslesenToolStripMenuItem"));
+            WerteAuslesen(standort);
             Ui(() => Warte(() => regler.GetRealenMesskanal(Class_TTP.TTX_DATA.eDT_DIG1).Wert == 1));
             Assert.True(regler.Funkverbindung);
+            return regler;
+        }
+
+        [Fact]
+        public void Statusanzeige_eines_Moduls_ueber_den_Delta_Rechner()
+        {
+            Class_Modul regler = ReglerInFunkreichweite();
+            var status = new List<string>();
+            p.Antworte(Ok(status));
+            // Bounded: a status display that hangs fails the test instead of the run.
+            var anzeige = Task.Run(() => Ui(() => { F.treeView_Main.SelectedNode = regler; Klick(F, "statusanzeigeToolStripMenuItem"); }));
+            if (!anzeige.Wait(TimeSpan.FromSeconds(90)))
+            {
+                // It waits for a text read that never freed the module: free it, so the run can end.
+                while (!anzeige.Wait(1000)) Form_LogIt.logData.Modul = null;
+                Assert.Fail("Statusanzeige hängt");
+            }
+            Assert.Single(status);
+            Assert.StartsWith(language.Form_LogIt_Statusinfo + " " + regler.SeriennummerToString(false), status[0]);
+            Assert.Contains(language.Form_LogIt_Firmwareversion + ": 1.18", status[0]);
+            Assert.Empty(p.UnerwarteteDialoge);
+        }
+
+        [Fact]
+        public void Sendeintervall_eines_Moduls_ueber_den_Delta_Rechner()
+        {
+            Class_Modul regler = ReglerInFunkreichweite();
 
             // Module menu, send interval "1 min": the run mode and parameter 5 go through the Delta computer.
             Ui(() =>
@@ -279,6 +329,8 @@ namespace Datenlogger.Tests
             });
             Assert.Equal(4, regler.Sendeintervall);
             Assert.Equal(4, Convert.ToInt32(Zeilen("Kälte", "T_Modul where ID = " + regler.ID, "Sendeintervall").Single()["Sendeintervall"]));
+            // The stand-in's lines reach the test a moment after its answers.
+            Ui(() => Warte(() => p.Ausgabe.Contains($"Konfigurationsport: SEND {Regler};8;4;5 -> OK;4"), 5));
             Assert.Contains($"Konfigurationsport: SEND {Regler};9;0;4 -> OK", p.Ausgabe);
             Assert.Contains($"Konfigurationsport: SEND {Regler};8;4;5 -> OK;4", p.Ausgabe);
             Assert.Empty(p.UnerwarteteDialoge);
