@@ -523,12 +523,20 @@ namespace Seldarel.AlnoNex
         private uint CalculateAverage(Connection db, Class_MesswerteRecordset hostMessdaten, bool checkAlarm)
         {
             Recordset rs = new RecordsetClass();
-            if (!DB.RsOpen(db, rs, "T_LogMessdaten where KanalID = " + ID.ToString() + " order by Zeitstempel"))
+            if (!DB.RsOpen(db, rs, "T_LogMessdaten where false"))
                 return 0;
-            if (CalculatedTime == DateTime.MinValue && rs.RecordCount > 0)
+            if (CalculatedTime == DateTime.MinValue)
             {
-                rs.MoveLast();
-                CalculatedTime = ((DateTime)rs.Fields["Zeitstempel"].Value).AddSeconds(Intervall);
+                // Resumes one interval after the channel's newest stored value.
+                Command command = new Command();
+                command.ActiveConnection = db;
+                command.CommandText = "select Zeitstempel from T_LogMessdaten where KanalID = ? order by Zeitstempel desc";
+                command.CommandType = CommandTypeEnum.adCmdText;
+                command.Parameters.Append(command.CreateParameter("KanalID", DataTypeEnum.adInteger, ParameterDirectionEnum.adParamInput, 0, ID));
+                object parameters = Type.Missing;
+                Recordset letzter = command.Execute(out _, ref parameters, (int)CommandTypeEnum.adCmdText);
+                if (!letzter.EOF)
+                    CalculatedTime = ((DateTime)letzter.Fields["Zeitstempel"].Value).AddSeconds(Intervall);
             }
             uint result = 0;
             DateTime start = CalculatedTime;

@@ -62,7 +62,7 @@ namespace ADODB
             var rs = new RecordsetClass();
             if (st.Select)
             {
-                rs.Open(sql, this, CursorTypeEnum.adOpenStatic, LockTypeEnum.adLockUnspecified);
+                rs.Open(sql, this, args);
                 affected = 0;
                 return rs;
             }

@@ -17,5 +17,5 @@ namespace ADODB
 
     public enum AffectEnum { adAffectCurrent = 1 }
 
-    public enum DataTypeEnum { adDate = 7, adVarWChar = 202 }
+    public enum DataTypeEnum { adInteger = 3, adDate = 7, adVarWChar = 202 }
 }

@@ -49,7 +49,10 @@ namespace ADODB
         public Fields Fields { get { Check(); return fields; } }
 
         public void Open(object Source, object ActiveConnection, CursorTypeEnum CursorType = CursorTypeEnum.adOpenUnspecified,
-            LockTypeEnum LockType = LockTypeEnum.adLockUnspecified, int Options = -1)
+            LockTypeEnum LockType = LockTypeEnum.adLockUnspecified, int Options = -1) => Open(Source, ActiveConnection, null);
+
+        // A query with '?' parameters (Command.Execute) gets their values in args.
+        internal void Open(object Source, object ActiveConnection, object[] args)
         {
             if (data != null) throw Jet.Err(Jet.ErrOpen, "Operation is not allowed when the object is open.");
             var cn = ActiveConnection as ConnectionClass;
@@ -61,7 +64,8 @@ namespace ADODB
             lock (cn.Sync)
             {
                 // A whole table (often opened only to AddNew into) is read on first use; LIMIT 0 checks the source now.
-                Read(s, s.St.WholeTable ? s.St.Sql + " LIMIT 0" : s.St.Sql, null);
+                Read(s, s.St.WholeTable ? s.St.Sql + " LIMIT 0" : s.St.Sql,
+                    s.St.Params.Select((k, i) => Jet.Store(k, args != null && i < args.Length ? args[i] : null)).ToArray());
                 if (s.St.WholeTable) { s.Rows = null; cn.Lazy.Add(this); }
             }
             data = s;

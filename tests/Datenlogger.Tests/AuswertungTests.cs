@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Seldarel.AlnoNex;
 using Xunit;
@@ -55,7 +56,12 @@ namespace Datenlogger.Tests
 
                 // A later value closes the open one: the module calculates its virtual channels with it, once.
                 Assert.True(Temperatur(modul, 2600, t0.AddMinutes(50)));
-                foreach (Class_VirtuellerMesskanal k in virtuell.Values) Assert.Equal(0u, k.Calculate(false));
+                // As after a restart, the resume point comes from the channel's stored values: nothing new.
+                foreach (Class_VirtuellerMesskanal k in virtuell.Values)
+                {
+                    typeof(Class_VirtuellerMesskanal).GetField("CalculatedTime", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(k, DateTime.MinValue);
+                    Assert.Equal(0u, k.Calculate(false));
+                }
                 Assert.Equal(new object[] { t0, 21.0, t0.AddMinutes(15), 24.0, t0.AddMinutes(30), 24.0 }, Werte(Class_VirtuellerMesskanal.WERTEBILDUNG.Mittelwert));
                 Assert.Equal((24.0, t0.AddMinutes(30)), (virtuell[Class_VirtuellerMesskanal.WERTEBILDUNG.Maximalwert].Wert, virtuell[Class_VirtuellerMesskanal.WERTEBILDUNG.Maximalwert].Zeitstempel));
             });
