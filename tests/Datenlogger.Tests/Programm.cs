@@ -87,6 +87,9 @@ namespace Datenlogger.Tests
         {
             Directory.CreateDirectory(Ordner);
             Registry.CurrentUser.DeleteSubKeyTree(@"Software\AlnoNex", false);
+            // Mono's file dialogs open in the folder they showed last (~/.mono/mwf_config), which an
+            // earlier test has deleted: Open and Save would then stop at a message box.
+            typeof(Form).Assembly.GetType("System.Windows.Forms.MWFConfig").GetMethod("RemoveClassValue").Invoke(null, new object[] { "FileDialog", "LastFolder" });
         }
 
         /// <summary>The next modal dialog gets this answer.</summary>
@@ -229,23 +232,26 @@ namespace Datenlogger.Tests
             if (Fenster == null) return;
             Ui(() =>
             {
-                Fenster.Close();
                 // Mono's menus don't dispose the items of their drop-downs; left to the finalizer, a
-                // text box in one measures itself with GDI+ when the runner unloads the tests.
+                // text box in one measures itself with GDI+ when the runner unloads the tests. They are
+                // gathered before the window closes, which takes the main menu's drop-downs away.
+                var eintraege = new List<ToolStripItem>();
                 foreach (FieldInfo f in typeof(Form_LogIt).GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Where(f => typeof(ToolStrip).IsAssignableFrom(f.FieldType)))
-                    Entsorgen(((ToolStrip)f.GetValue(Fenster))?.Items);
+                    Sammeln(((ToolStrip)f.GetValue(Fenster))?.Items, eintraege);
+                Fenster.Close();
+                eintraege.ForEach(e => e.Dispose());
                 Fenster.Dispose();
                 dialogwaechter.Dispose();
             });
             Fenster = null;
         }
 
-        static void Entsorgen(ToolStripItemCollection eintraege)
+        static void Sammeln(ToolStripItemCollection eintraege, List<ToolStripItem> liste)
         {
-            foreach (ToolStripItem eintrag in eintraege?.Cast<ToolStripItem>().ToList() ?? new List<ToolStripItem>())
+            foreach (ToolStripItem eintrag in eintraege?.Cast<ToolStripItem>() ?? Enumerable.Empty<ToolStripItem>())
             {
-                if (eintrag is ToolStripDropDownItem menue) Entsorgen(menue.DropDownItems);
-                eintrag.Dispose();
+                if (eintrag is ToolStripDropDownItem menue) Sammeln(menue.DropDownItems, liste);
+                liste.Add(eintrag);
             }
         }
 
