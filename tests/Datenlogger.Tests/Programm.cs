@@ -36,6 +36,9 @@ namespace Datenlogger.Tests
             store.SetValue(null, registry);
             // HKLM too (the configurator stand-in enters its port there, started with MONO_REGISTRY_PATH = this folder).
             store.DeclaringType.GetField("machine_store", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, registry);
+            // Mono's file dialogs start in the last folder they showed, or on the desktop when that is
+            // gone (a test's folder), and refuse a file there when the desktop doesn't exist either.
+            Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", Path.GetTempPath());
 
             var ui = new Thread(() =>
             {
