@@ -118,6 +118,8 @@ namespace Datenlogger.Tests
                         if (!beantwortet.ContainsKey(dialog) && antworten.Count > 0)
                         {
                             beantwortet[dialog] = DateTime.Now;
+                            // A common dialog keeps its window: shown again, it is a new dialog.
+                            dialog.FormClosed += (o, a) => beantwortet.Remove(dialog);
                             antworten.Dequeue()(dialog);
                         }
                         else if (!beantwortet.TryGetValue(dialog, out DateTime seit) || DateTime.Now > seit.AddSeconds(10))
