@@ -104,6 +104,8 @@ namespace Datenlogger.Tests
                 Class_Modul modul = p.NeuesModul(p.NeuerStandort(p.NeuesProjekt("Tabelle")), 13001);
                 kanal = modul.Messkanäle.Single();
                 foreach (int i in new[] { 0, 1, 2, 3 }) Assert.True(Temperatur(modul, 2000 + 100 * i, T0.AddMinutes(10 * i)));
+                // On the table tab the user selects the channel, then a row.
+                Feld<TabControl>(F, "tabControl_Main").SelectedTab = Feld<TabPage>(F, "tabPage_Tabelle");
                 F.treeView_Main.SelectedNode = kanal;
                 grid = Feld<DataGridView>(F, "dataGridView_Tabellenansicht");
                 Warte(() => grid.DataSource != null && grid.Rows.Count == 4);
@@ -124,6 +126,7 @@ namespace Datenlogger.Tests
             p.Antworte(Texteingabe(Global.RegistryGetOption("Password")));
             Ui(() => Klick(F, "MesskanalArchivLöschenToolStripMenuItem"));
             Assert.Empty(Werte("Tabelle", kanal));
+            Ui(() => Feld<TabControl>(F, "tabControl_Main").SelectedIndex = 0);
             Assert.Empty(p.UnerwarteteDialoge);
         }
     }
