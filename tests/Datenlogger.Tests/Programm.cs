@@ -90,9 +90,6 @@ namespace Datenlogger.Tests
         {
             Directory.CreateDirectory(Ordner);
             Registry.CurrentUser.DeleteSubKeyTree(@"Software\AlnoNex", false);
-            // Mono's file dialogs open in the folder they showed last (~/.mono/mwf_config), which an
-            // earlier test has deleted: Open and Save would then stop at a message box.
-            typeof(Form).Assembly.GetType("System.Windows.Forms.MWFConfig").GetMethod("RemoveClassValue").Invoke(null, new object[] { "FileDialog", "LastFolder" });
         }
 
         /// <summary>The next modal dialog gets this answer.</summary>
