@@ -511,7 +511,7 @@ namespace Seldarel.AlnoNex
                 dataGridView_Tabellenansicht.Columns[Class_Tabelle_Row.TabCol_Manipuliert].Visible = manupulationsprüfungToolStripMenuItem.Checked;
             }
             // Switching the check on reloads the visible data, so the tamper column gets values.
-            if (manupulationsprüfungToolStripMenuItem.Checked) RenewVisibleScreen(1000, false);
+            if (manupulationsprüfungToolStripMenuItem.Checked) RenewVisibleScreen(1000, true);
         }
 
         private void ToolStripMenuItem_Meldungen_Quittieren_Click(object sender, EventArgs e)
