@@ -416,9 +416,9 @@ namespace Seldarel.AlnoNex
             // the index is compared with them here and cast to them for the report. Index 0
             // selects the user time slots.
             label_Zeitraster.Enabled = comboBox_Zeitraster.Enabled = (comboBox_time.SelectedIndex == (int)Report.TimeSelect.Stündlich) || (comboBox_time.SelectedIndex == (int)Report.TimeSelect.Alle_30_Minuten);
-            if (comboBox_Zeitraster.Enabled)
-                if (comboBox_Zeitraster.SelectedIndex < 0)
-                    comboBox_Zeitraster.SelectedIndex = 0;
+            // The report indexes its interval tables with the grid even where the grid is off.
+            if (comboBox_Zeitraster.SelectedIndex < 0)
+                comboBox_Zeitraster.SelectedIndex = 0;
             checkBox_CarpetPlot.Enabled = (comboBox_time.SelectedIndex == (int)Report.TimeSelect.Stündlich);
             if (!checkBox_CarpetPlot.Enabled)
                 checkBox_CarpetPlot.Checked = false;
