@@ -205,8 +205,8 @@ namespace Seldarel.AlnoNex
                         // Rounds the first reading up to the next interval boundary counted from
                         // midnight. Example: Intervall 900 s, first reading at 10:07:30 (36450 s)
                         // gives (int)(36450/900 + 1) = 41, so the interval ends at 41*900 s =
-                        // 10:15:00.
-                        intervallstart = intervallstart.Date.AddSeconds((int)(intervallstart.TimeOfDay.TotalSeconds / mze.Intervall + 1) * mze.Intervall);
+                        // 10:15:00. Raw values (Intervall 1) keep their own time.
+                        intervallstart = MinValAvgValMaxVal ? intervallstart : intervallstart.Date.AddSeconds((int)(intervallstart.TimeOfDay.TotalSeconds / mze.Intervall + 1) * mze.Intervall);
 
                         while (!rs.EOF)
                         {
@@ -488,7 +488,7 @@ namespace Seldarel.AlnoNex
                 System.Text.StringBuilder bemerkung = new System.Text.StringBuilder();
 
                 intervallstart = ((DateTime)rs.Fields["Zeitstempel"].Value).ToLocalTime();
-                intervallstart = intervallstart.Date.AddSeconds((int)(intervallstart.TimeOfDay.TotalSeconds / mze.Intervall + 1) * mze.Intervall);
+                intervallstart = MinValAvgValMaxVal ? intervallstart : intervallstart.Date.AddSeconds((int)(intervallstart.TimeOfDay.TotalSeconds / mze.Intervall + 1) * mze.Intervall);
                 while (!rs.EOF)
                 {
                     zst = ((DateTime)rs.Fields["Zeitstempel"].Value).ToLocalTime();
