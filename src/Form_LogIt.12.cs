@@ -244,8 +244,8 @@ namespace Seldarel.AlnoNex
                                         // The date row holds the date in column 0 and the headers
                                         // in the value columns. Times and values begin on the next
                                         // buffer row.
-                                        cells[cellRow++, 0] = zst.Date.ToString("dd/MM/yy");
-                                        lastday = zst.Date;
+                                        cells[cellRow++, 0] = intervallstart.Date.ToString("dd/MM/yy");
+                                        lastday = intervallstart.Date;
                                         cellCol = 0;
                                     }
 
