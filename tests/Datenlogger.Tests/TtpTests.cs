@@ -149,6 +149,13 @@ modul 4.6100
   version 1.6
   nv 0=0x02 5=18 7=60 8=13413 9=0
   log " + Gestern.ToString("yyyy-MM-dd") + @" 09:00 150 2150 2160
+# a counter module (counter 1 at 500 in NV20) and an analog module (0-10 V) for their channel parameters
+modul 2.4711
+  version 1.4
+  nv 0=0x02 5=18 8=13413 9=0 20=500
+modul 3.815
+  version 1.2
+  nv 0=0x02 5=18 8=13413 9=0
 # by radio: a temperature module (-5.1 degrees) the program knows and one it does not know, a
 # repeater (brought in range by the tests that want them), a T-Checker without its profile
 modul 0.8000
@@ -481,6 +488,73 @@ modul 7.9000
             Assert.Equal("-> SEND " + sn + ",0", Antwort(sn + ",0,1,8,0,9", ab));
             Assert.Equal(heute, modul.Startdatum.Date);
             Assert.Equal(heute, ((DateTime)Zeilen("Batterie", "T_Modul where ID = " + modul.ID, "Startdatum").Single()["Startdatum"]).Date);
+        }
+
+        [Fact]
+        public void Zaehlerparameter_Skalierung_und_Einheit_der_neue_Zaehlerwert_nur_mit_Passwort()
+        {
+            Class_RealerMesskanal zaehler = null;
+            Ui(() => F.treeView_Main.SelectedNode = zaehler = p.NeuesModul(NeuerStandort("Zähler"), 2u << 28 | 4711, "Wasser").Messkanäle
+                .OfType<Class_RealerMesskanal>().Single(k => k.Datentyp == Class_TTP.TTX_DATA.eDT_CNT1));
+            p.Eingabe("auflegen 2.4711");
+            int ab = p.Zeilen().Count;
+            string sn = zaehler.Modul.Seriennummer.ToString();
+            var meldungen = new List<string>();
+            void Zaehlerwert(string passwort, params Action<Form>[] danach)
+            {
+                p.Antworte(d =>
+                {
+                    Feld<RadioButton>(d, "radioButton_Kanal1_10m3").PerformClick();
+                    Feld<CheckBox>(d, "checkBox_doSendWert").Checked = true;
+                    Eingeben(d, "textBox_Wert", "1234");
+                });
+                p.Antworte(Texteingabe(passwort));
+                foreach (Action<Form> antwort in danach) p.Antworte(antwort);
+                Ui(() => Klick(F, "ZaehlerParametrierenToolStripMenuItem"));
+            }
+            // A wrong password: scale and unit are kept, the value is refused and nothing goes to the module.
+            Zaehlerwert("falsch", Ok(meldungen));
+            Assert.Equal(new object[] { 0.1, (int)Class_Messkanal.EINHEIT.m3 }, Zeilen("Zähler", "T_Messkanal where ID = " + zaehler.ID, "Skalierung", "Einheit").Single().Values);
+            Assert.Equal(language.Form_LogIt_Vorgangsabbruch, meldungen.Single());
+            Assert.DoesNotContain(p.Zeilen().Skip(ab), z => z.StartsWith("<- SEND"));
+
+            // The password the program reads, GO: the value into the module's NV20, then the channel's value and a manual reading.
+            Zaehlerwert(Global.RegistryGetOption("Password"), Go);
+            Assert.Equal("-> SEND " + sn + ",1234", Antwort(sn + ",0,1,8,1234,20", ab));
+            Assert.Equal(1234, zaehler.Wert);
+            Assert.Equal(1234.0, Zeilen("Zähler", "T_Messkanal where ID = " + zaehler.ID, "Wert").Single()["Wert"]);
+            Assert.Equal(new object[] { 1234.0, language.Form_LogIt_manuellerZaehlerwert }, Zeilen("Zähler", "T_LogMessdaten where KanalID = " + zaehler.ID, "Wert", "Bemerkung").Single().Values);
+            Ui(() => Assert.Equal(123.4 + Class_Messkanal.Einheit_ToString(Class_Messkanal.EINHEIT.m3), Feld<DataGridView>(F, "dataGridView_Übersicht").Rows.Cast<DataGridViewRow>()
+                .Single(r => r.Cells[0].Value.ToString() == "Zähler" && r.Cells[12].Value.ToString() == zaehler.Modul.ID.ToString()).Cells[5].Value));
+            Assert.Empty(p.UnerwarteteDialoge);
+        }
+
+        [Fact]
+        public void Analogeingang_Faktor_Offset_und_Einheit_in_der_Datenbank()
+        {
+            Class_RealerMesskanal kanal = null;
+            Ui(() => F.treeView_Main.SelectedNode = kanal = (Class_RealerMesskanal)p.NeuesModul(NeuerStandort("Analog"), 3u << 28 | 815, "Druck").Messkanäle.Single());
+            p.Eingabe("auflegen 3.815");
+            int ab = p.Zeilen().Count;
+            string sn = kanal.Modul.Seriennummer.ToString();
+            p.Antworte(d =>
+            {
+                Feld<ComboBox>(d, "comboBox_Modus").SelectedItem = Class_Analogmodul.Analogmodi2String(Class_Analogmodul.ANALOGMODI.STROM_4_20_MA);
+                Feld<ComboBox>(d, "comboBox_Einheit").SelectedItem = Class_Messkanal.Einheit_ToString(Class_Messkanal.EINHEIT.Prozent);
+                Eingeben(d, "textBox_Faktor", "2,5", "textBox_Offset", "-1");
+            });
+            p.Antworte(Go);
+            Ui(() => Klick(F, "analogeingangParametrierenToolStripMenuItem"));
+            Assert.Empty(p.UnerwarteteDialoge);
+            // The mode in the high byte of the module's NV0, its low byte as the module had it; read back.
+            int optionen = (int)Class_Analogmodul.ANALOGMODI.STROM_4_20_MA << 8 | 0x02;
+            Assert.Equal("-> SEND " + sn + "," + optionen, Antwort(sn + ",0,1,8," + optionen + ",0", ab));
+            uint s = 0;
+            Assert.True(Global.TTP.ReadNV(0, 0, out ushort nv0, ref s, Class_TTP.KANAL.INDUKTIVSCHNITTSTELLE, true));
+            Assert.Equal(optionen, nv0);
+            Assert.Equal(optionen, Zeilen("Analog", "T_Modul where ID = " + kanal.Modul.ID, "Optionen").Single()["Optionen"]);
+            Assert.Equal(new object[] { 2.5, -1.0, (int)Class_Messkanal.EINHEIT.Prozent },
+                Zeilen("Analog", "T_Messkanal where ID = " + kanal.ID, "Skalierung", "Offset", "Einheit").Single().Values);
         }
 
         [Fact]
