@@ -37,8 +37,12 @@ namespace Datenlogger.Tests
             // HKLM too (the configurator stand-in enters its port there, started with MONO_REGISTRY_PATH = this folder).
             store.DeclaringType.GetField("machine_store", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, registry);
             // Mono's file dialogs start in the last folder they showed, or on the desktop when that is
-            // gone (a test's folder), and refuse a file there when the desktop doesn't exist either.
-            Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", Path.GetTempPath());
+            // gone (a test's folder), and refuse a file there when the desktop doesn't exist either. The
+            // desktop is an empty folder: for an image in the folder shown (the program leaves its logo
+            // in the temp folder) Mono starts a thumbnail thread that can deadlock with a quick Open.
+            string desktop = Path.Combine(Path.GetTempPath(), "Datenlogger.Tests.Desktop");
+            Directory.CreateDirectory(desktop);
+            Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", desktop);
 
             var ui = new Thread(() =>
             {
