@@ -203,7 +203,5 @@ namespace Datenlogger.Tests
             Assert.Contains("Druck / Standort:", texte.Single());
             Assert.DoesNotContain("Alarmmodus", texte.Single());
         }
-
-        static IEnumerable<Control> Alle(Control c) => c.Controls.Cast<Control>().SelectMany(k => Alle(k).Prepend(k));
     }
 }

@@ -31,8 +31,6 @@ namespace Datenlogger.Tests
             p.UnerwarteteDialoge.Clear();
         }
 
-        static IEnumerable<Control> Alle(Control c) => c.Controls.Cast<Control>().SelectMany(k => Alle(k).Prepend(k));
-
         /// <summary>An answer to a file dialog: the file name typed, then OK (after the answer, so a message of the dialog meets the next one).</summary>
         static Action<Form> Datei(string name)
             => d => { Alle(d).OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = name; d.BeginInvoke((Action)(() => ((Button)d.AcceptButton).PerformClick())); };

@@ -61,8 +61,7 @@ namespace Datenlogger.Tests
             Assert.Equal("<signature = Max>", quittiert["Bemerkung"]);
 
             // Both rows saved as CSV.
-            IEnumerable<Control> Alle(Control c) => c.Controls.Cast<Control>().SelectMany(k => Alle(k).Prepend(k));
-            p.Antworte(d => { Alle(d).OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = datei; ((Button)d.AcceptButton).PerformClick(); });
+            p.Antworte(Datei(datei));
             Ui(() => { Waehle(Zeile(kommend), Zeile(gehend)); Klick(F, "meldungenSpeichernToolStripMenuItem"); });
             string[] csv = File.ReadAllLines(datei, System.Text.Encoding.Default);
             Ui(() => Assert.Equal(new[] { gehend, kommend }.Select(m => Zeile(m).Cells["Column_Meldung_Zeitstempel"].Value + ";Meldungen;"), csv.Skip(1).Select(z => z.Substring(0, z.IndexOf(";Meldungen;") + 11))));

@@ -233,6 +233,13 @@ namespace Datenlogger.Tests
         public static Action<Form> Ok(List<string> texte)
             => d => { texte.Add(Feld<string>(d, "msgbox_text")); ((Button)d.AcceptButton).PerformClick(); };
 
+        /// <summary>The controls of a form, nested ones included.</summary>
+        public static IEnumerable<Control> Alle(Control c) => c.Controls.Cast<Control>().SelectMany(k => Alle(k).Prepend(k));
+
+        /// <summary>An answer to Mono's open or save dialog: the file's path typed, then Open/Save.</summary>
+        public static Action<Form> Datei(string pfad)
+            => d => { Alle(d).OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = pfad; ((Button)d.AcceptButton).PerformClick(); };
+
         public void Beenden()
         {
             if (Fenster == null) return;

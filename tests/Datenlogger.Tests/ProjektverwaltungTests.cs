@@ -22,22 +22,6 @@ namespace Datenlogger.Tests
             p.UnerwarteteDialoge.Clear();
         }
 
-        /// <summary>
-        /// An answer to Mono's open dialog: the temporary folder opened first, then the file's path typed.
-        /// The dialog starts in the folder Mono keeps in ~/.mono/mwf_config from the last dialog, maybe
-        /// a test folder since deleted (Open then asks whether it exists); it keeps the folder it was in.
-        /// </summary>
-        internal static Action<Form> Datei(string pfad) => d =>
-        {
-            IEnumerable<Control> Alle(Control c) => c.Controls.Cast<Control>().SelectMany(k => Alle(k).Prepend(k));
-            ComboBox dateiname = Alle(d).OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown);
-            foreach (string eingabe in new[] { Path.GetTempPath(), pfad })
-            {
-                dateiname.Text = eingabe;
-                ((Button)d.AcceptButton).PerformClick();
-            }
-        };
-
         /// <summary>An answer to Mono's folder dialog: this folder chosen, then OK.</summary>
         internal static Action<Form> Ordnerwahl(string ordner) => d =>
         {

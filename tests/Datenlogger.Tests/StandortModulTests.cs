@@ -116,20 +116,19 @@ namespace Datenlogger.Tests
             // Mixed-signal module 6.20001, unknown at the site: temperature every minute.
             File.WriteAllText(Path.Combine(karte, "arch", "20001.csv"), "0," + tag + " 08:00,0x0001,300,1850\r\n1," + tag + " 08:01,0x0001,300,1870\r\n");
             File.WriteAllText(Path.Combine(karte, "Karte.txt"), "");
-            Action<Form> Datei = d => { Alle(d).OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = Path.Combine(karte, "Karte.txt"); ((Button)d.AcceptButton).PerformClick(); };
 
             Class_Standort standort = null;
             Class_Modul bekannt = null;
             Ui(() => F.treeView_Main.SelectedNode = standort = p.NeuerStandort(p.NeuesProjekt("Karte")));
             Ui(() => bekannt = p.NeuesModul(standort, 42));
-            p.Antworte(Datei);
+            p.Antworte(Datei(Path.Combine(karte, "Karte.txt")));
             Ui(() => { F.treeView_Main.SelectedNode = standort; Klick(F, "speicherkarteEinlesenToolStripMenuItem"); });
             Assert.Equal(new object[] { gestern.AddHours(8).AddSeconds(5), 21.5, gestern.AddHours(8).AddMinutes(10).AddSeconds(5), 21.7 },
                 Messwerte("Karte", bekannt.Messkanäle.Single()).SelectMany(z => z.Values));
             Ui(() => Assert.Single(standort.Nodes));
 
             // Read again from the start, unknown modules allowed: the archive's module is made and filled.
-            p.Antworte(Datei);
+            p.Antworte(Datei(Path.Combine(karte, "Karte.txt")));
             p.Antworte(Taste(DialogResult.Yes));
             Ui(() => { F.treeView_Main.SelectedNode = standort; Klick(F, "initialeinlesungToolStripMenuItem"); });
             Class_Modul neu = null;
@@ -140,7 +139,5 @@ namespace Datenlogger.Tests
             Assert.Equal(new object[] { gestern.AddHours(8), 18.5, gestern.AddHours(8).AddMinutes(1), 18.7 }, Messwerte("Karte", temperatur).SelectMany(z => z.Values));
             Assert.Empty(p.UnerwarteteDialoge);
         }
-
-        static IEnumerable<Control> Alle(Control c) => c.Controls.Cast<Control>().SelectMany(k => Alle(k).Prepend(k));
     }
 }
