@@ -13,18 +13,13 @@ using static Datenlogger.Tests.ProjektTests;
 namespace Datenlogger.Tests
 {
     /// <summary>The alarm jobs of a master start: alarm mode, messages from stored values, tamper check, holidays, print preview.</summary>
-    public class AlarmTests : IClassFixture<AlarmTests.Gestartet>
+    public class AlarmTests : IClassFixture<ProjektTests.Gestartet>
     {
-        public class Gestartet : Programm
-        {
-            public Gestartet() { Starten(master: true); }
-        }
-
         readonly Programm p;
         Form_LogIt F => p.Fenster;
         ToolStripMenuItem Alarmmodus => Feld<ToolStripMenuItem>(F, "alarmToolStripMenuItem");
 
-        public AlarmTests(Gestartet programm)
+        public AlarmTests(ProjektTests.Gestartet programm)
         {
             p = programm;
             p.UnerwarteteDialoge.Clear();

@@ -15,17 +15,12 @@ using static Datenlogger.Tests.ProjektTests;
 namespace Datenlogger.Tests
 {
     /// <summary>What the program writes to files on a master start: reports, exports and the diagnostic analyses.</summary>
-    public class BerichtTests : IClassFixture<BerichtTests.Gestartet>
+    public class BerichtTests : IClassFixture<ProjektTests.Gestartet>
     {
-        public class Gestartet : Programm
-        {
-            public Gestartet() { Starten(master: true); }
-        }
-
         readonly Programm p;
         Form_LogIt F => p.Fenster;
 
-        public BerichtTests(Gestartet programm)
+        public BerichtTests(ProjektTests.Gestartet programm)
         {
             p = programm;
             p.UnerwarteteDialoge.Clear();

@@ -10,18 +10,13 @@ using static Datenlogger.Tests.ProjektTests;
 namespace Datenlogger.Tests
 {
     /// <summary>Data reduction and the clean-up of stored values on a master start.</summary>
-    public class DatenpflegeTests : IClassFixture<DatenpflegeTests.Gestartet>
+    public class DatenpflegeTests : IClassFixture<ProjektTests.Gestartet>
     {
-        public class Gestartet : Programm
-        {
-            public Gestartet() { Starten(master: true); }
-        }
-
         readonly Programm p;
         Form_LogIt F => p.Fenster;
         static readonly DateTime T0 = DateTime.UtcNow.Date.AddHours(DateTime.UtcNow.Hour - 3);
 
-        public DatenpflegeTests(Gestartet programm)
+        public DatenpflegeTests(ProjektTests.Gestartet programm)
         {
             p = programm;
             p.UnerwarteteDialoge.Clear();

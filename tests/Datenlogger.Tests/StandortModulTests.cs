@@ -11,17 +11,12 @@ using static Datenlogger.Tests.Programm;
 namespace Datenlogger.Tests
 {
     /// <summary>Sites, modules and channels renamed and deleted, a memory card read, a module CSV time-corrected.</summary>
-    public class StandortModulTests : IClassFixture<StandortModulTests.Gestartet>
+    public class StandortModulTests : IClassFixture<ProjektTests.Gestartet>
     {
-        public class Gestartet : Programm
-        {
-            public Gestartet() { Starten(master: true); }
-        }
-
         readonly Programm p;
         Form_LogIt F => p.Fenster;
 
-        public StandortModulTests(Gestartet programm)
+        public StandortModulTests(ProjektTests.Gestartet programm)
         {
             p = programm;
             p.UnerwarteteDialoge.Clear();
