@@ -105,7 +105,8 @@ namespace Datenlogger.Tests
         [Fact]
         public void Etiketten_eines_Standorts_eine_Seite_je_Modul_beim_Drucker()
         {
-            // cups-pdf writes each job as <title>-job_<n>.pdf into ~/PDF of the user who printed (Mono gives no title).
+            // cups-pdf writes each job as <title>-job_<n>.pdf into ~/PDF of the user who printed (Mono gives no title),
+            // making ~/PDF with its first job: the folder is looked for afresh each time (a DirectoryInfo keeps its first Exists).
             string heim = File.ReadAllLines("/etc/passwd").Select(z => z.Split(':')).First(f => f[0] == Environment.UserName)[5];
             var ordner = new DirectoryInfo(Path.Combine(heim, "PDF"));
             DateTime ab = DateTime.Now.AddSeconds(-1);
@@ -117,7 +118,7 @@ namespace Datenlogger.Tests
                 Klick(F, "etikettenDruckenToolStripMenuItem");
             });
             FileInfo pdf = null;
-            Warte(() => (pdf = ordner.Exists ? ordner.GetFiles("*-job_*.pdf").FirstOrDefault(f => f.LastWriteTime >= ab) : null) != null);
+            Warte(() => (pdf = Directory.Exists(ordner.FullName) ? ordner.GetFiles("*-job_*.pdf").FirstOrDefault(f => f.LastWriteTime >= ab) : null) != null);
             Warte(() => Regex.IsMatch(File.ReadAllText(pdf.FullName), "%%EOF\\s*$"));
             Assert.Equal(3, Regex.Matches(File.ReadAllText(pdf.FullName), @"/Type\s*/Page(?!s)").Count);
             Assert.Empty(p.UnerwarteteDialoge);
