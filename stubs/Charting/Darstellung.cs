@@ -301,7 +301,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
                     l.IsY2Axis = s.YAxisType == AxisType.Secondary;
                     pane.CurveList.Insert(0, l);
                 }
-                var li = new Z.LineItem(text, haupt, farbe, s.ChartType == SeriesChartType.FastLine ? Z.SymbolType.None : Symbol(s.MarkerStyle), Math.Max(1, s.BorderWidth));
+                var li = new Linie(text, haupt, farbe, s.ChartType == SeriesChartType.FastLine ? Z.SymbolType.None : Symbol(s.MarkerStyle), Math.Max(1, s.BorderWidth));
                 li.Line.Style = Strich(s.BorderDashStyle);
                 li.Line.IsSmooth = s.ChartType == SeriesChartType.Spline;
                 li.Line.SmoothTension = 0.5F;
@@ -359,6 +359,26 @@ namespace System.Windows.Forms.DataVisualization.Charting
                     : v >= 0 ? punkte[v].YValues[0] : n < y.Length ? punkte[n].YValues[0] : punkte[i].YValues[0];
             }
             return y;
+        }
+
+        // A line curve that ends at its missing points also when smoothed: ZedGraph smooths through
+        // the valid points alone and so joins the points on both sides of a gap.
+        class Linie : Z.LineItem
+        {
+            public Linie(string text, Z.PointPairList punkte, Color farbe, Z.SymbolType symbol, float breite) : base(text, punkte, farbe, symbol, breite) { }
+
+            public override void Draw(Graphics g, Z.GraphPane pane, int pos, float scaleFactor)
+            {
+                if (!IsVisible || !Line.IsSmooth) { base.Draw(g, pane, pos, scaleFactor); return; }
+                var stück = new Z.PointPairList();
+                for (int i = 0; i <= Points.Count; i++)
+                {
+                    if (i < Points.Count && !Points[i].IsMissing) { stück.Add(Points[i]); continue; }
+                    Line.Draw(g, pane, new Z.LineItem("", stück, Color.Empty, Z.SymbolType.None) { IsY2Axis = IsY2Axis }, scaleFactor);
+                    stück = new Z.PointPairList();
+                }
+                Symbol.Draw(g, pane, this, scaleFactor, IsSelected);
+            }
         }
 
         static Z.FontSpec Schrift(Font f, float winkel = 0)
