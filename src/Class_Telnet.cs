@@ -86,6 +86,7 @@ namespace Seldarel.AlnoNex
 				checkConnection.Change(1000 * 15, 1000 * 15);
 				
 			errTxt = "";
+			receiver = Receiver;
 			try
 			{
 				Connect(Url, User, Password);
@@ -97,7 +98,6 @@ namespace Seldarel.AlnoNex
 				return;
 			}
 
-			receiver = Receiver;
 			if (Receiver != null)
 			{
 				Break = false;

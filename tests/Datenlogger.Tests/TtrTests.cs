@@ -290,12 +290,19 @@ namespace Datenlogger.Tests
             TextBox ausgabe = Feld<TextBox>(F, "textBox_Konfigurationsdebug");
             string mitschnitt = Global.TTRFilePathName;
             bool mitschnittGab = File.Exists(mitschnitt);
+            var meldungen = new List<string>();
             try
             {
+                // A first open without an address fails with its message; the session it made is reused below.
+                p.Antworte(Ok(meldungen));
                 Ui(() =>
                 {
                     Feld<TabControl>(F, "tabControl_Main").SelectedTab = Feld<TabPage>(F, "tabPage_TTRE");
                     F.comboBox_Ports.SelectedIndex = 1;
+                    Feld<TextBox>(F, "textBox_TTR_URL").Text = "";
+                    Feld<RadioButton>(F, "radioButton_open").Checked = true;
+                    Assert.True(F.radioButton_Close.Checked);
+                    Assert.Single(meldungen);
                     Feld<TextBox>(F, "textBox_TTR_URL").Text = Adresse;
                     Feld<RadioButton>(F, "radioButton_open").Checked = true;
                     Assert.False(F.radioButton_Close.Checked);
