@@ -323,8 +323,8 @@ namespace Seldarel.AlnoNex
                                         cells[cellRow, x + ii] = valHeaders[ii];
                                     }
                                 }
-                                cells[cellRow++, 0] = zst.Date.ToString("dd/MM/yy");
-                                lastday = zst.Date;
+                                cells[cellRow++, 0] = intervallstart.Date.ToString("dd/MM/yy");
+                                lastday = intervallstart.Date;
                                 cellCol = 0;
                             }
 

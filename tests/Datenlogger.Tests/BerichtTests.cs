@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using OfficeOpenXml;
 using PdfSharp.Pdf;
@@ -152,11 +153,16 @@ namespace Datenlogger.Tests
         public void Messdaten_eines_Moduls_als_CSV_und_als_xls_exportieren()
         {
             DateTime heute = DateTime.Today;
-            Class_Standort standort = StandortMitWerten("Export", 15151, (2350, heute.AddDays(-2).AddHours(10)), (2000, heute.AddDays(-1).AddHours(10)), (1800, heute.AddDays(-30)));
-            foreach (string endung in new[] { ".csv", ".xls" })
+            DateTime t1 = heute.AddDays(-2).AddHours(10), t2 = heute.AddDays(-1).AddHours(23).AddMinutes(50);
+            Class_Standort standort = StandortMitWerten("Export", 15151, (2350, t1), (2000, t2), (1800, heute.AddDays(-30)));
+            // The dialog's default period: the last seven days, all values; then the same as quarter hours.
+            foreach (var (datei, intervall) in new[] { ("Export.csv", 0), ("Export.xls", 0), ("Export15.xls", 3) })
             {
-                // The dialog's default period: the last seven days, all values.
-                p.Antworte(d => Eingeben(d, "textBox_Datei", Path.Combine(p.Ordner, "Export" + endung)));
+                p.Antworte(d =>
+                {
+                    Feld<ComboBox>(d, "comboBox_Intervall").SelectedIndex = intervall;
+                    Eingeben(d, "textBox_Datei", Path.Combine(p.Ordner, datei));
+                });
                 Ui(() =>
                 {
                     F.treeView_Main.SelectedNode = standort.Nodes[0];
@@ -165,14 +171,16 @@ namespace Datenlogger.Tests
             }
             Assert.Empty(p.UnerwarteteDialoge);
             const string kanal = "Export;Standort;Modul;Interner Temperatursensor;000.015.151;";
-            DateTime t1 = heute.AddDays(-2).AddHours(10), t2 = heute.AddDays(-1).AddHours(10);
             Assert.Equal(new[] { kanal + t1 + ";23,5;", kanal + t2 + ";20;" },
                 File.ReadAllLines(Path.Combine(p.Ordner, "Export.csv"), Encoding.Default).Skip(1).Where(z => z != ""));
             // The sheet: a line for each day, then the time and value of each reading.
             List<string> zellen = Zellen(Path.Combine(p.Ordner, "Export.xls")).Select(z => z.ToString()).ToList();
             Assert.Contains("Export/Standort/Modul/Interner Temperatursensor [°C]", zellen);
-            Assert.Equal(new[] { t1.ToString("dd/MM/yy"), "10:00:00", "23,5", t2.ToString("dd/MM/yy"), "10:00:00", "20" },
+            Assert.Equal(new[] { t1.ToString("dd/MM/yy"), "10:00:00", "23,5", t2.ToString("dd/MM/yy"), "23:50:00", "20" },
                 zellen.Where(z => z.Contains("/") == false && z != "Messwert").SkipWhile(z => z != t1.ToString("dd/MM/yy")));
+            // Quarter hours: each interval under the day of its end, the last one (after the loop) ending at midnight too.
+            Assert.Equal(new[] { t1.ToString("dd/MM/yy"), "10:15:00", heute.ToString("dd/MM/yy"), "00:00:00" },
+                Zellen(Path.Combine(p.Ordner, "Export15.xls")).Select(z => z.ToString()).Where(z => Regex.IsMatch(z, @"^\d\d[.:]\d\d[.:]\d\d$")));
         }
 
         [Fact]
