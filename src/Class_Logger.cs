@@ -214,7 +214,8 @@ namespace Seldarel.AlnoNex
                     Modul = this.Modul,
                     ShowMessageBox = this.ShowMessageBox,
                     Debugauslesung = this.Debugauslesung,
-                    RequestTrigger = this.RequestTrigger
+                    RequestTrigger = this.RequestTrigger,
+                    mBlockReadCount = this.mBlockReadCount
                 };
             }
 
@@ -311,6 +312,7 @@ namespace Seldarel.AlnoNex
                 // after erased memory can count as a header.
                 if (oldArchiv == 65535) oldArchiv = 0;
                 pos = (pos + 1) % LogdatenSpeicherWords;
+                if (pos == logData.Speicherzeiger) return DateTime.MaxValue;
             }
             if (pos == logData.Speicherzeiger) return DateTime.MaxValue;
 
@@ -483,7 +485,7 @@ namespace Seldarel.AlnoNex
                         }
                         // Data words are assigned round-robin to the channels in list order;
                         // archiv2 is the channel index within the current 15-minute sample.
-                        switch (Kanalliste[archiv2].Kanaltyp)
+                        if (archiv2 < Kanalliste.Count) switch (Kanalliste[archiv2].Kanaltyp)
                         {
                             case Class_Messkanal.KANALTYP.TEMPERATUR:
                             case Class_Messkanal.KANALTYP.FEUCHTE:
