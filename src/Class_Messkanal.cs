@@ -635,6 +635,7 @@ namespace Seldarel.AlnoNex
                         "T_Messkanal where ID = " + ID)) return false;
             }
 
+            bool updateOk = true;
             if ((!rsExplicit && rs.RecordCount == 0) || (rsExplicit && rs.EOF))
             {
                 rs.AddNew(Fields, Values);
@@ -652,21 +653,23 @@ namespace Seldarel.AlnoNex
                     }
                     catch (Exception saveFailed)
                     {
+                        Global.Debug(saveFailed);
                         if (i < 2)
                         {
-                            Global.Debug(saveFailed);
                             Thread.Sleep(500);
                         }
+                        else
+                            updateOk = false;
                         continue;
                     }
                     break;
                 }
             }
 
-            bool result = true;
+            bool result = updateOk;
 
             if(alarmChanged)
-                result = alarmList.Save();
+                result = alarmList.Save() && result;
 
             if (!rsExplicit) rs.Close();
             else
@@ -1323,12 +1326,31 @@ namespace Seldarel.AlnoNex
 
             rs.Close();
 
-            Modul.Standort.Projekt.Datenbank.Execute("DELETE FROM T_LogMessdaten where KanalID = " + ID +
-                                        " and Zeitstempel < #" + neuerDatensatz.zeitstempel.ToString("MM\\/dd\\/yyyy HH:mm") +
-                                        ":0# and Zeitstempel > #" + DateDatenreduziert.ToString("MM\\/dd\\/yyyy HH:mm") +
-                                        ":0#", out _, 0);
+            var bisherDatenreduziert = DateDatenreduziert;
+            var löschenBis = datensätze.Count > 0
+                ? neuerDatensatz.zeitstempel.AddMinutes(quartePeriode * 15)
+                : neuerDatensatz.zeitstempel;
+            Modul.Standort.Projekt.Datenbank.BeginTrans();
+            try
+            {
+                Modul.Standort.Projekt.Datenbank.Execute("DELETE FROM T_LogMessdaten where KanalID = " + ID +
+                                            " and Zeitstempel < #" + löschenBis.ToString("MM\\/dd\\/yyyy HH:mm") +
+                                            ":0# and Zeitstempel > #" + DateDatenreduziert.ToString("MM\\/dd\\/yyyy HH:mm") +
+                                            ":0#", out _, 0);
+            }
+            catch (Exception e)
+            {
+                Global.Debug(e);
+                Modul.Standort.Projekt.Datenbank.RollbackTrans();
+                return false;
+            }
 
-            DB.RsOpen(Modul.Standort.Projekt.Datenbank, rs, "T_LogMessdaten");
+            if (!DB.RsOpen(Modul.Standort.Projekt.Datenbank, rs, "T_LogMessdaten"))
+            {
+                Modul.Standort.Projekt.Datenbank.RollbackTrans();
+                return false;
+            }
+            bool einfügenFehlgeschlagen = false;
             foreach (var datensatz in datensätze)
             {
                 try
@@ -1340,14 +1362,24 @@ namespace Seldarel.AlnoNex
                 catch (COMException e)
                 {
                     Global.Debug(e);
+                    einfügenFehlgeschlagen = true;
                 }
                 catch (Exception e)
                 {
                     Global.Debug(e);
+                    einfügenFehlgeschlagen = true;
                 }
             }
 
             rs.Close();
+
+            if (einfügenFehlgeschlagen)
+            {
+                Modul.Standort.Projekt.Datenbank.RollbackTrans();
+                DateDatenreduziert = bisherDatenreduziert;
+                return false;
+            }
+            Modul.Standort.Projekt.Datenbank.CommitTrans();
 
             ReduktionsIntervall = quartePeriode;
 

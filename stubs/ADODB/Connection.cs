@@ -17,6 +17,9 @@ namespace ADODB
         void Open(string ConnectionString = "", string UserID = "", string Password = "", int Options = -1);
         void Close();
         Recordset Execute(string CommandText, out object RecordsAffected, int Options = -1);
+        int BeginTrans();
+        void CommitTrans();
+        void RollbackTrans();
     }
 
     public class ConnectionClass : Connection
@@ -55,6 +58,27 @@ namespace ADODB
 
         public Recordset Execute(string CommandText, out object RecordsAffected, int Options = -1) =>
             Run(CommandText, null, out RecordsAffected);
+
+        // A transaction of SQLite covers every command on the connection, as Jet's covers the connection's work.
+        public int BeginTrans()
+        {
+            Transaction("BEGIN");
+            return 1;
+        }
+
+        public void CommitTrans() => Transaction("COMMIT");
+
+        public void RollbackTrans() => Transaction("ROLLBACK");
+
+        void Transaction(string sql)
+        {
+            lock (Sync)
+                using (var cmd = Command(sql))
+                {
+                    try { cmd.ExecuteNonQuery(); }
+                    catch (Exception e) { throw Jet.Err(e); }
+                }
+        }
 
         internal Recordset Run(string sql, object[] args, out object affected)
         {

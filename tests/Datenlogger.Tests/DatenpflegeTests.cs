@@ -48,9 +48,8 @@ namespace Datenlogger.Tests
             });
             Ui(() => Klick(F, "datenReduzierenToolStripMenuItem1"));
             Assert.Empty(p.UnerwarteteDialoge);
-            // One mean a closed half hour; the last, open period keeps its values.
-            var reduziert = Messwerte("Reduktion", kanal).Where(z => (DateTime)z["Zeitstempel"] < T0.AddHours(1));
-            Assert.Equal(new object[] { T0, 20.5, T0.AddMinutes(30), 21.7 }, reduziert.SelectMany(z => z.Values));
+            // One mean a half hour; the last period's reading is replaced by its mean, not kept beside it.
+            Assert.Equal(new object[] { T0, 20.5, T0.AddMinutes(30), 21.7, T0.AddHours(1), 22.4 }, Messwerte("Reduktion", kanal).SelectMany(z => z.Values));
         }
 
         [Fact]
