@@ -578,9 +578,9 @@ namespace Seldarel.AlnoNex
                             try
                             {
                                 ushort Logkonfiguration = Convert.ToUInt16(csvTimeBlock[csvTimeBlockIndex], 16);
-                                // Only bits 0..13 must match the module; the interval bits may
+                                // Only bits 0..12 must match the module; the interval bits may
                                 // differ.
-                                if ((Modul.Logkonfiguration & 0x3FFF) != (Logkonfiguration & 0x3FFF))
+                                if ((Modul.Logkonfiguration & 0x1FFF) != (Logkonfiguration & 0x1FFF))
                                 {
                                     timestamp = DateTime.MinValue;
                                     continue;
