@@ -878,7 +878,8 @@ namespace Seldarel.AlnoNex
 		internal virtual void DBReadMesskanäle(ADODB.Connection connection)
 		{
 			Messkanäle.Clear();
-			Messkanäle.AddRange(DBReadMesskanäle(connection, ID, this));
+			var kanäle = DBReadMesskanäle(connection, ID, this);
+			if (kanäle != null) Messkanäle.AddRange(kanäle);
 		}
 		
 		public static List<Class_Messkanal> DBReadMesskanäle(ADODB.Connection connection, long ID, Class_Modul Modul)
@@ -3324,7 +3325,7 @@ namespace Seldarel.AlnoNex
 			while (index != -1)
 			{
 				DateTime dateTime;
-				if (DateTime.TryParse(cscContent.Substring(index - 13, 16), out dateTime))
+				if (index >= 13 && index + 3 <= cscContent.Length && DateTime.TryParse(cscContent.Substring(index - 13, 16), out dateTime))
 				{
 					if ((dateTime >= fzk.From) && (dateTime <= fzk.To))
 					{

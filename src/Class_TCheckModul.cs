@@ -109,7 +109,8 @@ namespace Seldarel.AlnoNex
             }
 
             Messkanäle.Clear();
-            Messkanäle.AddRange(DBReadMesskanäle(connection, ID, this));
+            var kanäle = DBReadMesskanäle(connection, ID, this);
+            if (kanäle != null) Messkanäle.AddRange(kanäle);
         }
 
         public override string[] Hauptkanalwerte
