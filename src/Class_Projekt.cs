@@ -520,7 +520,7 @@ namespace Seldarel.AlnoNex
         /// </summary>
         private void DeleteOlderDataTimer_Tick(object sender)
         {
-            Thread.CurrentThread.Name = "deleteOlderDataTimer";
+            if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = "deleteOlderDataTimer";
             Thread.CurrentThread.CurrentUICulture = Thread.CurrentThread.CurrentCulture = Global.LogItCulture;
             int monthsToDelete = DeleteOlderDataTimespan;
             if (monthsToDelete == 0 || !Active || !Global.Master)  // (not active) check function is disabled
@@ -594,7 +594,7 @@ namespace Seldarel.AlnoNex
         private void CheckDoublesTimer_Tick(object sender)
         {
             Thread.CurrentThread.Priority = ThreadPriority.Highest;
-            Thread.CurrentThread.Name = "checkDoublesTimer";
+            if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = "checkDoublesTimer";
             bool hasdoubles = true;
             bool keydatefixed = false;
             int deletesum = 0;
