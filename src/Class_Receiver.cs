@@ -855,8 +855,8 @@ namespace Seldarel.AlnoNex
 
         /// <summary>
         /// Reads e-mail and SMS settings back from the device's meldeMail.ini. "not used" and "" in
-        /// quotes count as empty. Note that SmsAdresse is taken from the SMS_Warnung recipient as a
-        /// whole.
+        /// quotes count as empty. Note that SmsAdresse is taken as the gateway part of the first
+        /// SMS_Warnung recipient, or of the first SMS_Alarm recipient if there is none.
         /// </summary>
         internal void ReadBackStandortAttributsFromLVR(string[][] GW) // LoadFromLVR step3
         {
@@ -876,7 +876,9 @@ namespace Seldarel.AlnoNex
             if (ExternEmailAdresseAlarm == "not used") ExternEmailAdresseAlarm = "";
 
             SmsAdresse = Class_LVR.GetIniAttribut(meldemail, "Recipients", "SMS_Warnung");
+            if (!SmsAdresse.StartsWith("+")) SmsAdresse = Class_LVR.GetIniAttribut(meldemail, "Recipients", "SMS_Alarm");
             if (SmsAdresse == "not used") SmsAdresse = "";
+            SmsAdresse = (SmsAdresse.StartsWith("+") && SmsAdresse.Contains('@')) ? SmsAdresse.Split(',')[0].Split('@')[1].Trim() : "";
 
             SmsTelefonnummerWarnung = Class_LVR.GetIniAttribut(meldemail, "SMS_Warnung", "To");
             if (SmsTelefonnummerWarnung == "\"\"") SmsTelefonnummerWarnung = "";
