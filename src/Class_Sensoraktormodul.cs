@@ -514,9 +514,9 @@ namespace Seldarel.AlnoNex
 
                     if (localConfigurator)
                     {
-                        // Over radio, a cleared abs_relais selects index 4 and a set one selects
-                        // index 3. The inductive branch below uses the opposite mapping.
-                        OK = SendModulMessage(Class_TTP.PTYPE.eAUX1, ref value, (ushort)((mNV27 & (ushort)NV27Flags.abs_relais) == 0 ? 4 : 3), true);
+                        // Over radio, a cleared abs_relais selects index 3 and a set one selects
+                        // index 4. The inductive branch below uses the same mapping.
+                        OK = SendModulMessage(Class_TTP.PTYPE.eAUX1, ref value, (ushort)((mNV27 & (ushort)NV27Flags.abs_relais) == 0 ? 3 : 4), true);
                     }
                     else
                     {
