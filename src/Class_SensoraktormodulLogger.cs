@@ -162,12 +162,13 @@ namespace Seldarel.AlnoNex
                         // The loop advances to the last header word, InitialPos + 3, and the
                         // closing pos++ then moves to the first data word. Reaching the write
                         // pointer first means the header is incomplete.
-                        while (pos != InitialPos + 3)
+                        while (pos != (InitialPos + 3) % Class_Logger.LogdatenSpeicherWords)
                         {
                             pos = (pos + 1) % Class_Logger.LogdatenSpeicherWords;
                             if (pos == logData.Speicherzeiger)
                             {
                                 breakdo = true;
+                                break;
                             }
                         }
 
@@ -529,12 +530,12 @@ namespace Seldarel.AlnoNex
             ref DateTime checkDate,
             Recordset T_LogMessdaten)
         {
-            // Recordset and UI access must run on the UI thread. The ref checkDate is passed by
-            // value through Invoke, so the caller does not see changes made on that path.
+            // Recordset and UI access must run on the UI thread. The ref checkDate is passed
+            // through the argument array and read back after Invoke.
             if (Main.treeView_Main.InvokeRequired)
             {
-                Main.treeView_Main.Invoke(
-                    new AnalyseLogData_delegate(AnalyseLogData),
+                object[] invokeArgs = new object[]
+                {
                     Modul,
                     csvData,
                     Main,
@@ -543,7 +544,12 @@ namespace Seldarel.AlnoNex
                     AffectedChannels,
                     initialauslesung,
                     checkDate,
-                    T_LogMessdaten);
+                    T_LogMessdaten
+                };
+                Main.treeView_Main.Invoke(
+                    new AnalyseLogData_delegate(AnalyseLogData),
+                    invokeArgs);
+                checkDate = (DateTime)invokeArgs[7];
                 return;
             }
 
