@@ -199,9 +199,8 @@ namespace Seldarel.AlnoNex
 
         public bool DownloadProfile()
         {
-            // The version is compared as a string in ordinal-culture order, so "0.9" sorts above
-            // "0.18".
-            if(Firmwareversion.CompareTo("0.18") < 0)
+            // The version is compared numerically by its components, so "0.9" sorts below "0.18".
+            if(IsVersionBelow(Firmwareversion, "0.18"))
             {
                 System.Windows.Forms.MessageBox.Show(Standort.Projekt.Form_LogIt, language.TcbMinVersion,  "T-Checker " + language.Firmwareupdate, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
                 return false;
@@ -214,6 +213,15 @@ namespace Seldarel.AlnoNex
                 DirtyConfig = false;
             }
             return success;
+        }
+
+        private static bool IsVersionBelow(string version, string minimum)
+        {
+            if (Version.TryParse(version, out Version v) && Version.TryParse(minimum, out Version m))
+            {
+                return v < m;
+            }
+            return version.CompareTo(minimum) < 0;
         }
 
         private bool WriteProfileBlocks()
@@ -288,7 +296,7 @@ namespace Seldarel.AlnoNex
 
         public bool FirmwareUpdate(string filePath)
         {
-            if (Firmwareversion.CompareTo("0.18") < 0)
+            if (IsVersionBelow(Firmwareversion, "0.18"))
             {
                 System.Windows.Forms.MessageBox.Show(Standort.Projekt.Form_LogIt, language.TcbMinVersion, "T-Checker " + language.Firmwareupdate, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
                 return false;
