@@ -38,7 +38,7 @@ namespace Seldarel.AlnoNex
                 // Allowed gap in seconds: one reduction step of 15 minutes per interval unit, plus
                 // one second. For example, interval 2 gives 1801 s. The cast to ushort limits the
                 // result to 65535.
-                Class_Tabelle_Row.maxLücke = (ushort)(Messkanal.ReduktionsIntervall * 15 * 60 + 1); //eine Inksrementstufe plus ungenauigkeit
+                Class_Tabelle_Row.maxLücke = (ushort)Math.Min(Messkanal.ReduktionsIntervall * 15 * 60 + 1, ushort.MaxValue); //eine Inksrementstufe plus ungenauigkeit
             }
             // With LastTimestamp reset to MinValue, the first row after Init always registers as a
             // gap.
