@@ -61,6 +61,7 @@ namespace Seldarel.AlnoNex
             catch (Exception ex)
             {
                 Global.Debug(ex);
+                return false;
             }
             return true;
         }
