@@ -251,14 +251,14 @@ namespace Seldarel.AlnoNex
                         rs.MoveLast();
                         // Stored rows carry the X-offset, so it is subtracted to get back to
                         // source time. Both filter stages restart from the last stored value,
-                        // which already includes the Y-offset.
+                        // with the Y-offset taken off again.
                         CalculatedTime = ((DateTime)rs.Fields["Zeitstempel"].Value).AddMinutes(-Parameter[2]); // X-Offset in Minuten
-                        pt[0] = pt[1] = (double)rs.Fields["Wert"].Value;
+                        pt[0] = pt[1] = (double)rs.Fields["Wert"].Value - Parameter[3];
                     }
                     else
                     {
                         CalculatedTime = hostMessdaten[0].zeitstempel;
-                        pt[0] = pt[1] = hostMessdaten[0].wert;
+                        pt[0] = pt[1] = Bezugskanal.SkalierterWert(hostMessdaten[0].wert);
                     }
                 }
                 else
@@ -606,7 +606,7 @@ namespace Seldarel.AlnoNex
                 {
                     Datensatz tempStep = new Datensatz();
                     tempStep.zeitstempel = (DateTime)rs.Fields["Zeitstempel"].Value;       // Zeitstempel und Wert speichern
-                    tempStep.wert = Bezugskanal.SkalierterWert((double)rs.Fields["Wert"].Value);
+                    tempStep.wert = ReferenceChannel.SkalierterWert((double)rs.Fields["Wert"].Value);
                     step = tempStep;
                     // Rows with the same timestamp as the previous one are dropped, so each time
                     // occurs once.
@@ -696,6 +696,8 @@ namespace Seldarel.AlnoNex
                 Global.Debug("Low pass parameter for " + FullSlashName + ": " + t1.ToString("0.000") + " / " + t2.ToString("0.000") + " / " + TimeShift.ToString("0") + " / " + u.ToString("0.000"));
 
                 // Sichern
+                while (Parameter.Count < 4)
+                    Parameter.Add(0d);
                 Parameter[0] = t1;
                 Parameter[1] = t2;
                 Parameter[2] = TimeShift;
@@ -865,7 +867,7 @@ namespace Seldarel.AlnoNex
                         {
                             // The filter output is interpolated to the reference timestamp between
                             // the previous and the current slot.
-                            double tempT1 = lastT2val + (t2val - lastT2val) * (theoryTime - refData[readindex].zeitstempel).TotalSeconds / Intervall;
+                            double tempT1 = t2val - (t2val - lastT2val) * (theoryTime - refData[readindex].zeitstempel).TotalSeconds / Intervall;
                             // Mean squared difference; 0 is returned when nothing was compared,
                             // which the searches take as a perfect fit.
                             result += Math.Pow(tempT1 + offset - refData[readindex].wert, 2);
