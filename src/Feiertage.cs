@@ -54,8 +54,12 @@ namespace Seldarel.AlnoNex
 
                 // BoldedDates always holds a copy with the same order and length as
                 // Feiertagsliste; the selection handler depends on this.
-                if (Feiertagsliste != null)
-                    monthCalendar_Feiertage.BoldedDates = (DateTime[])Feiertagsliste.Clone();
+                monthCalendar_Feiertage.BoldedDates = Feiertagsliste != null ? (DateTime[])Feiertagsliste.Clone() : new DateTime[0];
+            }
+            else
+            {
+                Feiertagsliste = null;
+                monthCalendar_Feiertage.BoldedDates = new DateTime[0];
             }
         }
 
