@@ -34,6 +34,11 @@ namespace Seldarel.AlnoNex
         /// </summary>
         private bool isUpdating;
 
+        /// <summary>
+        /// Set by Button_Cancel_Click while a download runs. The download loops read it.
+        /// </summary>
+        private bool cancelRequested;
+
         public Form_FirmwaredownloadTTx(TTTyp tttyp, string comPort = "")
         {
             try
@@ -119,6 +124,7 @@ namespace Seldarel.AlnoNex
         private void Button_Download_Click(object sender, EventArgs e)
         {
             richTextBox_Debug.Text = "";
+            cancelRequested = false;
 
             if (tttyp == TTTyp.TTRE) TtreDownload();
             if (tttyp == TTTyp.TTP) TtpDownload();
@@ -222,6 +228,7 @@ namespace Seldarel.AlnoNex
                 Debug("(0 kB)", Color.Green);
                 while (!sr.EndOfStream)
                 {
+                    if (cancelRequested) throw new Exception("Abbruch");
                     s = sr.ReadLine();
                     // Checking for "" first keeps s[0] from throwing on an empty line. Skipped
                     // lines still count towards progress below.
@@ -249,7 +256,7 @@ namespace Seldarel.AlnoNex
 
                     // Multiplying before dividing in long keeps small fractions from truncating to
                     // 0. Example: 51200 of 102400 bytes gives 50.
-                    int percent = (int)(100 * bytesReadFromFile / fileHexFile.Length);
+                    int percent = (int)Math.Min(100, 100 * bytesReadFromFile / fileHexFile.Length);
                     if (progressBar.Value != percent)
                     {
                         progressBar.Value = percent;
@@ -361,6 +368,7 @@ namespace Seldarel.AlnoNex
                 Debug("(0 kB)", Color.Green);
                 while (!sr.EndOfStream)
                 {
+                    if (cancelRequested) throw new Exception("Abbruch");
                     s = sr.ReadLine();
                     if (s != "" && s[0] != ';')
                     {
@@ -382,7 +390,7 @@ namespace Seldarel.AlnoNex
 
                         bytesReadFromFile += s.Length + 2;//2 enters
                         // Example: half the file sent gives 9 + 45 = 54.
-                        progressBar.Value = (int)(9 + 90 * bytesReadFromFile / fileHexFile.Length);
+                        progressBar.Value = (int)Math.Min(100, 9 + 90 * bytesReadFromFile / fileHexFile.Length);
 
                         Debug("(" + Math.Round(bytesReadFromFile / 1024.0).ToString() + " kB)", Color.Green, true);
                         Application.DoEvents();
@@ -429,7 +437,7 @@ namespace Seldarel.AlnoNex
 
         private void Button_Cancel_Click(object sender, EventArgs e)
         {
-            if(isUpdating) throw new Exception("Abbruch");
+            if(isUpdating) cancelRequested = true;
         }
     }
 }
