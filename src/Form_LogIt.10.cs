@@ -375,6 +375,18 @@ namespace Seldarel.AlnoNex {
                 if (File.Exists(DB.Path + "\\" + newFileName)) {
                     if (MessageBox.Show(language.Form_LogIt_DB_existiert_bereits.Replace("<filename>", newFileName), language.Form_LogIt_Überschreiben_bestätigen,
                             MessageBoxButtons.OKCancel, MessageBoxIcon.Question) == DialogResult.Cancel) continue;
+                    if (treeView_Main.Nodes[newFileName.Substring(4, newFileName.Length - 8)] is Class_Projekt geladenesProjekt) {
+                        Global.lvr.Remove(geladenesProjekt);
+                        foreach (Class_Standort geladenerStandort in geladenesProjekt.Nodes) {
+                            geladenerStandort.TTR.Poll = false;
+                            geladenerStandort.TTR.FtpPollStop();
+                        }
+
+                        RemoveMeldungenFromList(geladenesProjekt);
+                        geladenesProjekt.Dispose();
+                        Thread.Sleep(500);
+                    }
+
                     File.Delete(DB.Path + "\\" + newFileName);
                     FillTreeView_Main(true);
                 }
@@ -577,6 +589,7 @@ namespace Seldarel.AlnoNex {
 
                         foreach (Class_Modul modul in standort.Nodes) {
                             if (!modul.Platziert) continue;
+                            if (modul.Modultyp == Class_Modul.MODULTYP.TCHECKMODUL && ((Class_TCheckModul) modul).IsDataModul) continue;
                             if (!IstSeriennummerPlatziert(modul.Seriennummer, out Class_Modul componentModul)) continue;
                             if (componentModul.Standort.Projekt.Bezeichnung == modul.Standort.Projekt.Bezeichnung &&
                                 componentModul.Standort.Bezeichnung == modul.Standort.Bezeichnung) continue;
@@ -681,7 +694,7 @@ namespace Seldarel.AlnoNex {
         /// </summary>
         private static int CscImportSort(string[] scvLine1, string[] scvLine2) {
             if (scvLine1.Length < 2) {
-                return 1;
+                return scvLine2.Length < 2 ? 0 : 1;
             }
             
             if (scvLine2.Length < 2) {
