@@ -120,7 +120,7 @@ namespace Seldarel.AlnoNex
                     // that is not a plain unsigned number throws, and the whole import is aborted
                     // by the catch below.
                     uint cscFilenameSeriennummer = uint.Parse(FileInfoArch.Name.Substring(0, FileInfoArch.Name.IndexOf(".csv", StringComparison.InvariantCultureIgnoreCase)));
-                    StreamReader = new StreamReader(FileInfoArch.Open(FileMode.Open));
+                    StreamReader = new StreamReader(FileInfoArch.Open(FileMode.Open, FileAccess.Read));
                     CsvLines = StreamReader.ReadToEnd().Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
                     StreamReader.Close();
 
@@ -234,9 +234,10 @@ namespace Seldarel.AlnoNex
                 if (FileInfo2.Name.StartsWith("cs", StringComparison.InvariantCultureIgnoreCase))
                 {
                     // Characters 2 up to the last 4 of the name, i.e. without "cs" and ".csv",
-                    // must be a yyMMdd date. Any other name makes ParseExact throw, and nothing
-                    // here catches that.
-                    DateTime cscFileDate = DateTime.ParseExact(FileInfo2.Name.Substring(2, FileInfo2.Name.Length - 6), "yyMMdd", CultureInfo.CurrentCulture);
+                    // must be a yyMMdd date. Files with any other name are skipped.
+                    DateTime cscFileDate;
+                    if (!DateTime.TryParseExact(FileInfo2.Name.Substring(2, FileInfo2.Name.Length - 6), "yyMMdd", CultureInfo.CurrentCulture, DateTimeStyles.None, out cscFileDate))
+                        continue;
                     // Outside an initial read, files dated before the last poll day are skipped.
                     // Their data counts as already imported.
                     if (!initialeinlesung && cscFileDate < Standort.TTR.FtpPollDoneDate.Date)
@@ -248,7 +249,7 @@ namespace Seldarel.AlnoNex
                         // Eine Datei manchmal mehrere Module
                         try
                         {
-                            StreamReader = new StreamReader(FileInfo2.Open(FileMode.Open));
+                            StreamReader = new StreamReader(FileInfo2.Open(FileMode.Open, FileAccess.Read));
                         }
                         catch (Exception e2)
                         {
@@ -456,6 +457,7 @@ namespace Seldarel.AlnoNex
             Array.Sort(SplitLines, CscImportSort);
 
             bool emergency = false;
+            bool previousPreventDoubleKill = Standort != null && Standort.Projekt != null && Standort.Projekt.PreventDoubleKill;
             if (Standort != null && Standort.Projekt != null)
                 Standort.Projekt.PreventDoubleKill = true;
             try
@@ -588,7 +590,7 @@ namespace Seldarel.AlnoNex
             finally
             {
                 if (Standort != null && Standort.Projekt != null)
-                    Standort.Projekt.PreventDoubleKill = false;
+                    Standort.Projekt.PreventDoubleKill = previousPreventDoubleKill;
             }
             if (Standort != null && !Standort.Removing)
                 Standort.TTR.FtpPollDoneDate = FtpPollDate;

@@ -108,6 +108,8 @@ namespace Datenlogger.Tests
             Directory.CreateDirectory(Path.Combine(karte, "log"));
             Directory.CreateDirectory(Path.Combine(karte, "arch"));
             File.WriteAllText(Path.Combine(karte, "log", "cs" + gestern.ToString("yyMMdd") + ".csv"), "08:00:05,0.00042,87,95,80,2150\r\n08:10:05,0.00042,87,95,80,2170\r\n");
+            // A log file whose name is no date is left alone.
+            File.WriteAllText(Path.Combine(karte, "log", "cs_kopie.csv"), "09:00:05,0.00042,87,95,80,2500\r\n");
             // Mixed-signal module 6.20001, unknown at the site: temperature every minute.
             File.WriteAllText(Path.Combine(karte, "arch", "20001.csv"), "0," + tag + " 08:00,0x0001,300,1850\r\n1," + tag + " 08:01,0x0001,300,1870\r\n");
             File.WriteAllText(Path.Combine(karte, "Karte.txt"), "");
