@@ -64,19 +64,18 @@ namespace Seldarel.AlnoNex
             }
             var exclude = new List<string>() { "Column_Meldung_Quittieren", "Column_ID", "Column_Alarm" };
             // The file is written in the system ANSI code page, not UTF-8, and fields are
-            // separated by semicolons with no quoting, so a value that contains a semicolon or
-            // line break shifts the columns of that row.
+            // separated by semicolons. A value that contains a semicolon, quote or line break is
+            // enclosed in double quotes.
             StreamWriter sw = new StreamWriter(sfd.FileName, false, Encoding.Default);
             sw.WriteLine(string.Join(";", this.dataGridView_meldungen.Columns.Cast<DataGridViewColumn>().
                 Where(c => !exclude.Contains(c.Name)).Select(c => c.HeaderText).ToArray()));
-            // Cells with a null value are skipped rather than written as empty fields, so a row
-            // with a missing value has fewer fields than the header and its later values move one
-            // column to the left.
+            // Cells with a null value are written as empty fields, so every row has as many
+            // fields as the header.
             sw.Write(string.Join(Environment.NewLine, this.dataGridView_meldungen.Rows.Cast<DataGridViewRow>()
                 .Where(r => r.Selected)
                 .Select(r => string.Join(";", r.Cells.Cast<DataGridViewCell>()
-                .Where(c => c.Value != null && !exclude.Contains(this.dataGridView_meldungen.Columns[c.ColumnIndex].Name)).
-                Select(c => c.Value.ToString()).ToArray()))
+                .Where(c => !exclude.Contains(this.dataGridView_meldungen.Columns[c.ColumnIndex].Name)).
+                Select(c => CsvField(c.Value)).ToArray()))
                 .ToArray()));
             sw.Close();
             Global.TTPBeep();
@@ -84,6 +83,16 @@ namespace Seldarel.AlnoNex
             {
                 row.Selected = false;
             }
+        }
+
+        private static string CsvField(object value)
+        {
+            string s = value?.ToString() ?? string.Empty;
+            if (s.IndexOfAny(new[] { ';', '"', '\r', '\n' }) >= 0)
+            {
+                return "\"" + s.Replace("\"", "\"\"") + "\"";
+            }
+            return s;
         }
 
         /// <summary>
