@@ -172,7 +172,8 @@ namespace Seldarel.AlnoNex
                 this.chart_main.Visible = true;
                 chartSerie = new ChartSeries(this.chart_main, Carpet_plot);
 
-                carpet.Visible = false;
+                if( carpet != null )
+                    carpet.Visible = false;
             }
 
             #endregion Carpet_plot
@@ -373,7 +374,7 @@ namespace Seldarel.AlnoNex
 
                         // Values below absolute zero are error codes and become gaps. The point
                         // still feeds the average in the else branch.
-                        if( yAxis < -273.15 )
+                        if( Messkanal.SkalierterWert(rec.wert) < -273.15 )
                             chartPoint.IsEmpty = true;
 
                         // Grenzwertverletzung, Messpunkt aufnehmen
