@@ -292,7 +292,7 @@ namespace Seldarel.AlnoNex
                         infotext.AppendLine("");
                         if (extended)
                         {
-                            Class_Modul m1 = Class_Modul.GetModule(treeView_Main, row.Cells[0].Value.ToString(), int.Parse(row.Cells[12].Value.ToString()));
+                            Class_Modul m1 = Class_Modul.GetModule(treeView_Main, row.Cells[0].Value.ToString(), long.Parse(row.Cells[12].Value.ToString()));
 
                             infotext.AppendLine("\t" + language.Form_LogIt_Sendeintervall + ": " + TimeSpan.FromSeconds((m1.Sendeintervall & 0xFF) * 15).ToString("mm\\:ss"));
                             if (m1.Modultyp == Class_Modul.MODULTYP.SENSORAKTORMODUL)
