@@ -31,15 +31,15 @@ namespace Seldarel.AlnoNex
                     // on every earlier column.
                     dataGridView_meldungen_SortList.Add(hitTest.ColumnIndex);
 
-                    // The grid is sorted again on its current column and direction so that
-                    // SortCompare runs with the longer chain.
+                    // The grid is sorted again on its current column (or the clicked column if none
+                    // is sorted yet) and direction so that SortCompare runs with the longer chain.
                     if (this.dataGridView_meldungen.SortOrder == SortOrder.Ascending)
                     {
-                        this.dataGridView_meldungen.Sort(this.dataGridView_meldungen.SortedColumn, System.ComponentModel.ListSortDirection.Ascending);
+                        this.dataGridView_meldungen.Sort(this.dataGridView_meldungen.SortedColumn ?? this.dataGridView_meldungen.Columns[hitTest.ColumnIndex], System.ComponentModel.ListSortDirection.Ascending);
                     }
                     else
                     {
-                        this.dataGridView_meldungen.Sort(this.dataGridView_meldungen.SortedColumn, System.ComponentModel.ListSortDirection.Descending);
+                        this.dataGridView_meldungen.Sort(this.dataGridView_meldungen.SortedColumn ?? this.dataGridView_meldungen.Columns[hitTest.ColumnIndex], System.ComponentModel.ListSortDirection.Descending);
                     }
 
                     SetDataGridViewMeldungenHeaderTooltip();
