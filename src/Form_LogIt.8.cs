@@ -706,10 +706,10 @@ namespace Seldarel.AlnoNex
             if (kanal == Class_TTP.KANAL.INDUKTIVSCHNITTSTELLE && !Form_Press_GO.GetGo(""))
                 return;
 
-            // Mixed-signal modules keep the high byte of parameter 5, their spontaneous report
-            // setting. Only the low interval byte is replaced. If the read fails, the high byte
-            // becomes 0.
-            if (modul.Modultyp == Class_Modul.MODULTYP.MIXEDSIGNALMODUL)
+            // Mixed-signal and sensor/actuator modules keep the high byte of parameter 5, their
+            // spontaneous report setting. Only the low interval byte is replaced. If the read
+            // fails, the high byte becomes 0.
+            if (modul.Modultyp == Class_Modul.MODULTYP.MIXEDSIGNALMODUL || modul.Modultyp == Class_Modul.MODULTYP.SENSORAKTORMODUL)
             {
                 ushort val = 0;
                 if (modul.ReadParameter(0, 5, ref val, kanal))
