@@ -572,9 +572,9 @@ namespace Seldarel.AlnoNex
 			}
 			Class_Messkanal messkanal;
 			messkanal = (Class_Messkanal)treeView_Main.SelectedNode;
-			// Setting Aktiv to its own value changes no data. Any effect depends on what the Aktiv
-			// setter does.
-			messkanal.Aktiv = messkanal.Aktiv;
+			// Each click switches the channel's active state to the opposite value.
+			// Any further effect depends on what the Aktiv setter does.
+			messkanal.Aktiv = !messkanal.Aktiv;
 		}
 
 		private void ContextMenuStrip_Messkanal_Opening(object sender, System.ComponentModel.CancelEventArgs e)

@@ -42,7 +42,7 @@ namespace Datenlogger.Tests
         }
 
         [Fact]
-        public void Modul_und_Kanal_umbenennen_doppelter_Kanalname_abgelehnt_und_Modul_loeschen()
+        public void Modul_und_Kanal_umbenennen_doppelter_Kanalname_abgelehnt_Kanal_abgeschaltet_und_Modul_loeschen()
         {
             var meldungen = new List<string>();
             Class_Modul modul = null;
@@ -70,6 +70,10 @@ namespace Datenlogger.Tests
             Ui(() => Klick(F, "MesskanalUmbenennenToolStripMenuItem"));
             Assert.Equal(language.Form_LogIt_Messkanal_umbenennen_andere_Bezeichnung.Replace("<bezeichnung>", "Vorlauf"), meldungen.Single());
             Assert.Equal(zweiter, Kanalname(kanaele[1]));
+
+            // The channel's "Aktiv" item switches it off.
+            Ui(() => { F.treeView_Main.SelectedNode = kanaele[0]; Klick(F, "aktivToolStripMenuItem"); });
+            Assert.Equal(false, Zeilen("Module", "T_Messkanal where ID = " + kanaele[0].ID, "Aktiv").Single()["Aktiv"]);
 
             Ui(() => F.treeView_Main.SelectedNode = modul);
             p.Antworte(Taste(DialogResult.OK));
