@@ -615,9 +615,13 @@ namespace Seldarel.AlnoNex
 					}
 					node.TTR.FtpPollDoneDate = dateTime;
 				}
-				// Pending LVR polls are rewound to the same marker and marked dirty.
+				// Pending LVR polls of this project's sites are rewound to the same marker and marked dirty.
 				foreach (var abfragListe in Global.lvr.AbfrageListe)
 				{
+					if (abfragListe.standort.Projekt != projekt)
+					{
+						continue;
+					}
 					abfragListe.standort.LVRPollDoneDate = dateTime;
 					abfragListe.dirtyDone = true;
 				}
