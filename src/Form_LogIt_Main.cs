@@ -125,6 +125,15 @@ namespace Seldarel.AlnoNex
                 return;
             }
 
+            // A second confirmation is required because the dialog above can take a long time and
+            // the module must still be on the inductive interface.
+            if (!Form_Press_GO.GetGo(""))
+            {
+                neuAbfrageToolStripMenuItem.Enabled = true;
+                modulAnlegenAbfrageToolStripMenuItem.Enabled = true;
+                return;
+            }
+
             // A module already placed under the unknown project is moved out by saving it as
             // unplaced. A module placed in a real project is kept there, and the new entry is
             // created unplaced instead.
@@ -148,14 +157,6 @@ namespace Seldarel.AlnoNex
                 }
             }
 
-            // A second confirmation is required because the dialog above can take a long time and
-            // the module must still be on the inductive interface.
-            if (!Form_Press_GO.GetGo(""))
-            {
-                neuAbfrageToolStripMenuItem.Enabled = true;
-                modulAnlegenAbfrageToolStripMenuItem.Enabled = true;
-                return;
-            }
             Global.WaitCursor = true;
             // From here on the module object exists. Later write failures show a message but do
             // not remove it, except for a configuration failure, which returns before SaveAll.
@@ -529,6 +530,7 @@ namespace Seldarel.AlnoNex
                             }
                         }
                     }
+                    if (Kanäle.Count > 20) break;
                 }
             }
             for (int kanalnummer = 0; kanalnummer < Kanäle.Count; kanalnummer++)
