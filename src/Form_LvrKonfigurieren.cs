@@ -346,7 +346,7 @@ namespace Seldarel.AlnoNex {
 				// number, and every checked box to be uncoloured.
 				button_Uebertrage_Erhaltend.Enabled = button_Uebertrage_löschend.Enabled = button_speichern.Enabled = ushort.TryParse(textBox_ftp_port.Text, out _)  && ushort.TryParse(textBox_Port.Text, out _) && maskedTextBox_TTRSeriennummer.Text != "8.   .   ." && textBox_LogIt_Email.BackColor == SystemColors.Window && textBox_Extern_Warning_Email.BackColor == SystemColors.Window
 					&& textBox_Extern_Alarm_Email.BackColor == SystemColors.Window && textBox_SMS_Numer_Warning.BackColor == SystemColors.Window && textBox_SMS_Numer_Alarm.BackColor == SystemColors.Window && textBox_AbsenderWarnung.BackColor == SystemColors.Window && textBox_AbsenderAlarm.BackColor == SystemColors.Window
-					&& textBox_IP.BackColor == SystemColors.Window;
+					&& textBox_IP.BackColor == SystemColors.Window && textBox_SMS_Adresse.BackColor == SystemColors.Window;
 			}
 			else
 			{
@@ -370,7 +370,7 @@ namespace Seldarel.AlnoNex {
 			if (control == null) control = this;
 			foreach (Control c in control.Controls)
 			{
-				if (c is TextBox) toolTip.SetToolTip(c, ((TextBox)c).Text);
+				if (c is TextBox) toolTip.SetToolTip(c, c == textBox_password || c == textBox_SMTP_Password || c == textBox_FtpUploadPassword ? "" : ((TextBox)c).Text);
 				else SetTextBoxTooltips(c);
 			}
 		}
