@@ -31,7 +31,9 @@ namespace Seldarel.AlnoNex
 			get { return dateTimePicker_dateTo.Value.Date + dateTimePicker_timeTo.Value.TimeOfDay; }
 			set
 			{
+				dateTimePicker_dateTo.ValueChanged -= DateTimePicker_dateTo_ValueChanged;
 				dateTimePicker_dateTo.Value = value.Date;
+				dateTimePicker_dateTo.ValueChanged += DateTimePicker_dateTo_ValueChanged;
 				dateTimePicker_timeTo.Value = value;
 			}
 		}
