@@ -119,13 +119,13 @@ namespace Seldarel.AlnoNex
 
 
 			DateTime Zeit = this.dateTimePicker_ArchivSenden1.Value;
-			Zeit = Zeit.ToLocalTime();
+			Zeit = Zeit.ToUniversalTime();
 			// The upload time is stored as minutes since midnight. For example, 14:30 gives 870,
 			// so the range is 0..1439.
 			ArchivSendezeit1 = (ushort)Zeit.TimeOfDay.TotalMinutes;
 
 			Zeit = this.dateTimePicker_ArchivSenden2.Value;
-			Zeit = Zeit.ToLocalTime();
+			Zeit = Zeit.ToUniversalTime();
 			ArchivSendezeit2 = (ushort)Zeit.TimeOfDay.TotalMinutes;
 
 		}
