@@ -391,9 +391,11 @@ namespace Seldarel.AlnoNex
 
             // Keeps the six slots in non-decreasing order by clamping a slot between its
             // neighbours. Example: if T1 is 32 and T2 is set to 20, T2 goes back to 32.
-            if (userTimeIndex > 0 && userTime[userTimeIndex - 1].qTimeIntervall > userTime[userTimeIndex].qTimeIntervall)
+            // Values restored during load are not clamped, since their neighbours still hold
+            // start values then.
+            if (!preventSave && userTimeIndex > 0 && userTime[userTimeIndex - 1].qTimeIntervall > userTime[userTimeIndex].qTimeIntervall)
                 userTime[userTimeIndex].qTimeIntervall = userTime[userTimeIndex - 1].qTimeIntervall;
-            if (userTimeIndex < 5 && userTime[userTimeIndex + 1].qTimeIntervall < userTime[userTimeIndex].qTimeIntervall)
+            if (!preventSave && userTimeIndex < 5 && userTime[userTimeIndex + 1].qTimeIntervall < userTime[userTimeIndex].qTimeIntervall)
                 userTime[userTimeIndex].qTimeIntervall = userTime[userTimeIndex + 1].qTimeIntervall;
 
             if (!preventSave) DB.dbSetOption(m_Project.Bezeichnung, "LastMonthReport_userTime_T" + userTimeIndex, (userTime[userTimeIndex].qTimeIntervall + (userTime[userTimeIndex].Checked ? 128 : 0)).ToString());
@@ -1202,7 +1204,7 @@ namespace Seldarel.AlnoNex
                             {
                                 keepCounter++;
                                 DateTime row = (DateTime)Rows[j][0];
-                                if (row > bis && qgvCounter < qualGVs.Count - 1)
+                                while (row > bis && qgvCounter < qualGVs.Count - 1)
                                 {
                                     qgvCounter++;
                                     von = qualGVs[qgvCounter].AddMinutes(-intervall);
@@ -1505,7 +1507,7 @@ namespace Seldarel.AlnoNex
 						catch (Exception ex)
 						{
 							Global.debug(ex);
-							showDatenRs.MovePrevious();
+							showDatenRs.MoveNext();
 							continue;
 						}
 						// The first record opens the first quarter-hour bucket.
@@ -1819,6 +1821,7 @@ namespace Seldarel.AlnoNex
                                             if (lineCounter > 65520)
                                             {
                                                 xlTimeAdd = xlTimeAdd + nonHeader.Count + 2;
+                                                lineCounter = 11;
                                             }
 
                                             checkTime = (DateTime)showDatenRs.Fields["Zeitstempel"].Value;
