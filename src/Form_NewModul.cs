@@ -680,7 +680,7 @@ namespace Seldarel.AlnoNex
         private void DataGridView_Template_CellClick(object sender, DataGridViewCellEventArgs e)
         {
             // Only the limit button column opens the limits dialog.
-            if (e.ColumnIndex == dataGridView_Template.Columns["Column_Template_Gw"].Index)
+            if (e.RowIndex >= 0 && e.ColumnIndex == dataGridView_Template.Columns["Column_Template_Gw"].Index)
             {
                 Alarm_Click(sender, e);
                 BerechneAnwendungskonfiguration();
