@@ -143,8 +143,6 @@ namespace Seldarel.AlnoNex
                 masterRB.Enabled = cb.Checked;
             }
 
-            if (!cb.Checked) { return; }
-
             List<EINHEIT> list = new List<EINHEIT>();
             foreach (Control c in panel.Controls)
             {
@@ -152,9 +150,9 @@ namespace Seldarel.AlnoNex
                 {
                     CheckBox ch = (CheckBox)c;
                     // All boxes are re-enabled first, so the lock below is recomputed on every
-                    // check.
+                    // change.
                     ch.Enabled = true;
-                    if (!list.Contains((EINHEIT)ch.Tag))
+                    if (ch.Checked && !list.Contains((EINHEIT)ch.Tag))
                     {
                         list.Add((EINHEIT)ch.Tag);
                     }
