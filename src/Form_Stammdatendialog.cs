@@ -29,6 +29,7 @@ namespace Seldarel.AlnoNex
                     foreach(AlarmTyp at in AlarmList.StandartAlarmTypeList)
                     {
                         Alarm a = k.alarmList[at];
+                        tnc = treeView_Stammdaten.Nodes[m.ID.ToString()].Nodes[k.ID.ToString()].Nodes;
                         // Keying by alarm type lets the next line find the node just added.
                         tnc.Add("Grenzwerte" + at.ToString(), language.Grenzwerte + " (" + at.ToString() + ")");
                         tnc = tnc["Grenzwerte" + at.ToString()].Nodes;
