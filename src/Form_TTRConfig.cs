@@ -280,7 +280,7 @@ namespace Seldarel.AlnoNex
                 if (comboBox_Assigned.SelectedIndex > 0) return standort.Projekt.AssignedTo(comboBox_Assigned.SelectedItem.ToString());
                 if ((this.textBox_Url.Text != "") && (this.comboBox_Ports.SelectedIndex == 0))
                     return this.textBox_Url.Text;
-                return this.comboBox_Ports.SelectedItem.ToString() + ":";
+                return (this.comboBox_Ports.SelectedIndex == 0) ? "COM0:" : this.comboBox_Ports.SelectedItem.ToString() + ":";
             }
         }
 
