@@ -28,6 +28,10 @@ namespace Seldarel.AlnoNex
         /// -1 means that no template has been shown yet.
         /// </summary>
         private int shownVorlagenIndex = -1;
+        /// <summary>
+        /// True while Show(int) is loading a template.
+        /// </summary>
+        private bool isLoading = false;
         #endregion
 
         public Form_Vergleichsgrafik()
@@ -68,7 +72,7 @@ namespace Seldarel.AlnoNex
 
         private void Show(int Vorlagenindex)
         {
-            if (Vorlagenindex < 0 || Vorlagenindex >= vorlagen.Count) return;
+            if (Vorlagenindex < 0 || Vorlagenindex >= vorlagen.Count || isLoading) return;
 
             vorlagelöschenToolStripMenuItem.Visible = true;
             vorlageSpeichernToolStripMenuItem.Visible = false;
@@ -82,6 +86,7 @@ namespace Seldarel.AlnoNex
 
             try
             {
+                isLoading = true;
                 // Only the text before the first tab is kept, so repeated calls replace the
                 // template name in the title rather than appending another one.
                 this.Text = this.Text.Split('\t')[0] + "\t     " + vorlagenBezeichnung;
@@ -192,6 +197,7 @@ namespace Seldarel.AlnoNex
             }
             finally
             {
+                isLoading = false;
                 Global.actionList.Remove(language.Erstelle_Vergleichsgrafik + " " + vorlagenBezeichnung);
                 Global.WaitCursor = false;
                 SetProgressBar(0);
@@ -659,7 +665,7 @@ namespace Seldarel.AlnoNex
                     graphInfos[einheit].showPos = ++currentPosition;
 
             // A second chart area is needed only for a third or later unit.
-            if (graphInfos.Count > 2)
+            if (graphInfos.Count > 2 && chart.ChartAreas.Count < 2)
                 AddChartArea();
 
             foreach (EINHEIT einheit in graphInfos.Keys)
@@ -791,14 +797,15 @@ namespace Seldarel.AlnoNex
         private void VorlagelöschenToolStripMenuItem_Click(object sender, EventArgs e)
         {
             if (vorlagenBezeichnung == "") return;
-            // This needs at least one loaded channel, because the project is taken from
-            // messkanäle[0].
-            if (DB.DbDeleteOption(messkanäle[0].Modul.Standort.Projekt, "<VergleichsgrafikTemplate>" + vorlagenBezeichnung))
+            // The project is taken from messkanäle[0], or from projekt when no channel was
+            // loaded.
+            if (DB.DbDeleteOption(messkanäle.Count > 0 ? messkanäle[0].Modul.Standort.Projekt : projekt, "<VergleichsgrafikTemplate>" + vorlagenBezeichnung))
             {
                 vorlagelöschenToolStripMenuItem.Visible = false;
                 vorlageSpeichernToolStripMenuItem.Visible = true;
                 vorlagenBezeichnung = "";
-                vorlagen = projekt.VergleichsgrafikVorlageToolStripMenuItemArray.Select(r => r.Text).ToList();
+                if (projekt != null)
+                    vorlagen = projekt.VergleichsgrafikVorlageToolStripMenuItemArray.Select(r => r.Text).ToList();
                 // After deletion the list is re-read. If the shown index now lies past the end, it
                 // steps back one, and Show(int) ignores an index of -1 when no templates remain.
                 if (shownVorlagenIndex >= vorlagen.Count) shownVorlagenIndex--;
