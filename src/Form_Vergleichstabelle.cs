@@ -75,6 +75,8 @@ namespace Seldarel.AlnoNex
             VorlageSpeichernEnable = false;
             if (monatsberichtsliste) vorlagelöschenToolStripMenuItem.Visible = false;
             vorlage = Vorlage;
+            Zeitfenster = zeitfenster;
+            MasterChannel = masterChannel;
 
             foreach (Class_Standort standort in Projekt.Nodes)
                 foreach (Class_Modul modul in standort.Nodes)
@@ -257,7 +259,7 @@ namespace Seldarel.AlnoNex
             if (dataGridView_Übersicht_SelectedRows.Count < 2) return true;
 
             foreach (DataGridViewRow element in dataGridView_Übersicht_SelectedRows)
-                if (element.Cells[0].Value != dataGridView_Übersicht_SelectedRows[0].Cells[0].Value) return false;
+                if (!Equals(element.Cells[0].Value, dataGridView_Übersicht_SelectedRows[0].Cells[0].Value)) return false;
             return true;
         }
 
