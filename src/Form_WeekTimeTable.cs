@@ -62,6 +62,8 @@ namespace Seldarel.AlnoNex
                     LEFT + i * 4 * WIDTH - sz.Width / 2,
                     303);
             }
+            // The system erased the panel, so every cell has to be drawn again.
+            Array.Clear(paintedPlan, 0, paintedPlan.Length);
             PlanPaint(e.Graphics, plan);
         }
 
