@@ -57,7 +57,7 @@ namespace Seldarel.AlnoNex
         }
         public bool Equals(GraphScale compare)
         {
-            if (_BaseYLine != compare._BaseYLine) return false;
+            if (_BaseYLine != compare._BaseYLine && !(Double.IsNaN(_BaseYLine) && Double.IsNaN(compare._BaseYLine))) return false;
             if (MaxYValue != compare.MaxYValue) return false;
             if (Interval != compare.Interval) return false;
             if (MinYValue != compare.MinYValue) return false;
