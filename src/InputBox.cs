@@ -59,12 +59,10 @@ namespace Seldarel.AlnoNex
             // also goes through the filter.
             textBox.TextChanged += textBox_TextChanged;
 
+            _CharExcludeList = CharExcludeList;
             textBox.Text = Value;
 
             groundBox(Title, PromptText, textBox, out Form form);
-            // Set after the text was assigned, so the initial value is filtered with whatever list
-            // the previous prompt left behind, not with this call's list.
-            _CharExcludeList = CharExcludeList;
             DialogResult dialogResult = form.ShowDialog();
 
             // The edited text is written back whatever button closed the dialog, so callers must
