@@ -123,6 +123,11 @@ namespace Seldarel.AlnoNex
                 if (value < 0 || value > 96)
                     return;
 
+                // A value off the allowed list is set to the nearest allowed step.
+                int requested = value;
+                if (!this.validIntervall.Contains(requested))
+                    value = this.validIntervall.OrderBy(v => Math.Abs(v - requested)).First();
+
                 this.numericUpDown_qTime.Value = value;
             }
         }

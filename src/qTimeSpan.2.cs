@@ -163,8 +163,11 @@ namespace Seldarel.AlnoNex
                 if (value < 0 || value > 96)
                     return;
 
-                // Goes through the ValueChanged handler, so a value missing from the list is moved
-                // to a neighbour.
+                // A value missing from the list is set to the nearest allowed step.
+                int requested = value;
+                if (!validIntervall.Contains(requested))
+                    value = validIntervall.OrderBy(v => Math.Abs(v - requested)).First();
+
                 numericUpDown_qTime.Value = value;
 
                 //Mit dem Wert muß man aufpassen. Es sind nicht alle Sägezahne, sondern nur zB min 15 Minuten zugelässig.
