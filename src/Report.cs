@@ -85,12 +85,12 @@ namespace Seldarel.AlnoNex
 				}
 				else
 				{
+					if (SeriesReport)
+					{
+						filePath = DateToPath(filePath);
+					}
 					foreach (Class_Standort subNode in Node.Nodes)
 					{
-						if (SeriesReport)
-						{
-							filePath = DateToPath(filePath);
-						}
 						CreateSiteReport(filePath + "\\" + prj.Bezeichnung + "_" + subNode.Bezeichnung + ".xls", subNode);
 						if (cancel)
 						{
@@ -280,7 +280,7 @@ namespace Seldarel.AlnoNex
 						catch (Exception exc)
 						{
 							Global.Debug(exc);
-							showDatenRs.MovePrevious();
+							showDatenRs.MoveNext();
 							continue;
 						}
 
@@ -669,7 +669,7 @@ namespace Seldarel.AlnoNex
 
 				ValueSum += Wert;
 				ValueCnt++;
-				Avg.Add(mk.ID, Wert);
+				Avg.Add(mk.ID, (double)MesswerteRs.Fields["Wert"].Value);
 				System.Drawing.Point a = PdfGraphPoint(fromDate, (DateTime)MesswerteRs.Fields["Zeitstempel"].Value,
 										Wert, totalSeconds, GraphLeft, GraphTop, GraphBottom,
 										GraphRight, ValueBase, ValueSpan);
@@ -783,7 +783,7 @@ namespace Seldarel.AlnoNex
 
 				// Fills up to ColNum - 2 = 25 rows per page and carries mkIndex over, so the next
 				// page continues with the next channel.
-				if (mkList.Count > 0)
+				if (mkIndex < mkList.Count)
 				{
 					do
 					{
@@ -959,7 +959,7 @@ namespace Seldarel.AlnoNex
 				}
 
 				double t_cnt = 0;
-				for (DateTime t = fromDate.ToLocalTime(); t <= toDate.ToLocalTime(); t = t.AddMonths(1))
+				for (DateTime t = new DateTime(fromDate.ToLocalTime().Year, fromDate.ToLocalTime().Month, 1); t <= toDate.ToLocalTime(); t = t.AddMonths(1))
 				{
 					#region channel selection
 					if (timeSelect == TimeSelect.Alle_Messdaten_in_einem_Worksheet)
@@ -979,8 +979,8 @@ namespace Seldarel.AlnoNex
 						}
 
 						// From the start of the month, inclusive, to one month later, exclusive,
-						// so months do not overlap.
-						string SQLstr = "T_LogMessdaten WHERE (" + kanaelle + ") AND (DateDiff(\"s\",[Zeitstempel], '" + t.ToUniversalTime() + "') <= 0) AND (DateDiff(\"s\",[Zeitstempel], '" + t.AddMonths(1).ToUniversalTime() + "') > 0) order by Zeitstempel";
+						// so months do not overlap; limited to the report range.
+						string SQLstr = "T_LogMessdaten WHERE (" + kanaelle + ") AND (DateDiff(\"s\",[Zeitstempel], '" + t.ToUniversalTime() + "') <= 0) AND (DateDiff(\"s\",[Zeitstempel], '" + t.AddMonths(1).ToUniversalTime() + "') > 0) AND (DateDiff(\"s\",[Zeitstempel], '" + fromDate + "') <= 0) AND (DateDiff(\"s\",[Zeitstempel], '" + toDate + "') >= 0) order by Zeitstempel";
 						if (!DB.RsOpen(db, rs, SQLstr))
 						{
 							Global.Debug("Unable to open " + SQLstr);
@@ -1214,7 +1214,7 @@ namespace Seldarel.AlnoNex
 								// masterTimes and the rows are both in time order, so the window
 								// advances to the next master time only once a row lies past the
 								// current window end.
-								if (rowTime > windowEnd && masterIndex < masterTimes.Count - 1)
+								while (rowTime > windowEnd && masterIndex < masterTimes.Count - 1)
 								{
 									masterIndex++;
 									windowStart = masterTimes[masterIndex].AddMinutes(-windowMinutes);
@@ -1760,7 +1760,7 @@ namespace Seldarel.AlnoNex
 				#endregion
 
 				// In single-sheet mode the loop runs once, as month jumps to the end of the range.
-				for (DateTime month = fromDate.ToLocalTime(); month <= toDate.ToLocalTime(); month = month.AddMonths(1))
+				for (DateTime month = new DateTime(fromDate.ToLocalTime().Year, fromDate.ToLocalTime().Month, 1); month <= toDate.ToLocalTime(); month = month.AddMonths(1))
 				{
 					if (timeSelect == TimeSelect.Alle_Messdaten_in_einem_Worksheet)
 					{
@@ -1788,7 +1788,7 @@ namespace Seldarel.AlnoNex
 								}
 							}
 
-							string SQLstr = "T_LogMessdaten WHERE (" + kanaelle + ") AND (DateDiff(\"s\",[Zeitstempel], '" + month.ToUniversalTime() + "') <= 0) AND (DateDiff(\"s\",[Zeitstempel], '" + month.AddMonths(1).ToUniversalTime() + "') > 0) order by Zeitstempel";
+							string SQLstr = "T_LogMessdaten WHERE (" + kanaelle + ") AND (DateDiff(\"s\",[Zeitstempel], '" + month.ToUniversalTime() + "') <= 0) AND (DateDiff(\"s\",[Zeitstempel], '" + month.AddMonths(1).ToUniversalTime() + "') > 0) AND (DateDiff(\"s\",[Zeitstempel], '" + fromDate + "') <= 0) AND (DateDiff(\"s\",[Zeitstempel], '" + toDate + "') >= 0) order by Zeitstempel";
 
 							if (!DB.RsOpen(db, rs, SQLstr))
 							{
@@ -1833,8 +1833,8 @@ namespace Seldarel.AlnoNex
 						foreach (Class_Messkanal mk in messkanalList)
 						{
 							string typ = mk.Modul.Modultyp == Class_Modul.MODULTYP.TCHECKMODUL && mk is Class_RealerMesskanal ? "TCM: " : "";
-							// Column by channel index, after the timestamp column.
-							theSheet.Cells[row, mk.Index + 2] = typ + mk.Bezeichnung;
+							// Column by position in the channel list, after the timestamp column.
+							theSheet.Cells[row, messkanalList.IndexOf(mk) + 2] = typ + mk.Bezeichnung;
 						}
 						row++;
 
@@ -2219,7 +2219,7 @@ namespace Seldarel.AlnoNex
 
 			Class_Modul lastModul = null;
 			Recordset rs = new Recordset();
-			List<Class_Messkanal> mkl = Class_Messkanal.GetChannels(Node);
+			List<Class_Messkanal> mkl = Class_Messkanal.GetChannels(Node).Where(c => enabledChannelList.Contains(c.Kanaltyp)).ToList();
 			foreach (Class_Messkanal MeasuringChannel in mkl)
 			{
 				Global.SetProgressBar(ProgressStart + ProgressSpan * (mkl.IndexOf(MeasuringChannel) + 1) / (mkl.Count));

@@ -89,6 +89,21 @@ namespace Datenlogger.Tests
                 zellen.SkipWhile(z => z != "Modul/Interner Temperatursensor").Take(10));
             Assert.Equal(2, zellen.Count(z => z == "23,5"));
             Assert.DoesNotContain("18", zellen);
+
+            // A sheet a month from a start within the month: values after the end are left out.
+            datei = Path.Combine(p.Ordner, "Zeitfenster_Monate.xls");
+            p.Antworte(Datei(datei));
+            Bericht(standort, d =>
+            {
+                Feld<RadioButton>(d, "radioButton_Zeitfenster").Checked = true;
+                Feld<DateTimePicker>(d, "dateTimePicker_from").Value = heute.AddDays(-9);
+                Feld<DateTimePicker>(d, "dateTimePicker_to").Value = heute.AddDays(-2).AddSeconds(-1);
+                Feld<ComboBox>(d, "comboBox_time").SelectedIndex = (int)Report.TimeSelect.Alle_Messdaten;
+            });
+            Assert.Empty(p.UnerwarteteDialoge);
+            zellen = Zellen(datei).Select(z => z.ToString()).ToArray();
+            Assert.Contains("18", zellen);
+            Assert.DoesNotContain("23,5", zellen);
         }
 
         [Fact]
