@@ -147,8 +147,8 @@ namespace Seldarel.USB
           // The event's LParam is set to 1 for suspend and 0 for resume instead of passing on the
           // message's own lParam. Other power events, such as PBT_APMRESUMEAUTOMATIC, fall through
           // to default and raise nothing.
-          case PBT_APMSUSPEND: UsbDetectorEventArgs args5 = new UsbDetectorEventArgs(m.Msg, m.WParam.ToInt32(), 1); PowerMessage(this, args5); break;
-          case PBT_APMRESUMESUSPEND: UsbDetectorEventArgs args7 = new UsbDetectorEventArgs(m.Msg, m.WParam.ToInt32(), 0); PowerMessage(this, args7); break;
+          case PBT_APMSUSPEND: UsbDetectorEventArgs args5 = new UsbDetectorEventArgs(m.Msg, m.WParam.ToInt32(), 1); if (PowerMessage != null) PowerMessage(this, args5); break;
+          case PBT_APMRESUMESUSPEND: UsbDetectorEventArgs args7 = new UsbDetectorEventArgs(m.Msg, m.WParam.ToInt32(), 0); if (PowerMessage != null) PowerMessage(this, args7); break;
           default:
             break;
         }
@@ -170,7 +170,7 @@ namespace Seldarel.USB
               // the event is actually raised.
               if ((DateTime.Now - lastDeviceArrived).TotalMilliseconds > 1000)
               {
-                DeviceArrived(this, args);
+                if (DeviceArrived != null) DeviceArrived(this, args);
                 lastDeviceArrived = DateTime.Now;
               }
             }
@@ -183,7 +183,7 @@ namespace Seldarel.USB
               UsbDetectorEventArgs args = new UsbDetectorEventArgs(m.Msg, m.WParam.ToInt32(), m.LParam.ToInt32());
               // Unlike arrival and removal, QueryRemove is raised for every matching message
               // without a time filter.
-              QueryRemove(this, args);
+              if (QueryRemove != null) QueryRemove(this, args);
             }
             break;
           // USB-Gerät wurde abgezogen
@@ -196,7 +196,7 @@ namespace Seldarel.USB
               // arrivals.
               if ((DateTime.Now - lastDeviceRemoved).TotalMilliseconds > 1000)
               {
-                DeviceRemoved(this, args);
+                if (DeviceRemoved != null) DeviceRemoved(this, args);
                 lastDeviceRemoved = DateTime.Now;
               }
             }
