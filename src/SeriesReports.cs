@@ -439,18 +439,22 @@ namespace Seldarel.AlnoNex
 
                         foreach (SeriesReport report in ReportList)
                         {
-                            TimeSpan reportDelay = report.ActionDelay;
-                            // A report several intervals behind runs once per missed interval
-                            // until its next end lies in the future.
-                            while (reportDelay.Ticks < 0)
+                            try
                             {
-                                report.DoReport();
-                                reportDelay = report.ActionDelay;
+                                TimeSpan reportDelay = report.ActionDelay;
+                                // A report several intervals behind runs once per missed interval
+                                // until its next end lies in the future.
+                                while (reportDelay.Ticks < 0)
+                                {
+                                    report.DoReport();
+                                    reportDelay = report.ActionDelay;
+                                }
+                                // A wait over int.MaxValue ms would overflow the cast, so only smaller
+                                // delays replace the default.
+                                if (reportDelay.TotalMilliseconds < lastWaitTime)
+                                    lastWaitTime = (int)reportDelay.TotalMilliseconds;
                             }
-                            // A wait over int.MaxValue ms would overflow the cast, so only smaller
-                            // delays replace the default.
-                            if (reportDelay.TotalMilliseconds < lastWaitTime)
-                                lastWaitTime = (int)reportDelay.TotalMilliseconds;
+                            catch (Exception reportError) { Global.Debug(reportError); }
                         }
                     }
                     catch (Exception error) { Global.Debug(error); }
@@ -498,7 +502,7 @@ namespace Seldarel.AlnoNex
 
             int reportCount = this.reportList.Count;
             this.reportList.AddRange(
-                SeriesReport.Load(Project));
+                SeriesReport.Load(Project) ?? new List<SeriesReport>());
 
             // Only a project that brings new reports resets the 20 second start delay and wakes
             // the worker.
