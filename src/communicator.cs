@@ -682,7 +682,7 @@ namespace Seldarel.AlnoNex
                 // The digits after "COM" are parsed. If parsing fails, the result is 0, as for TCP
                 // urls.
                 if (mUrl.Length > 3) //"COM"
-                    int.TryParse(mUrl.Substring(3), out rv);
+                    int.TryParse(mUrl.Substring(3, mUrl.Length - 4), out rv);
                 return rv;
             }
         }
