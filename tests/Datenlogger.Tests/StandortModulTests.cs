@@ -42,7 +42,7 @@ namespace Datenlogger.Tests
         }
 
         [Fact]
-        public void Modul_und_Kanal_umbenennen_doppelter_Kanalname_abgelehnt_und_Modul_loeschen()
+        public void Modul_und_Kanal_umbenennen_doppelter_Kanalname_abgelehnt_Kanal_abgeschaltet_und_Modul_loeschen()
         {
             var meldungen = new List<string>();
             Class_Modul modul = null;
@@ -70,6 +70,10 @@ namespace Datenlogger.Tests
             Ui(() => Klick(F, "MesskanalUmbenennenToolStripMenuItem"));
             Assert.Equal(language.Form_LogIt_Messkanal_umbenennen_andere_Bezeichnung.Replace("<bezeichnung>", "Vorlauf"), meldungen.Single());
             Assert.Equal(zweiter, Kanalname(kanaele[1]));
+
+            // The channel's "Aktiv" item switches it off.
+            Ui(() => { F.treeView_Main.SelectedNode = kanaele[0]; Klick(F, "aktivToolStripMenuItem"); });
+            Assert.Equal(false, Zeilen("Module", "T_Messkanal where ID = " + kanaele[0].ID, "Aktiv").Single()["Aktiv"]);
 
             Ui(() => F.treeView_Main.SelectedNode = modul);
             p.Antworte(Taste(DialogResult.OK));
@@ -108,6 +112,8 @@ namespace Datenlogger.Tests
             Directory.CreateDirectory(Path.Combine(karte, "log"));
             Directory.CreateDirectory(Path.Combine(karte, "arch"));
             File.WriteAllText(Path.Combine(karte, "log", "cs" + gestern.ToString("yyMMdd") + ".csv"), "08:00:05,0.00042,87,95,80,2150\r\n08:10:05,0.00042,87,95,80,2170\r\n");
+            // A log file whose name is no date is left alone.
+            File.WriteAllText(Path.Combine(karte, "log", "cs_kopie.csv"), "09:00:05,0.00042,87,95,80,2500\r\n");
             // Mixed-signal module 6.20001, unknown at the site: temperature every minute.
             File.WriteAllText(Path.Combine(karte, "arch", "20001.csv"), "0," + tag + " 08:00,0x0001,300,1850\r\n1," + tag + " 08:01,0x0001,300,1870\r\n");
             File.WriteAllText(Path.Combine(karte, "Karte.txt"), "");
