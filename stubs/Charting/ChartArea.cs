@@ -1,7 +1,7 @@
 // Stand-in for ChartArea, ElementPosition and Cursor of
 // System.Windows.Forms.DataVisualization.Charting. Each area is drawn as one ZedGraph GraphPane.
 // Cursor is named ChartCursor here, so it does not hide System.Windows.Forms.Cursor in files
-// that import both namespaces (Cursor.Position in Form_LogIt.6.cs); no caller names the type.
+// that import both namespaces (Cursor.Position in Form_LogIt.Tabellen.cs); no caller names the type.
 using System.Drawing;
 
 namespace System.Windows.Forms.DataVisualization.Charting
