@@ -67,7 +67,7 @@ namespace Seldarel.AlnoNex
 			}
 			// Toggles the project's active state, refreshes the overview row of every module under
 			// it, and then restores the grid's previous sort direction.
-			var projekt = (Class_Projekt)(object)node;
+			var projekt = (Class_Projekt)node;
 			ProjektAktivToolStripMenuItem.Checked = !ProjektAktivToolStripMenuItem.Checked;
 			projekt.Active = ProjektAktivToolStripMenuItem.Checked;
 			foreach (Class_Modul module in Class_Modul.GetModules(node))
@@ -98,7 +98,7 @@ namespace Seldarel.AlnoNex
 		{
 			if (treeView_Main.SelectedNode.GetType() == typeof(Class_Standort))
 			{
-				schablone = (Class_Standort)(object)treeView_Main.SelectedNode;
+				schablone = (Class_Standort)treeView_Main.SelectedNode;
 				neuerStandortWieSchabloneToolStripMenuItem.Enabled = true;
 			}
 			else
@@ -121,9 +121,9 @@ namespace Seldarel.AlnoNex
 				// The template was cleared, so the menu entry is switched off again.
 				neuerStandortWieSchabloneToolStripMenuItem.Enabled = false;
 			}
-			else if (treeView_Main.SelectedNode.Level == 0 && Class_Standort.StandortNeu(this, (Class_Projekt)(object)treeView_Main.SelectedNode, ref residue, isConfigMode: true, isExt: false, 1u, 0u, "", "", 15, 0, 24, null, ""))
+			else if (treeView_Main.SelectedNode.Level == 0 && Class_Standort.StandortNeu(this, (Class_Projekt)treeView_Main.SelectedNode, ref residue, isConfigMode: true, isExt: false, 1u, 0u, "", "", 15, 0, 24, null, ""))
 			{
-				var standort = (Class_Standort)(object)treeView_Main.SelectedNode;
+				var standort = (Class_Standort)treeView_Main.SelectedNode;
 				Class_Standort.CloneSchablone(schablone, standort);
 				Class_Modul.CloneSchablone(schablone, standort);
 			}
@@ -175,7 +175,7 @@ namespace Seldarel.AlnoNex
 			{
 				return;
 			}
-			var modul = (Class_Modul)(object)treeView_Main.SelectedNode;
+			var modul = (Class_Modul)treeView_Main.SelectedNode;
 			if (modul.Modultyp == Class_Modul.MODULTYP.SENSORAKTORMODUL || modul.Modultyp == Class_Modul.MODULTYP.MIXEDSIGNALMODUL)
 			{
 				if (!Form_Press_GO.GetGo(""))
@@ -223,7 +223,7 @@ namespace Seldarel.AlnoNex
 			}
 			if (modul.Modultyp == Class_Modul.MODULTYP.MIXEDSIGNALMODUL)
 			{
-				var mixedsignalmodul = (Class_Mixedsignalmodul)(object)modul;
+				var mixedsignalmodul = (Class_Mixedsignalmodul)modul;
 				ushort Hardwarrekonfiguration;
 				if (!Class_Mixedsignalmodul.GetMixedSignalModulKonfiguration(ref neueSeriennummer, modul.Binary_Mode, out Hardwarrekonfiguration, out anwendungskonfiguration, out logkonfiguration, out archivsendezeit0, out archivsendezeit1, false, Class_TTP.KANAL.INDUKTIVSCHNITTSTELLE))
 				{
@@ -299,7 +299,7 @@ namespace Seldarel.AlnoNex
 				}
 				modul.Startdatum = new DateTime(DateTime.UtcNow.Year, DateTime.UtcNow.Month, DateTime.UtcNow.Day);
 			}
-			if (flag && modul.Modultyp == Class_Modul.MODULTYP.ANALOGMODUL && !((Class_Analogmodul)(object)modul).SetAnalogmodulmodus(null))
+			if (flag && modul.Modultyp == Class_Modul.MODULTYP.ANALOGMODUL && !((Class_Analogmodul)modul).SetAnalogmodulmodus(null))
 			{
 				Global.WaitCursor = false;
 				Global.MessageBoxKommunikationsfehler("", alleinentferntInfo: true);
@@ -393,7 +393,7 @@ namespace Seldarel.AlnoNex
 			{
 				return;
 			}
-			var projekt = (Class_Projekt)(object)treeView_Main.SelectedNode;
+			var projekt = (Class_Projekt)treeView_Main.SelectedNode;
 			// Groups tree nodes by schedule name. A node that carries several schedules shows up
 			// under each of them. Every node is accessed dynamically, so a node type without
 			// avoidWeekTimeTable throws at run time.
@@ -431,7 +431,7 @@ namespace Seldarel.AlnoNex
 			{
 				return;
 			}
-			var messkanal = (Class_Messkanal)(object)treeView_Main.SelectedNode;
+			var messkanal = (Class_Messkanal)treeView_Main.SelectedNode;
 			if (MessageBox.Show("Wollen Sie alle Messdaten mit Wert 0 aus " + messkanal.FullSlashName + " löschen?", language.Form_LogIt_Warnung, MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2) != DialogResult.Cancel)
 			{
 				Global.WaitCursor = true;
@@ -468,7 +468,7 @@ namespace Seldarel.AlnoNex
 			{
 				return;
 			}
-			var p = (Class_Projekt)(object)treeView_Main.SelectedNode;
+			var p = (Class_Projekt)treeView_Main.SelectedNode;
 			List<String> list = new List<String>();
 			SaveFileDialog sfd_VTp = new SaveFileDialog()
 			{
@@ -524,7 +524,7 @@ namespace Seldarel.AlnoNex
 			{
 				return;
 			}
-			var p = (Class_Projekt)(object)treeView_Main.SelectedNode;
+			var p = (Class_Projekt)treeView_Main.SelectedNode;
 			OpenFileDialog ofd_vtp = new OpenFileDialog()
 			{
 				Title = "",
@@ -566,7 +566,7 @@ namespace Seldarel.AlnoNex
 			{
 				return;
 			}
-			var projekt = (Class_Projekt)(object)treeView_Main.SelectedNode;
+			var projekt = (Class_Projekt)treeView_Main.SelectedNode;
 			// Nothing is deleted unless the password check passes and a full backup succeeds
 			// first.
 			if (!Global.CheckPassword(language.Form_LogIt_Projektmesswerte_löschen, language.Form_LogIt_Projektmesswerte_löschen_password.Replace("<projekt>", projekt.Bezeichnung), language.Form_LogIt_Logdatenspeicher_löschen_abgelehnt) || !DbBackup(projekt, addTimeStamp: true))
@@ -601,16 +601,16 @@ namespace Seldarel.AlnoNex
 						{
 							node3.DateDatenreduziert = dateTime;
 							node3.Zeitstempel = dateTime;
-							node3.Wert = -2147483648.0;
+							node3.Wert = int.MinValue;
 							if (node3.GetType() == typeof(Class_VirtuellerMesskanal))
 							{
-								((Class_VirtuellerMesskanal)(object)node3).CalculatedTime = DateTime.MinValue;
+								((Class_VirtuellerMesskanal)node3).CalculatedTime = DateTime.MinValue;
 							}
 						}
 						node2.SetReadOutDate(dateTime);
 						if (Class_TCheckModul.IsSeriennumerFromDataModul(node2.Seriennummer))
 						{
-							((Class_TCheckModul)(object)node2).LastValueAddChannelID = 0L;
+							((Class_TCheckModul)node2).LastValueAddChannelID = 0L;
 						}
 					}
 					node.TTR.FtpPollDoneDate = dateTime;
@@ -652,7 +652,7 @@ namespace Seldarel.AlnoNex
 			{
 				return;
 			}
-			var standort = (Class_Standort)(object)treeView_Main.SelectedNode;
+			var standort = (Class_Standort)treeView_Main.SelectedNode;
 			if (InputBox.ShowPassword(language.Form_LogIt_Archiv_löschen, language.Form_LogIt_Archiv_löschen_warnung.Replace("<fullpath>", standort.FullSlashName), ref passwort, 50, null) != DialogResult.OK)
 			{
 				return;
@@ -676,7 +676,7 @@ namespace Seldarel.AlnoNex
 			{
 				return;
 			}
-			var modul = (Class_Modul)(object)treeView_Main.SelectedNode;
+			var modul = (Class_Modul)treeView_Main.SelectedNode;
 			if (InputBox.ShowPassword(language.Form_LogIt_Archiv_löschen, language.Form_LogIt_Archiv_löschen_warnung.Replace("<fullpath>", modul.FullSlashName), ref passwort, 50, null) != DialogResult.OK)
 			{
 				return;
