@@ -50,10 +50,10 @@ namespace Seldarel.AlnoNex
             int firstWord = logData.FirstWord();
             // This is the number of words to analyse, taken modulo the buffer size so that a
             // wrapped pointer still gives a positive span. It is used as the divisor for progress.
-            int num4 = logData.Speicherzeiger - firstWord;
-            if (num4 < 0)
+            int lenLogData = logData.Speicherzeiger - firstWord;
+            if (lenLogData < 0)
             {
-                num4 += Class_Logger.LogdatenSpeicherWords;
+                lenLogData += Class_Logger.LogdatenSpeicherWords;
             }
 
             if (logData.Modul == null)
@@ -84,7 +84,7 @@ namespace Seldarel.AlnoNex
                 messkanal2.Korrekturzeitstempel = DateTime.MaxValue;
             }
 
-            int evolution;
+            int logIntervall;
             // The first valid timestamp header fixes the initial channel layout and the interval.
             // With no header at all, nothing can be dated and the method stops.
             pos = FindTimestamp(
@@ -93,11 +93,11 @@ namespace Seldarel.AlnoNex
                 logData.Speicherzeiger,
                 out timestamp,
                 out thisChannels,
-                out evolution,
+                out logIntervall,
                 ref Kanalliste);
-            // The largest interval seen across all headers is kept in num7 and later used to raise
-            // the reduction interval.
-            int num7 = evolution;
+            // The largest interval seen across all headers is kept in highestLogIntervall and later
+            // used to raise the reduction interval.
+            int highestLogIntervall = logIntervall;
             if (pos == -1)
             {
                 Global.SetProgressBar(0);
@@ -149,11 +149,11 @@ namespace Seldarel.AlnoNex
                         logData.Speicherzeiger,
                         out timestamp,
                         out thisChannels,
-                        out evolution,
+                        out logIntervall,
                         ref Kanalliste);
-                    if (evolution > num7)
+                    if (logIntervall > highestLogIntervall)
                     {
-                        num7 = evolution;
+                        highestLogIntervall = logIntervall;
                     }
 
                     if (InitialPos != -1)
@@ -267,17 +267,17 @@ namespace Seldarel.AlnoNex
 
                     if (block == 0)
                     {
-                        timestamp = timestamp.AddMinutes(evolution);
+                        timestamp = timestamp.AddMinutes(logIntervall);
                     }
 
-                    int num11 = pos - firstWord;
-                    if (num11 < 0)
+                    int bufferLen = pos - firstWord;
+                    if (bufferLen < 0)
                     {
-                        num11 += Class_Logger.LogdatenSpeicherWords;
+                        bufferLen += Class_Logger.LogdatenSpeicherWords;
                     }
 
                     // Raw-log analysis fills the progress bar from 87.5 % to 100 %.
-                    Global.SetProgressBar(87.5 + (12.5 * num11) / num4);
+                    Global.SetProgressBar(87.5 + (12.5 * bufferLen) / lenLogData);
                 }
 
                 pos = (pos + 1) % Class_Logger.LogdatenSpeicherWords;
@@ -292,9 +292,9 @@ namespace Seldarel.AlnoNex
                 // ReduktionsIntervall counts 15-minute steps. It is raised until it covers the
                 // longest log interval; for example, a 40-minute interval needs 3. It is saved
                 // only when it changed.
-                if (thisChannel.ReduktionsIntervall * 15 < num7)
+                if (thisChannel.ReduktionsIntervall * 15 < highestLogIntervall)
                 {
-                    while (thisChannel.ReduktionsIntervall * 15 < num7)
+                    while (thisChannel.ReduktionsIntervall * 15 < highestLogIntervall)
                     {
                         thisChannel.ReduktionsIntervall++;
                     }
@@ -330,17 +330,17 @@ namespace Seldarel.AlnoNex
             int readingOrder;
             string ergVerbose;
             List<Class_RealerMesskanal> thisChannels;
-            int evolution;
+            int logIntervall;
             int k = 0;
             System.Text.StringBuilder result = new System.Text.StringBuilder();
-            byte num3 = 0;
+            byte statusKanäle = 0;
             int arrayPos = FindTimestamp(
                 logData,
                 (logData.Speicherzeiger + 1) % Class_Logger.LogdatenSpeicherWords,
                 (logData.Speicherzeiger - 1) % Class_Logger.LogdatenSpeicherWords,
                 out ergVerbose,
                 out thisChannels,
-                out evolution,
+                out logIntervall,
                 ref Kanalliste);
             if (arrayPos == -1)
             {
@@ -354,7 +354,7 @@ namespace Seldarel.AlnoNex
             {
                 if (messkanal.Kanaltyp == Class_Messkanal.KANALTYP.STATUS)
                 {
-                    num3 = (byte)(num3 + 1);
+                    statusKanäle = (byte)(statusKanäle + 1);
                 }
                 else
                 {
@@ -362,7 +362,7 @@ namespace Seldarel.AlnoNex
                 }
             }
 
-            if (num3 > 0)
+            if (statusKanäle > 0)
             {
                 result.Append(";" + language.Class_TTLNode_Status);
             }
@@ -387,18 +387,18 @@ namespace Seldarel.AlnoNex
                         logData.Speicherzeiger,
                         out ergVerbose,
                         out thisChannels,
-                        out evolution,
+                        out logIntervall,
                         ref Kanalliste);
                     k = 0;
                     if (InitialPos != -1)
                     {
                         result.Append("\r\n\r\nBlock " + arrayPos / 32 + "\r\nTimestamp");
-                        num3 = 0;
+                        statusKanäle = 0;
                         foreach (Class_RealerMesskanal messkanal in thisChannels)
                         {
                             if (messkanal.Kanaltyp == Class_Messkanal.KANALTYP.STATUS)
                             {
-                                num3 = (byte)(num3 + 1);
+                                statusKanäle = (byte)(statusKanäle + 1);
                             }
                             else
                             {
@@ -406,7 +406,7 @@ namespace Seldarel.AlnoNex
                             }
                         }
 
-                        if (num3 > 0)
+                        if (statusKanäle > 0)
                         {
                             result.Append(";" + language.Class_TTLNode_Status);
                         }
@@ -463,8 +463,8 @@ namespace Seldarel.AlnoNex
                                     // padded to the number of status channels. readingOrder then
                                     // skips the remaining status slots, because they share that
                                     // word.
-                                    result.Append(";" + Convert.ToString(logData.Buffer[arrayPos] >> 1, 2).PadLeft(num3, '0'));
-                                    readingOrder += num3 - 1;
+                                    result.Append(";" + Convert.ToString(logData.Buffer[arrayPos] >> 1, 2).PadLeft(statusKanäle, '0'));
+                                    readingOrder += statusKanäle - 1;
                                     break;
                             }
                         }
@@ -474,7 +474,7 @@ namespace Seldarel.AlnoNex
 
                     if (readingOrder == 0)
                     {
-                        k += evolution;
+                        k += logIntervall;
                     }
                 }
 
@@ -493,7 +493,6 @@ namespace Seldarel.AlnoNex
         {
             DateTime Zeitstempel;
             List<Class_RealerMesskanal> thisChannels;
-            int num3;
 
             List<Class_RealerMesskanal> messkanalListe = new List<Class_RealerMesskanal>();
             int firstTimestampAnalyseStart = FirstTimestampAnalyseStart(logData);
@@ -508,7 +507,7 @@ namespace Seldarel.AlnoNex
                        logData.Speicherzeiger,
                        out Zeitstempel,
                        out thisChannels,
-                       out num3,
+                       out _,
                        ref messkanalListe) == -1
                        ? DateTime.MaxValue
                        : Zeitstempel;
