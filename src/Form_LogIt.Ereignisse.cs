@@ -68,7 +68,7 @@ namespace Seldarel.AlnoNex
                 {
                     maxValue = grenzwert.ToString();
                 }
-                var str5 = (kommend ? language.Form_LogIt_Meldungen_kommend : language.Form_LogIt_Meldungen_gehend) + meldung;
+                var meldungstext = (kommend ? language.Form_LogIt_Meldungen_kommend : language.Form_LogIt_Meldungen_gehend) + meldung;
 				// This check comes after modul has already been dereferenced above, so a null
 				// module fails earlier than here.
 				if (modul == null)
@@ -79,7 +79,7 @@ namespace Seldarel.AlnoNex
                
                 // The cell order must match the grid's column order; IsDoubleMessage compares the
                 // first eight cells by position.
-                this.dataGridView_meldungen.Rows.Add(new object[] { zeitstempel.ToLocalTime().ToString(), modul.Standort.Projekt.Bezeichnung, modul.Standort.Bezeichnung, modul.Bezeichnung, modul.SeriennummerToString(false), messkanal, str5, wert, einheit, minValue, maxValue, kommend ? language.Form_LogIt_Meldungen_nicht_quittiert : "", language.Form_LogIt_Meldungen_quittieren });
+                this.dataGridView_meldungen.Rows.Add(new object[] { zeitstempel.ToLocalTime().ToString(), modul.Standort.Projekt.Bezeichnung, modul.Standort.Bezeichnung, modul.Bezeichnung, modul.SeriennummerToString(false), messkanal, meldungstext, wert, einheit, minValue, maxValue, kommend ? language.Form_LogIt_Meldungen_nicht_quittiert : "", language.Form_LogIt_Meldungen_quittieren });
                 var row = this.dataGridView_meldungen.Rows[this.dataGridView_meldungen.Rows.Count - 1];
                 // A going message needs no acknowledgement, so its button cell is replaced by a
                 // plain text cell; CellEndEdit relies on this cell type to tell signatures apart.
@@ -106,7 +106,7 @@ namespace Seldarel.AlnoNex
                     }
                     try
                     {
-                        rs.AddNew(new object[] { "Seriennummer", "Bezeichnung", "Standort", "Zeitstempel", "Kanal", "Meldung", "Wert", "Einheit", meldung.Contains(language.Form_LogIt_Grenzwertunterschreitung) ? "MinGrenzwert" : "MaxGrenzwert", "Alarm" }, new object[] { modul.Seriennummer, modul.Bezeichnung, modul.Standort.Bezeichnung, zeitstempel, messkanal, str5, wert,einheit, grenzwert, kommend });
+                        rs.AddNew(new object[] { "Seriennummer", "Bezeichnung", "Standort", "Zeitstempel", "Kanal", "Meldung", "Wert", "Einheit", meldung.Contains(language.Form_LogIt_Grenzwertunterschreitung) ? "MinGrenzwert" : "MaxGrenzwert", "Alarm" }, new object[] { modul.Seriennummer, modul.Bezeichnung, modul.Standort.Bezeichnung, zeitstempel, messkanal, meldungstext, wert,einheit, grenzwert, kommend });
                         // The database ID is kept in the row so later remarks and acknowledgements
                         // update the right record.
                         row.Cells["Column_ID"].Value = rs.Fields["ID"].Value;
@@ -141,7 +141,7 @@ namespace Seldarel.AlnoNex
                     }
                     // Mail is sent for coming and going messages alike, but only when the row was
                     // not a duplicate.
-                    modul.Standort.Projekt.Alarm_Mailing.SendAlarm(modul, zeitstempel, str5, wert, minValue, maxValue);
+                    modul.Standort.Projekt.Alarm_Mailing.SendAlarm(modul, zeitstempel, meldungstext, wert, minValue, maxValue);
 
                     return;
                 }

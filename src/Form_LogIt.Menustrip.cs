@@ -413,9 +413,9 @@ namespace Seldarel.AlnoNex
 			foreach (var key in dictionary.Keys)
 			{
 				text = text + key + ":" + Environment.NewLine;
-				foreach (var item2 in dictionary[key])
+				foreach (var node in dictionary[key])
 				{
-					text = text + "\t" + item2.FullPath + Environment.NewLine;
+					text = text + "\t" + node.FullPath + Environment.NewLine;
 				}
 			}
 			if (text == "")

@@ -29,14 +29,13 @@ public partial class Form_LogIt : Form
 			fTP_Request.Credentials = new NetworkCredential("anonymous", "update@vendor.example");
 			FtpWebResponse fTP_Response = (FtpWebResponse)fTP_Request.GetResponse();
 			Stream responseStream = fTP_Response.GetResponseStream();
-			long contentLength = fTP_Response.ContentLength;
-			int num = 2048;
-			byte[] buffer = new byte[num];
-			int num2 = responseStream.Read(buffer, 0, num);
-			while (num2 > 0)
+			int bufferSize = 2048;
+			byte[] buffer = new byte[bufferSize];
+			int bytesRead = responseStream.Read(buffer, 0, bufferSize);
+			while (bytesRead > 0)
 			{
-				myFileStream.Write(buffer, 0, num2);
-				num2 = responseStream.Read(buffer, 0, num);
+				myFileStream.Write(buffer, 0, bytesRead);
+				bytesRead = responseStream.Read(buffer, 0, bufferSize);
 			}
 			responseStream.Close();
 			myFileStream.Close();
@@ -48,13 +47,11 @@ public partial class Form_LogIt : Form
 			fTP_Request.Credentials = new NetworkCredential("anonymous", "update@vendor.example");
 			fTP_Response = (FtpWebResponse)fTP_Request.GetResponse();
 			responseStream = fTP_Response.GetResponseStream();
-			contentLength = fTP_Response.ContentLength;
-			num = 2048;
-			num2 = responseStream.Read(buffer, 0, num);
-			while (num2 > 0)
+			bytesRead = responseStream.Read(buffer, 0, bufferSize);
+			while (bytesRead > 0)
 			{
-				myFileStream.Write(buffer, 0, num2);
-				num2 = responseStream.Read(buffer, 0, num);
+				myFileStream.Write(buffer, 0, bytesRead);
+				bytesRead = responseStream.Read(buffer, 0, bufferSize);
 			}
 			responseStream.Close();
 			myFileStream.Close();
