@@ -167,10 +167,10 @@ namespace Seldarel.AlnoNex
 			ushort logkonfiguration = 0;
 			ushort archivsendezeit0 = 0;
 			ushort archivsendezeit1 = 0;
-			// flag stays true when the replacement is done through the inductive interface. It
-			// becomes false only when the non-sensor dialog returns OK with a serial number typed
-			// in, and then every step that talks to the device is skipped.
-			bool flag = true;
+			// induktiv stays true when the replacement is done through the inductive interface. It
+			// becomes false only when the non-sensor dialog returns OK with a serial number
+			// typed in, and then every step that talks to the device is skipped.
+			bool induktiv = true;
 			if (!(treeView_Main.SelectedNode is Class_Modul))
 			{
 				return;
@@ -193,23 +193,23 @@ namespace Seldarel.AlnoNex
 						return;
 					case DialogResult.OK:
 						neueSeriennummer = formPressGo.Seriennummer;
-						flag = false;
+						induktiv = false;
 						break;
 				}
 			}
-			// Sensor-actor and mixed-signal modules always take the GetGo path above, so flag is
-			// still true for them here. This check only guards that assumption.
-			if (!flag && (modul.Modultyp == Class_Modul.MODULTYP.SENSORAKTORMODUL || modul.Modultyp == Class_Modul.MODULTYP.MIXEDSIGNALMODUL))
+			// Sensor-actor and mixed-signal modules always take the GetGo path above, so induktiv
+			// is still true for them here. This check only guards that assumption.
+			if (!induktiv && (modul.Modultyp == Class_Modul.MODULTYP.SENSORAKTORMODUL || modul.Modultyp == Class_Modul.MODULTYP.MIXEDSIGNALMODUL))
 			{
 				return;
 			}
 			bool Binary_Mode = modul.Binary_Mode;
-			if (flag && !Class_Modul.SetFunkkanal(out Binary_Mode))
+			if (induktiv && !Class_Modul.SetFunkkanal(out Binary_Mode))
 			{
 				return;
 			}
 			modul.Binary_Mode = Binary_Mode;
-			if (flag && !Global.TTP.ReadNV(0, 8, out startdatumWert, ref neueSeriennummer, Class_TTP.KANAL.INDUKTIVSCHNITTSTELLE, modul.Binary_Mode))
+			if (induktiv && !Global.TTP.ReadNV(0, 8, out startdatumWert, ref neueSeriennummer, Class_TTP.KANAL.INDUKTIVSCHNITTSTELLE, modul.Binary_Mode))
 			{
 				Global.MessageBoxKommunikationsfehler(language.Form_LogIt_Modulinduktivverbindung, alleinentferntInfo: true);
 				return;
@@ -275,7 +275,7 @@ namespace Seldarel.AlnoNex
 			}
 			Global.WaitCursor = true;
 			// A failed interval write only shows a message; the exchange continues.
-			if (flag && !Global.TTP.WriteNV(modul.Sendeintervall, 5, ref neueSeriennummer, Class_TTP.KANAL.INDUKTIVSCHNITTSTELLE, modul.Binary_Mode, true))
+			if (induktiv && !Global.TTP.WriteNV(modul.Sendeintervall, 5, ref neueSeriennummer, Class_TTP.KANAL.INDUKTIVSCHNITTSTELLE, modul.Binary_Mode, true))
 			{
 				MessageBox.Show(language.Form_LogIt_schreibe_Sendeintervall_fail, language.Form_LogIt_Sendeintervall, MessageBoxButtons.OK, MessageBoxIcon.Hand);
 			}
@@ -292,14 +292,14 @@ namespace Seldarel.AlnoNex
 				// Re-packs today in the same layout as the decoded start date. Example: 2024-03-15
 				// gives 15 + 3*32 + 24*512 = 12399.
 				ushort heute = (ushort)(DateTime.UtcNow.Day + DateTime.UtcNow.Month * 32 + (DateTime.UtcNow.Year - 2000) * 512);
-				if (flag)
+				if (induktiv)
 				{
 					Global.TTP.WriteNV(heute, 8, ref neueSeriennummer, Class_TTP.KANAL.INDUKTIVSCHNITTSTELLE, modul.Binary_Mode, true);
 					Global.TTP.WriteNV(0, 9, ref neueSeriennummer, Class_TTP.KANAL.INDUKTIVSCHNITTSTELLE, modul.Binary_Mode, true);
 				}
 				modul.Startdatum = new DateTime(DateTime.UtcNow.Year, DateTime.UtcNow.Month, DateTime.UtcNow.Day);
 			}
-			if (flag && modul.Modultyp == Class_Modul.MODULTYP.ANALOGMODUL && !((Class_Analogmodul)modul).SetAnalogmodulmodus(null))
+			if (induktiv && modul.Modultyp == Class_Modul.MODULTYP.ANALOGMODUL && !((Class_Analogmodul)modul).SetAnalogmodulmodus(null))
 			{
 				Global.WaitCursor = false;
 				Global.MessageBoxKommunikationsfehler("", alleinentferntInfo: true);
@@ -325,7 +325,7 @@ namespace Seldarel.AlnoNex
 					modul.Seriennummer = alteSeriennummer;
 				}
 			}
-			if (flag && modul.IsLogger)
+			if (induktiv && modul.IsLogger)
 			{
 				// The old serial number is swapped back after sending, so a failed text transfer
 				// leaves the module record unchanged. The failure only produces a warning.
@@ -340,7 +340,7 @@ namespace Seldarel.AlnoNex
 			}
 			// The calibration cycle is expected to be 60. In user parameter mode a different value
 			// is only reported; otherwise it is overwritten with 60.
-			if (flag)
+			if (induktiv)
 			{
 				if (!Global.TTP.ReadNV(0, 7, out ushort kalibrierzyklus, ref neueSeriennummer, Class_TTP.KANAL.INDUKTIVSCHNITTSTELLE, modul.Binary_Mode))
 				{
@@ -366,7 +366,7 @@ namespace Seldarel.AlnoNex
 			modul.SetToolTipText();
 			UpdateÜbersicht(modul, sort: true);
 			modul.Expand();
-			if (flag)
+			if (induktiv)
 			{
 				SetModulRun(GoButton: false);
 			}
