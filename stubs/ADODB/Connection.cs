@@ -59,7 +59,8 @@ namespace ADODB
         public Recordset Execute(string CommandText, out object RecordsAffected, int Options = -1) =>
             Run(CommandText, null, out RecordsAffected);
 
-        // A transaction of SQLite covers every command on the connection, as Jet's covers the connection's work.
+        // SQLite's transaction covers every command on the connection, as Jet's covers the
+        // connection's work.
         public int BeginTrans()
         {
             Transaction("BEGIN");
