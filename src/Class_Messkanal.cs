@@ -526,7 +526,8 @@ namespace Seldarel.AlnoNex
 
         public bool CheckAlarm(DateTime zeitstempel)
         {
-            double skalierterWert = SkalierterWert();
+            // In °C, as the limits are kept, whatever unit the user shows temperatures in.
+            double skalierterWert = ConvertToCelsiusIfTemperature(SkalierterWert());
 
             foreach (var alarm in alarmList.Values)
             {

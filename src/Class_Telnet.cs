@@ -7,7 +7,7 @@ namespace Seldarel.AlnoNex
 {
 	public class Class_Telnet
 	{
-		private string mUrl;
+		private string mUrl, mUser, mPassword;
 
 		private TcpClient tc;
 		private NetworkStream ns;
@@ -135,8 +135,7 @@ namespace Seldarel.AlnoNex
 						if (Global.Break || Break)
 							return;
 					}
-					Connect(mUrl);
-					// Reconnect uses the default user and password, not the ones first given.
+					Connect(mUrl, mUser, mPassword);
 					if (receiver != null && _connState == ConnectionState.Connected)
 					{
 						Break = false;
@@ -258,6 +257,8 @@ namespace Seldarel.AlnoNex
 			mConnectFailCnt++;
 			int loop = 3;
 			mUrl = Url; 
+			mUser = User;
+			mPassword = Password;
 			while (loop-- > 0)
 			{
 				byte[] buff = new byte[1024];
@@ -324,7 +325,11 @@ namespace Seldarel.AlnoNex
 				catch (Exception e)
 				{
 					Global.Debug(e);
-					Close();
+					// Only the link is closed: Break and the connection check stay, so a set
+					// reconnect tries again.
+					ns?.Close();
+					tc?.Close();
+					EventState = ConnectionState.Closed;
 					// After three failed tries the last exception is rethrown.
 					if (loop == 0)
 						throw e;

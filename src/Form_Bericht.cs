@@ -171,8 +171,8 @@ namespace Seldarel.AlnoNex
             if (!int.TryParse(box.Name.Substring(box.Name.LastIndexOf("_T") + 2), out nr)) return;
             // Keeps the six start times in non-decreasing order by clamping a changed slot between
             // its neighbours. For example, if T0 is 16 and T1 is set to 10, T1 is raised to 16; if
-            // T2 is 32 and T1 is set to 40, T1 is lowered to 32. While UserTimeList fills the slots
-            // in order, the next slot is not yet set and does not bound this one.
+            // T2 is 32 and T1 is set to 40, T1 is lowered to 32. While UserTimeList or Load fills
+            // the slots in order, the next slot is not yet set and does not bound this one.
             if (nr > 0)
                 if (userTime[nr - 1].QTimeIntervall > userTime[nr].QTimeIntervall)
                     userTime[nr].QTimeIntervall = userTime[nr - 1].QTimeIntervall;
@@ -302,6 +302,7 @@ namespace Seldarel.AlnoNex
                 bool b;
                 if ((s != "") && bool.TryParse(s, out b))
                     checkBox_ExcelChannelDef.Checked = b;
+                preventClamp = true;
                 for (int t = 0; t < 6; t++)
                 {
                     s = DB.DbGetOption(m_Project, "LastMonthReport_userTime_T" + t.ToString());
@@ -316,6 +317,7 @@ namespace Seldarel.AlnoNex
                         userTime[t].Checked = (i & 0x80) != 0;
                     }
                 }
+                preventClamp = false;
                 s = DB.DbGetOption(m_Project, "LastMonthReport_radioButton_Monatsbereich");
                 // The stored value is the Name of the selected radio button in groupBox_Type; an
                 // unknown name leaves the designer default in place.
@@ -349,8 +351,9 @@ namespace Seldarel.AlnoNex
             preventSave = false;
 
             // Without Excel only the annual report is possible, because the time-frame report is
-            // written as an Excel file.
-            if (!Global.IsExcelInstalled())
+            // written as an Excel file. Report writes the time-frame report only for a project or
+            // a site.
+            if (!Global.IsExcelInstalled() || m_Node is Class_Modul || m_Node is Class_Messkanal)
             {
                 radioButton_Zeitfenster.Enabled = false;
                 radioButton_Jahresbericht.Checked = true;

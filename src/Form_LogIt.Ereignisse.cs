@@ -433,10 +433,10 @@ namespace Seldarel.AlnoNex
 
 			var treeView = (TreeView) sender;
 			var node = treeView.GetNodeAt(clientPoint);
-			// Only sites are valid targets. A data module may only be dropped on a site that has
-			// no module with serial 0x7FFFFFFF yet.
+			// Only sites are valid targets, and only for a dragged module. A data module may only
+			// be dropped on a site that has no module with serial 0x7FFFFFFF yet.
 			var modul = (Class_Modul) e.Data.GetData("Class_Modul");
-			var effectbool = node is Class_Standort && (!Class_TCheckModul.IsSeriennumerFromDataModul(modul.Seriennummer) || ((Class_Standort)node).GetModule(0x7FFFFFFF) == null);
+			var effectbool = node is Class_Standort && modul != null && (!Class_TCheckModul.IsSeriennumerFromDataModul(modul.Seriennummer) || ((Class_Standort)node).GetModule(0x7FFFFFFF) == null);
 			e.Effect = effectbool ? DragDropEffects.Move : DragDropEffects.None;
 		}
 
@@ -777,7 +777,7 @@ namespace Seldarel.AlnoNex
 		{
 			// The old remark is kept so that a manual counter marker can be restored if the edit
 			// removed it.
-			dataGridView_Tabellenansicht_Column_Bemerkung = dataGridView_Tabellenansicht.Rows[e.RowIndex].Cells["TabCol_Bemerkung"].Value.ToString();
+			dataGridView_Tabellenansicht_Column_Bemerkung = Convert.ToString(dataGridView_Tabellenansicht.Rows[e.RowIndex].Cells["TabCol_Bemerkung"].Value);
 		}
 
 		private void DataGridView_Tabellenansicht_CellEndEdit(object sender, DataGridViewCellEventArgs e)

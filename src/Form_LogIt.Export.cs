@@ -226,9 +226,10 @@ namespace Seldarel.AlnoNex
                                             cellRow++;
 
                                         // The buffer has 1000 rows, so it is written out at every
-                                        // multiple of 1000. Index 0 also triggers a write, which
+                                        // multiple of 1000, and at 999, where the date row would
+                                        // take the last row. Index 0 also triggers a write, which
                                         // does nothing when the buffer is empty.
-                                        if (cellRow % 1000 == 0)
+                                        if (cellRow % 1000 == 0 || cellRow == 999)
                                             WriteCells(xlWorkSheet, cells, ref cellRow, ref row);
 
                                         // Repeats the value header above every block of the day,
@@ -313,7 +314,7 @@ namespace Seldarel.AlnoNex
                                 if (cellCol != 0)
                                     cellRow++;
 
-                                if (cellRow % 1000 == 0)
+                                if (cellRow % 1000 == 0 || cellRow == 999)
                                     WriteCells(xlWorkSheet, cells, ref cellRow, ref row);
 
                                 for (int x = 1; x < cwmax + 2; x += mze.ValCnt + 1)
@@ -548,7 +549,7 @@ namespace Seldarel.AlnoNex
                     b = true;
                     string thislineString =
                         s +
-                        zst +
+                        intervallstart +
                         DELIMITER +
                         (MinValAvgValMaxVal ? avgval.ToString() + DELIMITER :
                             ((mze.MinVal ? minval.ToString() + DELIMITER : "") +

@@ -584,9 +584,7 @@ namespace Seldarel.AlnoNex
             {
                 try
                 {
-                    // ModulData is queued, not ContData; this message is therefore handled as
-                    // module data on the UI thread.
-                    treeView_Main.BeginInvoke(new contData_delegate(ModulData), Message);
+                    treeView_Main.BeginInvoke(new contData_delegate(ContData), Message);
                 }
                 catch (Exception e)
                 {

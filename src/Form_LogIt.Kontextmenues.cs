@@ -79,6 +79,8 @@ namespace Seldarel.AlnoNex
 				if (Modultyp == Class_Modul.MODULTYP.REPEATER)
 				{
 					Class_Repeatermodul m = (Class_Repeatermodul)SelectedModul;
+					// Filling the list sends nothing; only a number chosen afterwards is sent.
+					toolStripComboBox_Repeater.SelectedIndexChanged -= ToolStripComboBox_Repeater_SelectedIndexChanged;
 					toolStripComboBox_Repeater.Items.Clear();
 					toolStripComboBox_Repeater.Visible = true;
 					// Offers repeater numbers 1 to 7: the module's own number plus every number
@@ -94,6 +96,7 @@ namespace Seldarel.AlnoNex
 					// the combo box never stays empty.
 					if (toolStripComboBox_Repeater.SelectedIndex < 0)
 						toolStripComboBox_Repeater.SelectedIndex = 0;
+					toolStripComboBox_Repeater.SelectedIndexChanged += ToolStripComboBox_Repeater_SelectedIndexChanged;
 
 					ModulVergleichsgrafikToolStripMenuItem.Visible = false;
 					KontextVergleichstabelleToolStripMenuItem.Visible = false;
@@ -204,8 +207,7 @@ namespace Seldarel.AlnoNex
 			if (Repeater < 1 || Repeater > 7)
 				return;
 
-			// The target repeater number is sent only on a real change. Refilling the list while
-			// the menu opens does not trigger a send.
+			// The target repeater number is sent only on a real change.
 			if (((Class_Repeatermodul)SelectedModul).RepeaterNummer != Repeater)
 			{
 				((Class_Repeatermodul)SelectedModul).RepeaterNummer = Repeater;

@@ -46,9 +46,9 @@ namespace Seldarel.AlnoNex
                         ADODB.Recordset Rs = new ADODB.Recordset();
                         DataGridViewColumn oldSortedCol = dataGridView_Statistic.SortedColumn;
                         SortOrder oldSortedOrder = dataGridView_Statistic.SortOrder;
-                        // The grid is cleared and refilled row by row. The sort state was saved
-                        // first so it can be restored after all rows are in.
-                        dataGridView_Statistic.Rows.Clear();
+                        // The grid is cleared and refilled row by row on the UI thread. The sort
+                        // state was saved first so it can be restored after all rows are in.
+                        dataGridView_Statistic.BeginInvoke(new MethodInvoker(() => dataGridView_Statistic.Rows.Clear()));
                         foreach (DataGridViewRow row in dataGridView_Übersicht.Rows)
                         {
                             // A signal during the pass aborts it; refresh stays true so the next
@@ -99,10 +99,7 @@ namespace Seldarel.AlnoNex
                                             // the average is this sum divided by paketZähler.
                                             ulong signalsärkensumme = 0;
                                             uint paketfolgenummerFailZähler = 0;
-                                            // paketZähler is a ushort, so more than 65535 matching
-                                            // packets in one period wraps to a small count and
-                                            // skews both the average and the percentage.
-                                            ushort paketZähler = 0;
+                                            uint paketZähler = 0;
                                             Rs.MoveFirst();
                                             // Rows without a sequence number are skipped until the
                                             // first numbered one, which seeds the expected next
@@ -191,18 +188,22 @@ namespace Seldarel.AlnoNex
                                 }
                             }
                         }
-                        // The previous sort is restored only after a complete pass; an interrupted
-                        // pass leaves the grid unsorted until the next run.
+                        // The previous sort is restored only after a complete pass, queued behind
+                        // the row adds; an interrupted pass leaves the grid unsorted until the next
+                        // run.
                         if (!Global.Break && !refresh)
                         {
-                            if (oldSortedOrder == SortOrder.Ascending)
+                            dataGridView_Statistic.BeginInvoke(new MethodInvoker(() =>
                             {
-                                dataGridView_Statistic.Sort(oldSortedCol, System.ComponentModel.ListSortDirection.Ascending);
-                            }
-                            if (oldSortedOrder == SortOrder.Descending)
-                            {
-                                dataGridView_Statistic.Sort(oldSortedCol, System.ComponentModel.ListSortDirection.Descending);
-                            }
+                                if (oldSortedOrder == SortOrder.Ascending)
+                                {
+                                    dataGridView_Statistic.Sort(oldSortedCol, System.ComponentModel.ListSortDirection.Ascending);
+                                }
+                                if (oldSortedOrder == SortOrder.Descending)
+                                {
+                                    dataGridView_Statistic.Sort(oldSortedCol, System.ComponentModel.ListSortDirection.Descending);
+                                }
+                            }));
                         }
                     }
                     catch (Exception exception)
@@ -767,7 +768,7 @@ namespace Seldarel.AlnoNex
             // limit message.
             string wort = (kommend ? language.Form_LogIt_Meldungen_kommend : language.Form_LogIt_Meldungen_gehend) + " " + alarm.TypString + " " + meldung;
             // Value and limits are rounded to two decimals before display, storage and mail.
-            // Temperatures are converted to the local unit only for display and storage.
+            // Temperatures are converted to the local unit only for display.
             wert = Math.Round(wert, 2);
             double min = Math.Round(alarm.MinGrenzwert, 2);
             double max = Math.Round(alarm.MaxGrenzwert, 2);
@@ -807,20 +808,23 @@ namespace Seldarel.AlnoNex
             dataGridView_meldungen.Sort(dataGridView_meldungen.Columns[0], System.ComponentModel.ListSortDirection.Descending);
 
             ADODB.Recordset Rs = new ADODB.Recordset();
-            DB.RsOpen(Messkanal.Modul.Standort.Projekt.Datenbank, Rs, "T_Meldungen");
-            Rs.AddNew(
-            new object[]
-                {
-                    "Seriennummer", "Bezeichnung", "Standort", "Zeitstempel", "Kanal", "Meldung", "Wert", "Einheit", "MinGrenzwert", "MaxGrenzwert", "Alarm"
-                },
-            new object[]
-                {
-                    Modul.Seriennummer, Modul.Bezeichnung, Modul.Standort.Bezeichnung, zeitstempel, Messkanal.Bezeichnung, wort, (Messkanal.Kanaltyp == Class_Messkanal.KANALTYP.TEMPERATUR) ? Global.ToLocalTemperature(wert): wert, Messkanal.Einheit_ToString(), min, max, kommend
-                });
+            // Without the database the message is only shown, signalled and mailed.
+            if (DB.RsOpen(Messkanal.Modul.Standort.Projekt.Datenbank, Rs, "T_Meldungen"))
+            {
+                Rs.AddNew(
+                new object[]
+                    {
+                        "Seriennummer", "Bezeichnung", "Standort", "Zeitstempel", "Kanal", "Meldung", "Wert", "Einheit", "MinGrenzwert", "MaxGrenzwert", "Alarm"
+                    },
+                new object[]
+                    {
+                        Modul.Seriennummer, Modul.Bezeichnung, Modul.Standort.Bezeichnung, zeitstempel, Messkanal.Bezeichnung, wort, wert, Messkanal.Einheit_ToString(), min, max, kommend
+                    });
 
 
-            dr.Cells["Column_ID"].Value = Rs.Fields["ID"].Value;
-            Rs.Close();
+                dr.Cells["Column_ID"].Value = Rs.Fields["ID"].Value;
+                Rs.Close();
+            }
             if (kommend)
             {
                 // Only coming alarms count toward notReceiptedAlarms. The devices beep and turn

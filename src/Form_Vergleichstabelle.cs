@@ -225,9 +225,9 @@ namespace Seldarel.AlnoNex
                 {
                     j++;
                     DateTime date = (DateTime)dataGridView[0, i].Value;
-                    // The lead pointer moves at most one timestamp per checked row, and never past
-                    // the last one.
-                    if (date > datum && pMaster < masterDatetimesUtc.Count - 1)
+                    // The lead pointer moves past every timestamp whose window ends before the row,
+                    // and never past the last one.
+                    while (date > datum && pMaster < masterDatetimesUtc.Count - 1)
                     {
                         pMaster++;
                         naechstesZeitfenster = masterDatetimesUtc[pMaster].AddMinutes(-15);

@@ -181,10 +181,13 @@ namespace Datenlogger.Tests
                     grafik.chart.Series[0].Points.Where(pt => pt.IsEmpty).Select(pt => pt.XValue).OrderBy(x => x), new RundeAufSekunden());
                 grafik.Close();
             });
-            // The table asks for its channels and a time window (5 minutes).
+            // The table asks for its channels and a time window (5 minutes). The channel is also the lead channel:
+            // rows more than 15 minutes from its readings would go, and its reading an hour later stays.
             p.Antworte(d =>
             {
-                Feld<Panel>(d, "panel").Controls.OfType<CheckBox>().Single(c => c.Text == a.Bezeichnung).Checked = true;
+                CheckBox kanal = Feld<Panel>(d, "panel").Controls.OfType<CheckBox>().Single(c => c.Text == a.Bezeichnung);
+                kanal.Checked = true;
+                Feld<Panel>(d, "panel").Controls.OfType<RadioButton>().Single(r => r.Top == kanal.Top).PerformClick();
                 ((Button)d.AcceptButton).PerformClick();
             });
             Ui(() =>

@@ -76,22 +76,26 @@ namespace Datenlogger.Tests
             {
                 Class_Projekt projekt = p.NeuesProjekt("Statistik");
                 // A sensor/actor module: the values of its first channel among those of its others.
-                Class_Modul modul = p.NeuesModul(p.NeuerStandort(projekt), 0x50000000 + 23456);
+                Class_Standort standort = p.NeuerStandort(projekt);
+                Class_Modul modul = p.NeuesModul(standort, 0x50000000 + 23456);
                 Assert.Equal(5, modul.Messkanäle.Count);
                 // Three packets before the range; in it packet 4, then 6 after a lost one.
                 foreach (var (nummer, zeit) in new[] { (1, von.AddHours(-3)), (2, von.AddHours(-2)), (3, von.AddHours(-1)), (4, DateTime.Now.AddMinutes(-5)), (6, DateTime.Now.AddMinutes(-4)) })
                     Assert.True(Temperatur(modul, 2000 + nummer, zeit.ToUniversalTime(), paketfolgenummer: nummer));
+                Assert.True(Temperatur(p.NeuesModul(standort, 23457, "Zweites"), 2000, DateTime.UtcNow.AddMinutes(-3), paketfolgenummer: 1));
 
                 projekt.ExpandAll();
                 F.treeView_Main.SelectedNode = projekt;
-                Warte(() => Feld<DataGridView>(F, "dataGridView_Übersicht").Rows.Cast<DataGridViewRow>().Count(r => r.Visible) == 1);
+                Warte(() => Feld<DataGridView>(F, "dataGridView_Übersicht").Rows.Cast<DataGridViewRow>().Count(r => r.Visible) == 2);
                 Feld<DateTimePicker>(F, "dateTimePicker_Statistik_von").Value = von;
                 Feld<DateTimePicker>(F, "dateTimePicker_Statistik_bis").Value = DateTime.Now.Date.AddDays(1).AddSeconds(-1);
                 var statistik = Feld<DataGridView>(F, "dataGridView_Statistic");
+                // The grid as the user left it, sorted by module, descending: the new rows are sorted so too.
+                statistik.Sort(statistik.Columns[2], System.ComponentModel.ListSortDirection.Descending);
                 Feld<TabControl>(F, "tabControl_Main").SelectedTab = Feld<TabPage>(F, "tabPage_Statistik");
-                Warte(() => statistik.Rows.Count == 1);
+                Warte(() => statistik.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[2].Value).SequenceEqual(new[] { "Zweites", "Modul" }));
                 Assert.Equal(new object[] { "Statistik", "Standort", 50UL, "  50%  (1 " + language.Form_LogIt_von + " 2)" },
-                    new[] { 0, 1, 3, 4 }.Select(i => statistik.Rows[0].Cells[i].Value));
+                    new[] { 0, 1, 3, 4 }.Select(i => statistik.Rows[1].Cells[i].Value));
                 Feld<TabControl>(F, "tabControl_Main").SelectedIndex = 0;
             });
             Assert.Empty(p.UnerwarteteDialoge);

@@ -80,6 +80,10 @@ namespace Datenlogger.Tests
                 Feld<DateTimePicker>(d, "dateTimePicker_from").Value = heute.AddDays(-3);
                 Feld<DateTimePicker>(d, "dateTimePicker_to").Value = heute.AddSeconds(-1);
                 Feld<ComboBox>(d, "comboBox_time").SelectedIndex = (int)Report.TimeSelect.Alle_Messdaten_in_einem_Worksheet;
+                // Start times after the second slot's default (04:00): 06:00, then 05:00 in the first slot.
+                QTimeSpan[] zeiten = Feld<QTimeSpan[]>(d, "userTime");
+                zeiten[1].QTimeIntervall = 24;
+                zeiten[0].QTimeIntervall = 20;
             });
             Assert.Empty(p.UnerwarteteDialoge);
             // The overview (values in the window, minimum, mean, maximum) and the sheet of all values.
@@ -95,6 +99,8 @@ namespace Datenlogger.Tests
             p.Antworte(Datei(datei));
             Bericht(standort, d =>
             {
+                // The same site's last settings come back as they were stored.
+                Assert.Equal(new[] { 20, 24 }, Feld<QTimeSpan[]>(d, "userTime").Take(2).Select(z => z.QTimeIntervall));
                 Feld<RadioButton>(d, "radioButton_Zeitfenster").Checked = true;
                 Feld<DateTimePicker>(d, "dateTimePicker_from").Value = heute.AddDays(-9);
                 Feld<DateTimePicker>(d, "dateTimePicker_to").Value = heute.AddDays(-2).AddSeconds(-1);
@@ -104,6 +110,17 @@ namespace Datenlogger.Tests
             zellen = Zellen(datei).Select(z => z.ToString()).ToArray();
             Assert.Contains("18", zellen);
             Assert.DoesNotContain("23,5", zellen);
+
+            // A module has the annual report alone, which Report writes for any node.
+            Ui(() =>
+            {
+                F.treeView_Main.SelectedNode = standort.Nodes[0];
+                Klick(F, "ModulBerichtToolStripMenuItem");
+                Form_Bericht dialog = Application.OpenForms.OfType<Form_Bericht>().Single();
+                Assert.False(Feld<RadioButton>(dialog, "radioButton_Zeitfenster").Enabled);
+                Assert.True(Feld<RadioButton>(dialog, "radioButton_Jahresbericht").Checked);
+                dialog.Close();
+            });
         }
 
         [Fact]
@@ -171,7 +188,7 @@ namespace Datenlogger.Tests
             DateTime t1 = heute.AddDays(-2).AddHours(10), t2 = heute.AddDays(-1).AddHours(23).AddMinutes(50);
             Class_Standort standort = StandortMitWerten("Export", 15151, (2350, t1), (2000, t2), (1800, heute.AddDays(-30)));
             // The dialog's default period: the last seven days, all values; then the same as quarter hours.
-            foreach (var (datei, intervall) in new[] { ("Export.csv", 0), ("Export.xls", 0), ("Export15.xls", 3) })
+            foreach (var (datei, intervall) in new[] { ("Export.csv", 0), ("Export.xls", 0), ("Export15.xls", 3), ("Export15.csv", 3) })
             {
                 p.Antworte(d =>
                 {
@@ -196,6 +213,9 @@ namespace Datenlogger.Tests
             // Quarter hours: each interval under the day of its end, the last one (after the loop) ending at midnight too.
             Assert.Equal(new[] { t1.ToString("dd/MM/yy"), "10:15:00", heute.ToString("dd/MM/yy"), "00:00:00" },
                 Zellen(Path.Combine(p.Ordner, "Export15.xls")).Select(z => z.ToString()).Where(z => Regex.IsMatch(z, @"^\d\d[.:]\d\d[.:]\d\d$")));
+            // The CSV stamps each line with the end of its interval, the last one as well.
+            Assert.Equal(new[] { kanal + t1.AddMinutes(15) + ";", kanal + heute + ";" },
+                File.ReadAllLines(Path.Combine(p.Ordner, "Export15.csv"), Encoding.Default).Where(z => z.StartsWith(kanal)).Select(z => z.Substring(0, z.IndexOf(';', kanal.Length) + 1)));
         }
 
         [Fact]

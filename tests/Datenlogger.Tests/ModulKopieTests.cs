@@ -77,6 +77,10 @@ namespace Datenlogger.Tests
                 Class_Standort quelle = modul.Standort, ziel = p.NeuerStandort(p.NeuesProjekt("Ziel"), "Halle");
                 ziel.EnsureVisible();
                 Point punkt = F.treeView_Main.PointToScreen(new Point(ziel.Bounds.X + 5, ziel.Bounds.Y + ziel.Bounds.Height / 2));
+                // Files dragged over the site are refused.
+                var ueber = new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { "werte.csv" }), 0, punkt.X, punkt.Y, DragDropEffects.Move, DragDropEffects.Move);
+                typeof(Form_LogIt).GetMethod("TreeView_Main_DragOver", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(F, new object[] { F.treeView_Main, ueber });
+                Assert.Equal(DragDropEffects.None, ueber.Effect);
                 // The module's configuration dialog, as the drop shows it: accepted unchanged.
                 p.Antworte(d => ((Button)d.AcceptButton).PerformClick());
                 typeof(Form_LogIt).GetMethod("TreeView_Main_DragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(F,

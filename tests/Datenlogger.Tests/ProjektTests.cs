@@ -234,6 +234,20 @@ namespace Datenlogger.Tests
             var t_meldungen = Zeilen("Alarme", "T_Meldungen order by ID", "Meldung", "Wert", "MaxGrenzwert", "Alarm", "Seriennummer");
             Assert.Equal(new object[] { kommend, 30.0, 25.0, true, 34567 }, t_meldungen[0].Values);
             Assert.Equal(new object[] { gehend, 20.0, 25.0, false, 34567 }, t_meldungen[1].Values);
+
+            // In Fahrenheit the list shows 86 °F; the database keeps the value in °C, as its unit and limits.
+            Global.Fahrenheit = true;
+            try
+            {
+                Ui(() =>
+                {
+                    Assert.True(Temperatur(modul, 3000, DateTime.UtcNow, alarmpruefung: true));
+                    Warte(() => Meldungen().Length == 3);
+                });
+                Assert.Equal(kommend + " 86", Meldungen()[2]);
+                Assert.Equal(new object[] { 30.0, "°C", 25.0 }, Zeilen("Alarme", "T_Meldungen order by ID", "Wert", "Einheit", "MaxGrenzwert")[2].Values);
+            }
+            finally { Global.Fahrenheit = false; }
         }
 
         [Fact]

@@ -626,7 +626,10 @@ modul 7.9000
             Online(new[] { "8.77" }, () => Ui(() =>
             {
                 Warte(() => Istnummer() == "3");
+                // Opening the menu of a repeater without a number offers one but sends none.
+                int vorher = repeater.RepeaterNummer;
                 typeof(Form_LogIt).GetMethod("ContextMenuStrip_treeViewMain_Modul_Opening", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(F, new object[] { null, new System.ComponentModel.CancelEventArgs() });
+                Assert.Equal(vorher, repeater.RepeaterNummer);
                 ToolStripComboBox nummer = Feld<ToolStripComboBox>(F, "toolStripComboBox_Repeater");
                 nummer.SelectedItem = "Repeater 5";
                 // The repeater reports its new number in its next info telegram.

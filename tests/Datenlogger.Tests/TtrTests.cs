@@ -363,6 +363,18 @@ namespace Datenlogger.Tests
                 Ui(() => standort.TTR.Poll = false);
                 p.TtrStarten();
             }
+
+            // A console session begun while the receiver is down connects once it is back, after its
+            // 15-second check and 30-second wait.
+            p.TtrBeenden();
+            var telnet = new Class_Telnet(Adresse, out string fehler, null, true, Benutzer, Passwort);
+            p.TtrStarten();
+            try
+            {
+                Assert.NotEqual("", fehler);
+                Ui(() => Warte(() => telnet.Connected, 60));
+            }
+            finally { telnet.Close(); }
         }
 
         [Fact]

@@ -9,9 +9,9 @@ namespace Seldarel.USB
   {
     public int Msg;
     public int WParam;
-    public int LParam;
+    public long LParam;
 
-    public UsbDetectorEventArgs(int msg, int wParam, int lParam)
+    public UsbDetectorEventArgs(int msg, int wParam, long lParam)
     {
       Msg = msg;
       WParam = wParam;
@@ -164,7 +164,7 @@ namespace Seldarel.USB
             //  nur für USB-Stuff
             if (Marshal.ReadInt32(m.LParam, 4) == DBT_DEVTYP_DEVICEINTERFACE)
             {
-              UsbDetectorEventArgs args = new UsbDetectorEventArgs(m.Msg, m.WParam.ToInt32(), m.LParam.ToInt32());
+              UsbDetectorEventArgs args = new UsbDetectorEventArgs(m.Msg, m.WParam.ToInt32(), m.LParam.ToInt64());
               // Arrivals within 1000 ms of the last reported one are dropped, so a burst of
               // notifications produces a single DeviceArrived. The timestamp is only updated when
               // the event is actually raised.
@@ -180,7 +180,7 @@ namespace Seldarel.USB
             //  nur für USB-Stuff
             if (Marshal.ReadInt32(m.LParam, 4) == DBT_DEVTYP_DEVICEINTERFACE)
             {
-              UsbDetectorEventArgs args = new UsbDetectorEventArgs(m.Msg, m.WParam.ToInt32(), m.LParam.ToInt32());
+              UsbDetectorEventArgs args = new UsbDetectorEventArgs(m.Msg, m.WParam.ToInt32(), m.LParam.ToInt64());
               // Unlike arrival and removal, QueryRemove is raised for every matching message
               // without a time filter.
               if (QueryRemove != null) QueryRemove(this, args);
@@ -191,7 +191,7 @@ namespace Seldarel.USB
             //  nur für USB-Stuff
             if (Marshal.ReadInt32(m.LParam, 4) == DBT_DEVTYP_DEVICEINTERFACE)
             {
-              UsbDetectorEventArgs args = new UsbDetectorEventArgs(m.Msg, m.WParam.ToInt32(), m.LParam.ToInt32());
+              UsbDetectorEventArgs args = new UsbDetectorEventArgs(m.Msg, m.WParam.ToInt32(), m.LParam.ToInt64());
               // Removals are filtered with the same 1000 ms window, tracked separately from
               // arrivals.
               if ((DateTime.Now - lastDeviceRemoved).TotalMilliseconds > 1000)
